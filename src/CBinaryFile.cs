@@ -1,0 +1,27 @@
+using System.IO;
+
+public class CBinaryFile : CLocalFile
+{
+    private BinaryReader m_br = null;
+    public CBinaryFile(string fileName) : base(fileName)
+    {
+        if (m_fs == null) return;
+        // Without an open stream the reader stays null, so read must not be called on a file that
+        // failed to open.
+        m_br = new BinaryReader((Stream)m_fs);
+    }
+
+    public byte[] read(int length)
+    {
+        // An empty file gives null rather than an empty array; callers must check for null.
+        byte[] data = ((Length == 0) ? null : m_br.ReadBytes(length));
+        return data;
+    }
+
+    public override byte[] read()
+    {
+        // Reads the whole file in one call; the cast assumes Length fits in an int.
+        byte[] data = read((int)Length);
+        return data;
+    }
+}

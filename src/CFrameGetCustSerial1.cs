@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel;
+
+public class CFrameGetCustSerial1 : CCrcFrame
+{
+	//
+	// Constructor
+	//
+	public CFrameGetCustSerial1()
+		: base("Get Customer Serial Version-1", 177, 11)
+	{
+		Support[(OS)UNIT.SX2] = CCompiler.bgc(0x02, 0x01, 0x01, 0x0c);
+		Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x0b);
+		Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x0e, 0x00, 0x00);
+		Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+	}
+
+	//
+	// Properties
+	//
+	[Category("Response")]
+	[DisplayName("Data")]
+	public string Hex {
+		get {
+			string s = CStringConverter.ToHex(m_data);
+			return s;
+		}
+	}
+
+	//
+	// From CCrcFrame
+	//
+	protected override int check_answer(byte[] answer)
+	{
+		byte[] data;
+
+		int ret = base.check_answer(answer);
+		// A failed reply clears the data, so Hex shows nothing instead of an older serial.
+		if (ret != 0) {
+			data = null;
+		}
+		else {
+			// Keeps only the payload part of the answer.
+			data = getDataBuffer(answer);
+		}
+		m_data = data;
+		return ret;
+	}
+
+	// protected
+	protected byte[] m_data;
+}

@@ -1,0 +1,43 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+//
+//	Base class
+//
+
+public class CFrameGetOutputPort : CCrcFrame
+{
+	protected int m_port;
+	
+	public CFrameGetOutputPort()
+		: base("Get Output Port Number", unchecked((byte)0xA2), 0, 2)
+	{
+        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 8);
+        Support[CVersion.MST20_37] = CVersion.GEN(0, 13, 0, 0);
+        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        m_flag = 0x00010000;
+	}
+
+	[Category("Response")]
+	public int Port
+	{
+		get
+		{
+			return m_port;
+		}
+	}
+	
+	override protected int check_answer(byte[] answer)
+	{
+		// This frame needs the exact receive length and a leading 0x74. On failure the previous
+		// port value is kept.
+		if (answer == null || answer.Length != m_frame.receive || answer[0] != 0x74)
+		{
+			return -1;
+		}
+			
+		m_port = answer[1];
+
+		return 0;
+	}
+};

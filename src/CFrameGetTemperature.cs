@@ -1,0 +1,43 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+//
+//	Base class
+//
+
+public class CFrameGetTemperature : CCrcFrame
+{
+	/// <summary>
+	/// 256 cannot come from a single reply byte, so it marks a failed read.
+	/// </summary>
+	public static int INVALID_TEMPERATURE = 256;
+	protected int m_temperature;
+	
+    public CFrameGetTemperature()
+		: base("Get Temperature", 0x91, 4)
+	{
+        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 25);
+        Support[CVersion.TR1010_ID] = CVersion.GEN(0, 0, 0, 11);
+        Support[CVersion.MST20_37] = CVersion.GEN(0, 16, 0, 0);
+        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+	}
+
+	[Category("Response")]
+	public int Temperature
+	{
+		get
+		{
+			return m_temperature;
+		}
+	}
+	
+	override protected int check_answer(byte[] answer)
+	{
+		int err = base.check_answer(answer);
+		
+		// The temperature is one unsigned reply byte, 0 to 255. No sign or scaling is applied.
+		m_temperature = (err == 0) ? answer[2] : INVALID_TEMPERATURE;
+
+		return err;
+	}
+};

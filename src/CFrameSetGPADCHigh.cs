@@ -1,0 +1,22 @@
+public class CFrameSetGPADCHigh : CCrcFrame
+{
+    //
+    // Constructor
+    //
+    public CFrameSetGPADCHigh()
+        : base("Set GPADC High threshold", 188, 1)
+    {
+        Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x10, 0x00, 0x00);
+        Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+    }
+
+    //
+    // From CCrcFrame
+    //
+    protected override int check_answer(byte[] answer)
+    {
+        // Only an acknowledge is checked, because this frame sends no payload and reads nothing
+        // back.
+        return check_ack(answer);
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+
+/* ========================================================================= */
+/* === CLocalDb ============================================================ */
+/* ========================================================================= */
+
+/* a simple class to store/load user band entries locally;
+ * used for storing pre-defined, industry supplied user band templates;
+ */
+
+internal class CLocalDb
+{
+    /* === data members ==================================================== */
+    
+    private String m_filename;
+    private DB_Ref_Entry[] m_db;
+    
+    /* === implementation ================================================== */
+    
+    public CLocalDb(String filename)
+    {
+        m_filename = filename;
+    }
+    
+    /* ********************************************************************* */
+    
+    public DB_Ref_Entry[] load()
+    {
+        DB_Ref_Entry[] s = load(m_filename);
+        
+        if (s != null)
+            return s;
+        
+        DB_Ref_Entry[] values = { 
+            DB_Ref_Entry.Empty(), 
+            DB_Ref_Entry.Astra() 
+        };
+
+        return values;
+    }
+    
+    public DB_Ref_Entry[] load(String filename)
+    {
+        Stream stream = null;
+        
+        DB_Ref_Entry[] a = null;
+        a = null;
+        
+        FileNotFoundException e_f = null;
+        SerializationException e_s = null;
+        IFormatter formatter = null;
+        
+        if (filename == null)
+            return a;
+        
+        // open
+        
+        formatter = new BinaryFormatter();
+        stream = null;
+        
+        try { 
+            stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
+            a = (DB_Ref_Entry[])formatter.Deserialize(stream);
+        }
+        catch (FileNotFoundException e) {
+            e_f = e;
+            Console.WriteLine("FileNotFoundException " + e_f);
+        }
+        catch (SerializationException e) {
+            e_s = e;
+            Console.WriteLine("SerializationException " + e_s);
+        }
+        finally {
+             if (stream != null)
+                 stream.Close();
+        }
+        
+        // reply
+        
+        return a;
+    }
+    
+    public void save(DB_Ref_Entry[] entries)
+    {
+        save(m_filename, entries);
+    }
+    
+    public void save(String filename, DB_Ref_Entry[] entries)
+    {
+        Stream stream = null;
+        SerializationException e_s = null;
+        
+        IFormatter formatter = null;
+        
+        formatter = new BinaryFormatter();
+        stream = null;
+        
+        try{
+            stream = 
+            new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None);
+            formatter.Serialize(stream, entries);
+        }
+        catch (SerializationException e) {
+            e_s = e;
+            Console.WriteLine("SerializationException " + e_s);
+        }
+        finally {
+            if (stream != null)
+                stream.Close();
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+//
+//	Base class
+//
+
+public class CLornerexGetTemperature : CCrcFrame
+{
+	public static int INVALID_TEMPERATURE = 256;
+	protected int m_temperature;
+	
+	public CLornerexGetTemperature()
+		: base("Get Temperature", unchecked((byte)0xA1), 0, 2)
+	{
+        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 8);
+        Support[CVersion.MST20_37] = CVersion.GEN(0, 13, 0, 0);
+        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        m_flag = 0x00010000;
+	}
+
+	[Category("Response")]
+	public int Temperature
+	{
+		get
+		{
+			return m_temperature;
+		}
+	}
+	
+	override protected int check_answer(byte[] answer)
+	{
+		m_temperature = INVALID_TEMPERATURE;
+		
+		// These replies skip the base check. They need the exact receive length and a leading
+		// 0x74, and the value is in byte 1.
+		if (answer == null || answer.Length != m_frame.receive || answer[0] != 0x74)
+		{
+			return -1;
+		}
+			
+		m_temperature = answer[1];
+
+		return 0;
+	}
+};

@@ -1,0 +1,85 @@
+using System.ComponentModel;
+
+public class CNvramLtlStatus : CCrcFrame
+{
+	//
+	// Constructor
+	//
+	public CNvramLtlStatus()
+		: base("Long Term Log Status", 184, 11)
+	{
+		m_flag = 0x10000;
+	}
+
+	//
+	// Properties
+	//
+	[Category("Response")]
+	public int Reboot {
+		get {
+			int r = m_reboot;
+			return r;
+		}
+	}
+
+	[Category("Response")]
+	public int Hours {
+		get {
+			int h = m_hours;
+			return h;
+		}
+	}
+
+	public static int TEMPERATURE_MIN = -54;
+	public static int TEMPERATURE_MAX = 200;
+
+	[Category("Response")]
+	public int MinTemperature {
+		get {
+			int T = m_Tmin;
+			return T;
+		}
+	}
+
+	[Category("Response")]
+	public int MaxTemperature {
+		get {
+			int T = m_Tmax;
+			return T;
+		}
+	}
+
+	//
+	// From CCrcFrame
+	//
+	protected override int check_answer(byte[] answer)
+	{
+		int ret;
+
+		m_reboot = 0;
+		m_hours = 0;
+		// Before a valid answer Tmin sits at the maximum and Tmax at the minimum, an inverted
+		// pair.
+		m_Tmin = 200;
+		m_Tmax = -54;
+
+		ret = base.check_answer(answer);
+		if (ret == 0) {
+			// Reboots and hours are 24-bit big-endian counts.
+			m_reboot = answer[2] << 16 | answer[3] << 8 | answer[4];
+			m_hours = answer[5] << 16 | answer[6] << 8 | answer[7];
+			// Temperature comes in 2-degree steps from -54, so raw byte 40 gives 26 and raw 127
+			// gives 200.
+			m_Tmin = (int)(answer[8] * 2) + -54;
+			m_Tmax = (int)(answer[9] * 2) + -54;
+		}
+
+		return ret;
+	}
+
+	// protected
+	protected int	m_reboot;
+	protected int	m_hours;
+	protected int	m_Tmin;
+	protected int	m_Tmax;
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Data.SqlClient;
+
+class Update
+{
+	public UInt32 CRC32;
+	public UInt32 Version;
+	public String Name;
+	public String File;
+
+/// <summary>
+/// Field order is CRC32, Version, Name, File; a reader must take them in the same order.
+/// </summary>
+public Byte[] serialize()
+{
+CSerializer data = null;
+data = new CSerializer();
+data.put(CRC32);
+data.put(Version);
+data.put(Name);
+data.put(File);
+Byte[] temp;
+temp = (Byte[])data;
+return temp;
+
+}
+}
