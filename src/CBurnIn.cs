@@ -59,13 +59,13 @@ public class CBurnIn
         /// </summary>
         public bool add(byte[] data)
         {
-            int size = m_size + CFrame.copy(data, m_data, m_size);
+            int size = m_size + CContainer.Copy(data, m_data, m_size);
 
             // Only the samples completed by this chunk are scanned. An odd trailing byte stays in
             // m_size and is scanned on the next call once its pair arrives.
             for (int i = this.Count; i < size / 2; i+= 1)
             {
-                if (m.gets2(m_data, i) == 0xFFFF)
+                if (Program.ReadUInt16(m_data, i) == 0xFFFF)
                 {
                     m_size = i * 2;
                     return false;

@@ -384,7 +384,7 @@ public class CDBLornerex: CDevice.IDatabase
 			config = dev.Channel.Dynamic;
 		}
 		// show the generic cubit bands
-		if( (Module1.STATIC_ONLY)
+		if( (Program.STATIC_ONLY)
 		&& (dev.Config.Mode == CDevChannel.MODE.DYNAMIC)
 		)
 		{
@@ -403,7 +403,7 @@ public class CDBLornerex: CDevice.IDatabase
 		int mask = m_db.odu_boot_output_mask;
 		// Output layout only needs analysis with more than one output bit set; with one output all
 		// bands share it.
-		if( Module1.bfe( (uint)mask) > 1)
+		if( Program.CountBits( (uint)mask) > 1)
 		{
 			int i;
 			int group;
@@ -474,7 +474,7 @@ public class CDBLornerex: CDevice.IDatabase
 			// output
 			dev.Config.EnableLegacy = false;
 			// Legacy is only kept in static mode when there are several outputs.
-			dev.Config.Legacy = (legacy && Module1.bfe( (uint)mask) > 1);
+			dev.Config.Legacy = (legacy && Program.CountBits( (uint)mask) > 1);
 			dev.Config.EnableRemap = false;
 			dev.Config.Chained = false;
 			dev.Config.EnableDlnb = true;
@@ -543,13 +543,13 @@ public class CDBLornerex: CDevice.IDatabase
 		writer.WriteLine( "sat_single_band={0,-3}         ; if no=>standard quattro or wide band LNB, if yes, 4 independant satellites", m_db.odu_boot_sat_single_band ? "yes" : "no");
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_MASK]");
-		writer.WriteLine( "default={0,-16            }    ; give a range or explicit values for alignment, fixed channel stacking mode", Module1.bfh( (uint)m_db.odu_css_default));
-		writer.WriteLine( "50494={0,-16            }      ; give a range of user bands to be accessible for the 494 standard", Module1.bfh( (uint)m_db.odu_css_50494));
-		writer.WriteLine( "50607={0,-16            }      ; provide a range of user bands to be accessible for the 607 standard", Module1.bfh( (uint)m_db.odu_css_50607));
+		writer.WriteLine( "default={0,-16            }    ; give a range or explicit values for alignment, fixed channel stacking mode", Program.MaskToRanges( (uint)m_db.odu_css_default));
+		writer.WriteLine( "50494={0,-16            }      ; give a range of user bands to be accessible for the 494 standard", Program.MaskToRanges( (uint)m_db.odu_css_50494));
+		writer.WriteLine( "50607={0,-16            }      ; provide a range of user bands to be accessible for the 607 standard", Program.MaskToRanges( (uint)m_db.odu_css_50607));
 		// if dynamic mask selection is applicable on this device
 		if( m_db.odu_css_mask != 0)
 		{
-			writer.WriteLine( "css_map_607={0,-16            }; provide a mapping for the channels", Module1.bfh( (uint)m_db.odu_css_mask));
+			writer.WriteLine( "css_map_607={0,-16            }; provide a mapping for the channels", Program.MaskToRanges( (uint)m_db.odu_css_mask));
 		}
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_BAND]");
@@ -567,7 +567,7 @@ public class CDBLornerex: CDevice.IDatabase
 		{
 			if( m_db.get_odu_ubx (i) != 0)
 			{
-				writer.Write("UB{0,-2}={1,-16}       ; freq(MHz)", i+1, Module1.bfi( m_db, i));
+				writer.Write("UB{0,-2}={1,-16}       ; freq(MHz)", i+1, Program.UBConfigText( m_db, i));
 				if( device.Os == OS.ENTROPIC)
 				{
 					writer.Write( ", group(2, 4 or 6)");
@@ -596,7 +596,7 @@ public class CDBLornerex: CDevice.IDatabase
 			// Same 21-bit test as configure uses for align availability.
 			if( (m_db.get_odu_align (i) & 0x001FFFFF) != 0)
 			{
-				writer.WriteLine( "UB{0,-2}={1,-16}       ; frequency(MHz) , AGC(0-automatic, >0 : fixed gain), bandwidth(MHz)", i+1, Module1.bfj( m_db, i));
+				writer.WriteLine( "UB{0,-2}={1,-16}       ; frequency(MHz) , AGC(0-automatic, >0 : fixed gain), bandwidth(MHz)", i+1, Program.AlignText( m_db, i));
 			}
 		}
 		writer.WriteLine( "");
@@ -609,7 +609,7 @@ public class CDBLornerex: CDevice.IDatabase
 			|| (m_db.get_odu_freqx (i) != 0)
 			)
 			{
-				writer.WriteLine("FREQ{0,-2}={1,-16}     ; satellite option, frequency, polarity : from option, polarity and bands are derived the IF", i+1, Module1.bfk( m_db, i));
+				writer.WriteLine("FREQ{0,-2}={1,-16}     ; satellite option, frequency, polarity : from option, polarity and bands are derived the IF", i+1, Program.FreqText( m_db, i));
 			}
 		}
 		writer.WriteLine( "");
@@ -681,7 +681,7 @@ public class CDBLornerex: CDevice.IDatabase
 		string tmp;
 		CParser parser = null;
 		// get a temporary name
-		tmp = Module1.bfd();
+		tmp = Program.CreateTempFile();
 		if( tmp == null)
 		{
 			// error
@@ -692,7 +692,7 @@ public class CDBLornerex: CDevice.IDatabase
 			ToTxtFile( device, tmp);
 			parser = new CParser( tmp);
 			// delete tmp .dat
-			Module1.DeleteTempFile( tmp);
+			Program.DeleteTempFile( tmp);
 			// The parser's indexer by extension gives the generated file name, relative to
 			// parser.Folder.
 			tmp = parser [CFileDialog.EXT.LNB];
@@ -864,11 +864,11 @@ public class CDBLornerex: CDevice.IDatabase
 		{
 			 if( ((int)dev.Config.Input & CDevConfig.MASK_WIDEBAND) != 0)
 			 {
-				 Module1.bff( m_db, dev.Config.Input, dev.Wideband);
+				 Program.ApplyInput( m_db, dev.Config.Input, dev.Wideband);
 			 }
 			 else
 			 {
-				 Module1.bff( m_db, dev.Config.Input, dev.Quattro);
+				 Program.ApplyInput( m_db, dev.Config.Input, dev.Quattro);
 			 }
 		}
 		// clear CSS and BR band list

@@ -837,7 +837,7 @@ public class CDbLornerexInternal
         get
         {
             UInt32 crc;
-            crc = Module1.crc32(CSerialize.serialize(m_db));
+            crc = CCrc32.compute(CSerialize.serialize(m_db));
             return crc;
         }
     }

@@ -178,7 +178,7 @@ public class CDbManager
   //-----
   private void setMode(MODE mode)
   {
-    dt           repo = null;
+    DbRefEntryVector           repo = null;
 
     // Switching to the current mode does nothing; cancel sets m_mode to UNKNOWN first so the
     // read-only setup runs again.
@@ -196,7 +196,7 @@ public class CDbManager
       if (m_mode == MODE.ADD)
       { 
         m_entry.Description = m_data.name.Text;
-        repo = new dt(m_entries);
+        repo = new DbRefEntryVector(m_entries);
         int index = repo.PushBack(m_entry);
         m_entries = (DB_Ref_Entry[])repo;
 
@@ -275,7 +275,7 @@ public class CDbManager
     CFileDialog.EXT[] extRaw;
     DB_Ref_Entry[]    entries;
     string           fileName;
-    dt               repo = null;
+    DbRefEntryVector               repo = null;
     CFileDialog       dialog, dialogImport;
     CFileDialog       dialogExport = null;
 
@@ -307,7 +307,7 @@ public class CDbManager
     {
       if (CPopUp.yesNo("You are about to remove the entry: \"" + m_entry.Description + "\"\nDo you want to continue ?"))
       {
-        repo = new dt(m_entries);
+        repo = new DbRefEntryVector(m_entries);
         index = repo.RemoveElement(m_entry);
         if (index >= 0)
         {
@@ -398,10 +398,10 @@ public class CDbManager
 
   private void onRowInserted(object sender, EventArgs e)
   {
-    du  repo = null;
+    DbRefTransponderVector  repo = null;
     DataGridViewRow row       = null;
 
-    repo =  new du(m_entry.Transponders);
+    repo =  new DbRefTransponderVector(m_entry.Transponders);
     row  = m_data.grid.CurrentRow;
     if (row != null)
     {
@@ -421,14 +421,14 @@ public class CDbManager
     DataGridViewSelectedCellCollection indexes = null;
     DataGridViewRow      row = null;
     int                  i;
-    du                  repo = null;
+    DbRefTransponderVector                  repo = null;
     bool[]               flags = null;
     int                  index;
 
     indexes = null; 
     row     = null;
 
-    repo  = new du(m_entry.Transponders);
+    repo  = new DbRefTransponderVector(m_entry.Transponders);
     indexes = m_data.grid.SelectedCells;
     if (indexes != null && indexes.Count != 0)
     {
@@ -620,7 +620,7 @@ public class CDbManager
 
   private void onNodeLeave(CXml.XmlNode node, int row, int column)
   {
-    du repo = null;
+    DbRefTransponderVector repo = null;
     // Leaving a node restores the kind of its parent, so text after a closed cell is no longer
     // treated as cell content.
     m_node = (node.Parent != null ? node.Parent.Node : CXml.NODE.NONE);
@@ -629,7 +629,7 @@ public class CDbManager
       // A row is kept only if both frequency and symbol rate were parsed; otherwise it is dropped.
       if (m_tp.Frequency != 0 && m_tp.SymbolRate != 0)
       { 
-        repo = new du(m_entry.Transponders);
+        repo = new DbRefTransponderVector(m_entry.Transponders);
         repo.PushBack(m_tp);
         m_entry.Transponders = (DB_Ref_Transponder[])repo;
       }

@@ -41,7 +41,7 @@ public class CDeviceReader
             if (rd.onAnswer(pic.send_frame(rd)) != 0)
                 break;
             // A copy of zero bytes ends the loop, so an empty answer cannot spin forever.
-            if (CFrame.copy(rd.Data, data, count) == 0)
+            if (CContainer.Copy(rd.Data, data, count) == 0)
                 break;
             count += rd.Data.Length;
             @params.OnProgress(count, size);

@@ -33,7 +33,7 @@ public class CDlnbFrame : CFilter
     protected CDlnbFrame(String name, byte cmd, int sendMax)
     : base("[Dlnb] " + name, sendMax, 0)
     {
-        m_flag = FILTER_FLAG.DLNB_FILTER;
+        m_flag = (uint)CFilter.FLAG.DLNB;
         m_frame.toggle = false;
         m_frame.send[0] = cmd;
         m_frame.sleep = 3;

@@ -3,15 +3,6 @@
 //-----------------------
 using System.Windows.Forms;
 
-//-----------------------
-// _CS
-//-----------------------
-using _CS.Diagnostics;
-
-//-----------------------
-// UMD Constant
-//-----------------------
-using UMD.Library.Constant;
 
 public class CFileDialog
 {

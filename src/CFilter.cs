@@ -43,13 +43,13 @@ public class CFilter
 		/* entropic is supported starting at 0.0.0.7 */
 		if (firmware == null || firmware.Length != 4) {
 			if (os == OS.ENTROPIC) {
-				tmp = BitRotation.toUint(0x00, 0x00, 0x00, 0x07); 
+				tmp = Program.ToUInt32(0x00, 0x00, 0x00, 0x07); 
 			/* broadcom is supported starting at 0.10 */
 			} else if (os == OS.BROADCOM) {
-				tmp = BitRotation.toUint(0x00, 0x0A, 0x00, 0x00);
+				tmp = Program.ToUInt32(0x00, 0x0A, 0x00, 0x00);
 			}
 		} else {
-			tmp = BitRotation.toUint(firmware);
+			tmp = Program.ToUInt32(firmware);
 		}
 
 		/* return true or false value */

@@ -8,9 +8,9 @@ public class CFrameFriendlyName : CCrcFrame
 	public CFrameFriendlyName()
 		: base("Get Friendly Name", 191, 15)
 	{
-		Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x0b);
-		Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x10, 0x00, 0x00);
-		Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+		Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x0b);
+		Support[OS.BROADCOM] = Program.ToUInt32(0x00, 0x10, 0x00, 0x00);
+		Support[OS.MXLLORNEREX] = Program.ToUInt32(0x00, 0x00, 0x00, 0x01);
 
 		m_flag = 0x10000;
 	}

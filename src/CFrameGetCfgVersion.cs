@@ -15,10 +15,10 @@ public class CFrameGetCfgVersion : CCrcFrame
 	public CFrameGetCfgVersion()
 		: base("Get Config Version", 0xA0, 7)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 12);
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 8);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 12, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 12);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 8);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 12, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 
 	[Browsable(false)]
@@ -34,7 +34,7 @@ public class CFrameGetCfgVersion : CCrcFrame
 			{
 				// The four reply bytes after the header become one packed version. It is 0 until a
 				// good reply arrives.
-				return CVersion.GEN(m_version[0], m_version[1], m_version[2], m_version[3]);
+				return Program.ToUInt32(m_version[0], m_version[1], m_version[2], m_version[3]);
 			}
 		}
 	}

@@ -12,8 +12,8 @@ public class CFrameGetChannelPower : CCrcFrame
     public CFrameGetChannelPower()
 		: base("Get Channel Power", 0x93, 1, 5)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 25);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 16, 0, 0);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 25);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 16, 0, 0);
 		// The UB number is clamped to 1 through 32 and sent as one byte.
 		UB = 1;
 	}

@@ -13,10 +13,10 @@ public class CFrameGetCustFactory2 : CCrcFrame
     public CFrameGetCustFactory2()
 		: base("Get Customer Factory Version-2", 150, 19)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 25);
-        Support[CVersion.TR1010_ID] = CVersion.GEN(0, 0, 0, 11);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 16, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 25);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 11);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 16, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 
 	[DisplayName("Data")]

@@ -12,9 +12,9 @@ public class CFrameGetGPADC : CCrcFrame
     public CFrameGetGPADC()
 		: base("Get GPADC Value", 148, 5)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 25);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 16, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 25);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 16, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 
 	[Category("Response")]

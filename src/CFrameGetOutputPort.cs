@@ -12,9 +12,9 @@ public class CFrameGetOutputPort : CCrcFrame
 	public CFrameGetOutputPort()
 		: base("Get Output Port Number", unchecked((byte)0xA2), 0, 2)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 8);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 13, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 8);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 13, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
         m_flag = 0x00010000;
 	}
 

@@ -22,10 +22,10 @@ public class CFrameGetSwVersion : CCrcFrame
 	//
 	public CFrameGetSwVersion(): base("Get Software Version", 176, 7)
 	{
-		Support[(OS)UNIT.SX2] = CCompiler.bgc(0x02, 0x01, 0x01, 0x0c);
-		Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x08);
-		Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x0c, 0x00, 0x00);
-		Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+		Support[OS.SELLADOR] = Program.ToUInt32(0x02, 0x01, 0x01, 0x0c);
+		Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x08);
+		Support[OS.BROADCOM] = Program.ToUInt32(0x00, 0x0c, 0x00, 0x00);
+		Support[OS.MXLLORNEREX] = Program.ToUInt32(0x00, 0x00, 0x00, 0x01);
 	}
 
 	//
@@ -41,7 +41,7 @@ public class CFrameGetSwVersion : CCrcFrame
 				v = 0;
 			}
 			else {
-				v = CCompiler.bgc(m_version[0], m_version[1], m_version[2], m_version[3]);
+				v = Program.ToUInt32(m_version[0], m_version[1], m_version[2], m_version[3]);
 			}
 			return v;
 		}

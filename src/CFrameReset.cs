@@ -21,10 +21,10 @@ public class CFrameReset : CCrcFrame
     {
         byte[] data = null;
 
-        Support[(OS)UNIT.SX2] = CCompiler.bgc(0x02, 0x01, 0x01, 0x0c);
-        Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x08);
-        Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x0c, 0x00, 0x00);
-        Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+        Support[OS.SELLADOR] = Program.ToUInt32(0x02, 0x01, 0x01, 0x0c);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x08);
+        Support[OS.BROADCOM] = Program.ToUInt32(0x00, 0x0c, 0x00, 0x00);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0x00, 0x00, 0x00, 0x01);
 
         // The longer sleep gives the unit time to restart before the next frame.
         m_frame.sleep = 5;

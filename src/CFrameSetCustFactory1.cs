@@ -10,9 +10,9 @@ public class CFrameSetCustFactory1 : CCrcFrame
     public CFrameSetCustFactory1()
 		: base("Set Customer Factory Version-1", 151, 13, 1)
 	{
-        Support[CVersion.TR1010_ID] = CVersion.GEN(0, 0, 0, 11);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 16, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 11);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 16, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
         m_flag = 0x00010000;
 	}
 

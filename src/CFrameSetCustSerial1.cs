@@ -9,10 +9,10 @@ public class CFrameSetCustSerial1 : CCrcFrame
 	public CFrameSetCustSerial1()
 		: base("Set Customer Serial Version-1", 179, 8, 1)
 	{
-		Support[(OS)UNIT.SX2] = CCompiler.bgc(0x02, 0x01, 0x01, 0x0c);
-		Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x0b);
-		Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x0e, 0x00, 0x00);
-		Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+		Support[OS.SELLADOR] = Program.ToUInt32(0x02, 0x01, 0x01, 0x0c);
+		Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x0b);
+		Support[OS.BROADCOM] = Program.ToUInt32(0x00, 0x0e, 0x00, 0x00);
+		Support[OS.MXLLORNEREX] = Program.ToUInt32(0x00, 0x00, 0x00, 0x01);
 	}
 
 	//

@@ -6,8 +6,8 @@ public class CFrameSetGPADCHigh : CCrcFrame
     public CFrameSetGPADCHigh()
         : base("Set GPADC High threshold", 188, 1)
     {
-        Support[(OS)UNIT.UCI] = CCompiler.bgc(0x00, 0x10, 0x00, 0x00);
-        Support[(OS)UNIT.CKY] = CCompiler.bgc(0x00, 0x00, 0x00, 0x01);
+        Support[OS.BROADCOM] = Program.ToUInt32(0x00, 0x10, 0x00, 0x00);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0x00, 0x00, 0x00, 0x01);
     }
 
     //

@@ -6,12 +6,12 @@ public class CLoader : IDisposable
 
   public CLoader()
   {
-    m_file = Module1.bix();
+    m_file = Program.CreateTempFile();
   }
 
   private void DeleteTemp()
   {
-    Module1.DeleteTempFile(m_file);
+    Program.DeleteTempFile(m_file);
   }
 
   /// <summary>

@@ -14,8 +14,8 @@ public class CLongTermLog
             m_hours = header[0] << 10 | header[1] << 2 | header[2] >> 6;
             // This temperature field spans the end of byte 2 and bit 7 of byte 3. Byte 3 as a
             // whole is also passed as the maximum.
-            m_Tmin = m.getTemperature(header[2] << 1 | header[3] >> 7);
-            m_Tmax = m.getTemperature(header[3]);
+            m_Tmin = Program.DecodeLevel(header[2] << 1 | header[3] >> 7);
+            m_Tmax = Program.DecodeLevel(header[3]);
         }
     }
 
@@ -40,11 +40,11 @@ public class CLongTermLog
 
         public bool add(byte[] data)
         {
-            int size = m_size + CFrame.copy(data, m_data, m_size);
+            int size = m_size + CContainer.Copy(data, m_data, m_size);
 
             for (int i = this.Count; i < size / 2; i+=1)
             {
-                if (m.gets2(m_data, i) == 0xFFFF)
+                if (Program.ReadUInt16(m_data, i) == 0xFFFF)
                 {
                     m_size = i * 2;
                     return false;
@@ -63,7 +63,7 @@ public class CLongTermLog
         public sbyte get_Temperature(int index)
         {
             // The temperature code is the top 7 bits of the sample's first byte.
-            return (sbyte)m.getTemperature(m_data[index * 2] >> 1);
+            return (sbyte)Program.DecodeLevel(m_data[index * 2] >> 1);
         }
 
         public byte get_Channelizers(int index)

@@ -33,9 +33,9 @@ public class CLornerexResetDB : CCrcFrame
 	public CLornerexResetDB()
 		: base("Reset Default DB", (0xA3), 2, 1)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 10);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 15, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 10);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 15, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
         m_flag = 0x00010000;
 	}
 

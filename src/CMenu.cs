@@ -498,53 +498,53 @@ public class CMenu
 		menu_toolStripMenuItem_debug_update_folder.Click += onDebugClick;
 		menu_toolStripMenuItem_help_help.Click += onHelpClick;
 		menu_toolStripMenuItem_help_about.Click += onHelpClick;
-		Module1.ToolTipText(menu_toolStripMenuItem_task_create, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_CREATE));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_edit_file, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_FILE));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_edit_device, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_DEVICE));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_edit_eeprom, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_PROGRAMMER));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_test_comm, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_COMMUNICATION));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_test_ub, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_UB));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_test_status, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_STATUS));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_restore, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_RESTORE));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_update, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_UPDATE));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_dlnb, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_DLNB));
-		Module1.ToolTipText(menu_toolStripMenuItem_task_reset_PRIRIRO, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_RESTORE_PROGRAMMER));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_console, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_CONSOLE));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_programmer, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_PROGRAMMER));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_dsq, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SEND_DSQ));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_test, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_frames, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_FRAME));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_selftest, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SELF_TEST));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_dump_cfg, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_DUMP_CFG));
-		Module1.ToolTipText(menu_toolStripMenuItem_debug_update_folder, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_UPDATE_FOLDER));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_unicable, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_unicable_independent, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_INDEPENDENT));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_unicable_shared, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_SHARED));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_unicable_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_LEGACY));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_static, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_static_independent, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_INDEPENDENT));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_static_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_LEGACY));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_mode_static_shared, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_SHARED));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_quattro_ABCD, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_ABCD));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_quattro_A, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_A));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_quattro_B, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_B));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_quattro_C, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_C));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_quattro_D, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_D));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_wideband_AB, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_WIDEBAND_AB));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_input_wideband_CD, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_WIDEBAND_CD));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_LEGACY));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_remap, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_REMAP));
-		Module1.ToolTipText(menu_toolStripMenuItem_setup_dlnb, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_DLNB));
-		Module1.ToolTipText(menu_toolStripMenuItem_help_help, m_resource.get(CResource.STRING.TOOLTIP_MENU_HELP_F1));
-		Module1.ToolTipText(menu_toolStripMenuItem_help_about, m_resource.get(CResource.STRING.TOOLTIP_MENU_HELP_ABOUT));
-		// The userband test is hidden when Module1.STATIC_ONLY is set. The DLNB task is always
+		Program.SetToolTip(menu_toolStripMenuItem_task_create, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_CREATE));
+		Program.SetToolTip(menu_toolStripMenuItem_task_edit_file, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_FILE));
+		Program.SetToolTip(menu_toolStripMenuItem_task_edit_device, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_DEVICE));
+		Program.SetToolTip(menu_toolStripMenuItem_task_edit_eeprom, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_EDIT_PROGRAMMER));
+		Program.SetToolTip(menu_toolStripMenuItem_task_test_comm, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_COMMUNICATION));
+		Program.SetToolTip(menu_toolStripMenuItem_task_test_ub, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_UB));
+		Program.SetToolTip(menu_toolStripMenuItem_task_test_status, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_TEST_STATUS));
+		Program.SetToolTip(menu_toolStripMenuItem_task_restore, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_RESTORE));
+		Program.SetToolTip(menu_toolStripMenuItem_task_update, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_UPDATE));
+		Program.SetToolTip(menu_toolStripMenuItem_task_dlnb, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_DLNB));
+		Program.SetToolTip(menu_toolStripMenuItem_task_reset_PRIRIRO, m_resource.get(CResource.STRING.TOOLTIP_MENU_TASK_RESTORE_PROGRAMMER));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_console, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_CONSOLE));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_programmer, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_PROGRAMMER));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_dsq, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SEND_DSQ));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_test, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_frames, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_FRAME));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_selftest, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SELF_TEST));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_dump_cfg, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_DUMP_CFG));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_update_folder, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_UPDATE_FOLDER));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_unicable, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_unicable_independent, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_INDEPENDENT));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_unicable_shared, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_SHARED));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_unicable_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_UNICABLE_LEGACY));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_static, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_static_independent, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_INDEPENDENT));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_static_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_LEGACY));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_mode_static_shared, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_MODE_STATIC_SHARED));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_quattro_ABCD, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_ABCD));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_quattro_A, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_A));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_quattro_B, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_B));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_quattro_C, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_C));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_quattro_D, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_QUATTRO_D));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_wideband_AB, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_WIDEBAND_AB));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_input_wideband_CD, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_INPUT_WIDEBAND_CD));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_LEGACY));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_remap, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_REMAP));
+		Program.SetToolTip(menu_toolStripMenuItem_setup_dlnb, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_DLNB));
+		Program.SetToolTip(menu_toolStripMenuItem_help_help, m_resource.get(CResource.STRING.TOOLTIP_MENU_HELP_F1));
+		Program.SetToolTip(menu_toolStripMenuItem_help_about, m_resource.get(CResource.STRING.TOOLTIP_MENU_HELP_ABOUT));
+		// The userband test is hidden when Program.STATIC_ONLY is set. The DLNB task is always
 		// hidden here, although onProgrammerDetection still toggles its enabled state.
-		menu_toolStripMenuItem_task_test_ub.Visible = !Module1.STATIC_ONLY;
+		menu_toolStripMenuItem_task_test_ub.Visible = !Program.STATIC_ONLY;
 		menu_toolStripMenuItem_task_dlnb.Visible = false;
-		// The whole Debug menu, and the run-script item separately, follow Module1.FULL_VERSION.
-		menu_toolStripMenuItem_debug.Visible = Module1.FULL_VERSION;
-		menu_toolStripMenuItem_debug_test.Visible = Module1.FULL_VERSION;
+		// The whole Debug menu, and the run-script item separately, follow Program.FULL_VERSION.
+		menu_toolStripMenuItem_debug.Visible = Program.FULL_VERSION;
+		menu_toolStripMenuItem_debug_test.Visible = Program.FULL_VERSION;
 		menu_toolStripMenuItem_help_help.Image = m_resource.get(CResource.ICON.HELP);
 		// Layout is suspended while the four top-level menus are added, then run once, so the
 		// strip is not laid out again for each item.
@@ -558,7 +558,7 @@ public class CMenu
 	/// <summary>
 	/// Refreshes the Setup menu for the given device; null hides the whole menu and changes nothing
 	/// else. Visibility follows what the device supports, Checked follows its current Config, and
-	/// both unicable and static mode items are hidden when Module1.STATIC_ONLY is set.
+	/// both unicable and static mode items are hidden when Program.STATIC_ONLY is set.
 	/// </summary>
 	public void onDeviceChanged(CDevice device)
 	{
@@ -566,36 +566,36 @@ public class CMenu
 		if (device != null)
 		{
 			CDevConfig config = device.Config;
-			menu_toolStripMenuItem_setup_mode_unicable.Visible = !Module1.STATIC_ONLY && device.SupportModeDyn;
+			menu_toolStripMenuItem_setup_mode_unicable.Visible = !Program.STATIC_ONLY && device.SupportModeDyn;
 			// The mode parent is checked whenever the mode matches, whatever the output. Each
 			// child also needs its own output, so a dynamic shared configuration checks both
 			// Unicable and Unicable shared.
 			menu_toolStripMenuItem_setup_mode_unicable.Checked = config.Mode == CDevChannel.MODE.DYNAMIC;
-			menu_toolStripMenuItem_setup_mode_unicable_independent.Visible = !Module1.STATIC_ONLY && device.SupportModeDynInde;
+			menu_toolStripMenuItem_setup_mode_unicable_independent.Visible = !Program.STATIC_ONLY && device.SupportModeDynInde;
 			menu_toolStripMenuItem_setup_mode_unicable_independent.Checked = config.Mode == CDevChannel.MODE.DYNAMIC && config.Output == CDevConfig.OUTPUT.INDEPENDENT;
-			menu_toolStripMenuItem_setup_mode_unicable_shared.Visible = !Module1.STATIC_ONLY && device.SupportModeDynShared;
+			menu_toolStripMenuItem_setup_mode_unicable_shared.Visible = !Program.STATIC_ONLY && device.SupportModeDynShared;
 			menu_toolStripMenuItem_setup_mode_unicable_shared.Checked = config.Mode == CDevChannel.MODE.DYNAMIC && config.Output == CDevConfig.OUTPUT.SHARED;
-			menu_toolStripMenuItem_setup_mode_unicable_legacy.Visible = !Module1.STATIC_ONLY && device.SupportModeDynLegacy;
+			menu_toolStripMenuItem_setup_mode_unicable_legacy.Visible = !Program.STATIC_ONLY && device.SupportModeDynLegacy;
 			menu_toolStripMenuItem_setup_mode_unicable_legacy.Checked = config.Mode == CDevChannel.MODE.DYNAMIC && config.Output == CDevConfig.OUTPUT.LEGACY;
-			menu_toolStripMenuItem_setup_mode_static.Visible = !Module1.STATIC_ONLY && device.SupportModeFix;
+			menu_toolStripMenuItem_setup_mode_static.Visible = !Program.STATIC_ONLY && device.SupportModeFix;
 			menu_toolStripMenuItem_setup_mode_static.Checked = config.Mode == CDevChannel.MODE.FIXED;
-			menu_toolStripMenuItem_setup_mode_static_independent.Visible = !Module1.STATIC_ONLY && device.SupportModeFixInde;
+			menu_toolStripMenuItem_setup_mode_static_independent.Visible = !Program.STATIC_ONLY && device.SupportModeFixInde;
 			menu_toolStripMenuItem_setup_mode_static_independent.Checked = config.Mode == CDevChannel.MODE.FIXED && config.Output == CDevConfig.OUTPUT.INDEPENDENT;
-			menu_toolStripMenuItem_setup_mode_static_shared.Visible = !Module1.STATIC_ONLY && device.SupportModeFixShared;
+			menu_toolStripMenuItem_setup_mode_static_shared.Visible = !Program.STATIC_ONLY && device.SupportModeFixShared;
 			menu_toolStripMenuItem_setup_mode_static_shared.Checked = config.Mode == CDevChannel.MODE.FIXED && config.Output == CDevConfig.OUTPUT.SHARED;
-			menu_toolStripMenuItem_setup_mode_static_legacy.Visible = !Module1.STATIC_ONLY && device.SupportModeFixLegacy;
+			menu_toolStripMenuItem_setup_mode_static_legacy.Visible = !Program.STATIC_ONLY && device.SupportModeFixLegacy;
 			menu_toolStripMenuItem_setup_mode_static_legacy.Checked = config.Mode == CDevChannel.MODE.FIXED && config.Output == CDevConfig.OUTPUT.LEGACY;
 			// The same item is labelled Legacy for SellaDor and Broadcom systems and Dish
 			// alignment for any other OS. In every case it still raises SETUP.LEGACY.
 			if (device.Os == OS.SELLADOR || device.Os == OS.BROADCOM)
 			{
 				menu_toolStripMenuItem_setup_legacy.Text = m_resource.get(CResource.STRING.MENU_SETUP_LEGACY);
-				Module1.ToolTipText(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_LEGACY));
+				Program.SetToolTip(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_LEGACY));
 			}
 			else
 			{
 				menu_toolStripMenuItem_setup_legacy.Text = m_resource.get(CResource.STRING.MENU_SETUP_DISH_ALIGNMENT);
-				Module1.ToolTipText(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_DISH_ALIGNMENT));
+				Program.SetToolTip(menu_toolStripMenuItem_setup_legacy, m_resource.get(CResource.STRING.TOOLTIP_MENU_SETUP_DISH_ALIGNMENT));
 			}
 			// The item can be visible but disabled. Config decides whether legacy, remap and DLNB
 			// may be changed right now, separately from whether the device supports them.
@@ -612,7 +612,7 @@ public class CMenu
 			menu_toolStripMenuItem_setup_gain.Enabled = device.DacAttenuation != null || device.PowerThreshold != null;
 			// The separator above the input items is shown only when at least one input submenu
 			// can appear and static-only mode is off.
-			menu_toolStripSeparator_setup_input.Visible = !Module1.STATIC_ONLY && (device.SupportChain || device.SupportWideBand);
+			menu_toolStripSeparator_setup_input.Visible = !Program.STATIC_ONLY && (device.SupportChain || device.SupportWideBand);
 			menu_toolStripMenuItem_setup_input_quattro.Visible = device.SupportChain;
 			// The parent is checked when any Quattro bit of Input is set, using a mask test, while
 			// each child needs an exact match. For example, Input QUATTRO_B checks both the
@@ -626,7 +626,7 @@ public class CMenu
 			string text;
 			// This hard-coded label replaces the resource text set in the constructor. UB devices
 			// get the Quattro LNB wording, and every other type gets Satellite Position.
-			if (!(device.Type == DEVICE_TYPE.UB))
+			if (!(device.Type == CDevice.TYPE.LNB))
 			{
 				text = "Satellite Position";
 			}

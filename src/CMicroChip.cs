@@ -3,15 +3,15 @@ using System.Windows.Forms;
 
 public partial class CMicroChip: IDisposable
 {
-  private unsafe HINSTANCE__* m_dll;
-  private unsafe mpUsbApiDll* m_api;
+  private IntPtr m_dll;
+  private IntPtr m_api;
 
  private unsafe void release()
   {
   // The API object is deleted before the library is freed, and each step is skipped when its
   // pointer is null.
-  if(m_api!=null) Module1.delete(m_api);
-  if(m_dll!=null) Module1.FreeLibrary(m_dll);
+  if(m_api!=IntPtr.Zero) delete(m_api);
+  if(m_dll!=IntPtr.Zero) FreeLibrary(m_dll);
 }
  private unsafe void* open(uint direction)
   {

@@ -184,6 +184,13 @@ public abstract class CNode
 	}
 
 
+	/// <summary>Prints every script variable as "name = value".</summary>
+	protected void dump()
+	{
+		foreach (System.Collections.Generic.KeyValuePair<string, int> item in Dict)
+			output("  " + item.Key + " = " + item.Value);
+	}
+
 	private CNode m_next;
 	protected Param[] m_params;
 	protected Global m_global;

@@ -17,7 +17,7 @@ public class CNvramBurnInRun : CCrcFrame
     public CNvramBurnInRun()
         : base("Burn In Run", 182, 4, 1)
     {
-        Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x10);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x10);
 
         m_flag = 0x10000;
         // Byte 2 is fixed at 0x5a; the setters below change only bytes 3 to 5.

@@ -9,7 +9,7 @@ public class CNvramBurnInStatus : CCrcFrame
 	public CNvramBurnInStatus()
 		: base("Burn In Status", 183, 8)
 	{
-		Support[(OS)UNIT.STB] = CCompiler.bgc(0x00, 0x00, 0x00, 0x10);
+		Support[OS.ENTROPIC] = Program.ToUInt32(0x00, 0x00, 0x00, 0x10);
 
 		m_flag = 0x10000;
 	}

@@ -23,7 +23,7 @@ internal class CNvramCodeRelocate : CCrcFrame
 	public CNvramCodeRelocate(UInt32 crc)
 		: base("Code Relocate", 167, 4, 0)
 	{
-		Support[(OS)UNIT.UCI] = CCompiler.bgc(0, 0, 0, 0x14);
+		Support[OS.BROADCOM] = Program.ToUInt32(0, 0, 0, 0x14);
 
 		m_flag = 0x10000;
 		m_frame.sleep = 15;

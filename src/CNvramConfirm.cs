@@ -27,9 +27,9 @@ class CNvramConfirm : CNvramFilter
     public CNvramConfirm(int length)
 		: base("Confirm", 127, 32, 5, 2)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 9);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 10, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 9);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 
 		m_flag       |= 0x08;
 		// This frame is marked terminating and pauses for a short sleep after sending.

@@ -16,9 +16,9 @@ class CNvramRead : CNvramFilter
 	public CNvramRead()
 		: base("Read", 127, 17, 3, 32)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 7);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 10, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 7);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 
 		m_flag |= 0x02;
 		// The default count comes from the receive size of 32. The setter clamps it to 31.
@@ -81,7 +81,7 @@ class CNvramRead : CNvramFilter
 			}
 			else
 			{
-				m_data = CArray.Sub(answer, 1);
+				m_data = CContainer.Sub(answer, 1);
 			}
 		}
 		return 0;

@@ -261,7 +261,7 @@ public partial class CPic: IDisposable
     // The loop goes off before dropping to 0 V, which holds for 500 ms before 13 V and loop on.
     send_cmd(CFG.CFG_SET_LNB_LOOP_OFF);
     send_cmd(CFG.CFG_SET_0V);
-    Module1.Sleep(500);
+    System.Threading.Thread.Sleep(500);
     send_cmd(CFG.CFG_SET_13V);
     send_cmd(CFG.CFG_SET_LNB_LOOP_ON);
   }
@@ -309,14 +309,14 @@ public partial class CPic: IDisposable
       // burst_term undoes this in reverse order with a longer pause.
       send_cmd(CFG.CFG_SET_18V);
       send_cmd(CFG.CFG_SET_LNB_LOOP_OFF);
-      Module1.Sleep(20);
+      System.Threading.Thread.Sleep(20);
   }
 
  public void burst_term()
   {
       send_cmd(CFG.CFG_SET_LNB_LOOP_ON);
       send_cmd(CFG.CFG_SET_13V);
-      Module1.Sleep(40);
+      System.Threading.Thread.Sleep(40);
   }
 
 } // End of CPic: Class

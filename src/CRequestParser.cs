@@ -56,7 +56,7 @@ public class CRequestParser
                             // confirm length.
                             if (count + w.Length > size)
                                 return null;
-                            val = CBuffer.Copy(w.Data, fwarray, count);
+                            val = CContainer.Copy(w.Data, fwarray, count);
                             count = count + val;
                         }
                     // Trims to the bytes actually copied, which can be fewer than the confirm

@@ -12,7 +12,7 @@ internal class CSelladorFilter : CUnicableII
     protected CSelladorFilter(String name, byte cmd, int sendMax, int rcvMax)
         : base("[Sellador] " + name, cmd, sendMax, rcvMax)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 12);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 12);
 		m_flag = 0x00020000;
 		// The base name gets a "[Sellador]" prefix. Toggling is off for every frame in this
 		// family.

@@ -9,7 +9,7 @@ public class CSelnoviaSetNoiseFigure : CCrcFrame
     public CSelnoviaSetNoiseFigure()
 		: base("Set Noise Figure Test Mode", 0x92, 3, 1)
 	{
-        Support[CVersion.WTK21_01] = CVersion.GEN(2, 1, 1, 25);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 25);
 		m_flag = 0x00020000;
 
 		Frequency	= 0;

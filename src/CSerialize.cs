@@ -3,6 +3,13 @@
 /// </summary>
 public class CSerialize
 {
+	/// <summary>Reverses the byte order: 0x12345678 gives 0x78563412.</summary>
+	public static int swap( int value)
+	{
+		uint v = (uint)value;
+		return (int)((v >> 24) | ((v >> 8) & 0xFF00) | ((v << 8) & 0xFF0000) | (v << 24));
+	}
+
 	public static byte[] serialize( uint inputCell)
 	{
 		int index;

@@ -7,11 +7,11 @@ public class CSerializer
 {
 	static byte FIELD_UNSIGNED_INT = 0x00;
 	static byte FIELD_STRING = 0x01;
-	v mData;
+	CContainer mData;
 
 	public CSerializer()
 	{
-		mData = new v(0);
+		mData = new CContainer(0);
 	}
 	public static implicit operator Byte[](CSerializer data)
 	{

@@ -18,7 +18,7 @@ public class CSpectrum
 
         public Samples(CSpectrumAcquisitionRun capture)
         {
-            // Fixed 4096-byte buffer; a capture larger than this overruns it in CFrame.copy.
+            // Fixed 4096-byte buffer; a capture larger than this overruns it in CContainer.Copy.
             m_data = new byte[4096];
             m_size = 0;
             m_min = 0;
@@ -44,7 +44,7 @@ public class CSpectrum
         /// </summary>
         public bool add(byte[] data)
         {
-            int size = m_size + CFrame.copy(data, m_data, m_size);
+            int size = m_size + CContainer.Copy(data, m_data, m_size);
 
             for (int i = Count; i < size; i+=1)
             {

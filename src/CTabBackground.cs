@@ -41,14 +41,14 @@ public class CTabBackground
 	{
 		// Uses the background-specific path check, so this page may accept different files than
 		// device selection.
-		if (CTabHelpers.GetBackgroundPathFromDragEvent(e) != null) {
+		if (Program.GetDroppedFile(e) != null) {
 			e.Effect = System.Windows.Forms.DragDropEffects.Copy;
 		}
 	}
 	
 	private void onDragDrop (Object sender, DragEventArgs e)
 	{
-		var path = CTabHelpers.GetBackgroundPathFromDragEvent(e);
+		var path = Program.GetDroppedFile(e);
 		// A drop with no usable path is ignored and raises nothing.
 		if (path == null) {
 		} else {

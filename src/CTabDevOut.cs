@@ -214,9 +214,9 @@ public class CTabDevOut
 			array2[1].Handler = null;
 		}
 		this.m_data.grid.ContextMenuStrip = new CContextMenu(array2);
-		string toolTipText = Module1.rangeToolTip("Intermediate Frequency", range.OutFreqMin, range.OutFreqMax);
-		string toolTipText2 = Module1.rangeToolTip("Bandwidth", range.BandwidthMin, range.BandwidthMax);
-		string toolTipText3 = Module1.rangeToolTip("Frequency", range.TransponderMin, range.TransponderMax);
+		string toolTipText = Program.RangeText("Intermediate Frequency", range.OutFreqMin, range.OutFreqMax);
+		string toolTipText2 = Program.RangeText("Bandwidth", range.BandwidthMin, range.BandwidthMax);
+		string toolTipText3 = Program.RangeText("Frequency", range.TransponderMin, range.TransponderMax);
 		string toolTipText4 = null;
 		if (range.AgcCorrection != null)
 		{
@@ -324,12 +324,12 @@ public class CTabDevOut
 		{
 			// Names for the two standards are counted separately. A row gets a name for each
 			// standard bit it has set, so the two sequences can diverge.
-			string en = (((byte)this.m_cfg[i]._Standard & 2) != 0) ? Module1.userbandName(num++) : "";
+			string en = (((byte)this.m_cfg[i]._Standard & 2) != 0) ? Program.UBName(num++) : "";
 			this.m_cfg[i].EN50494 = en;
 			// _Index is stored before num2 is incremented, so it equals the position of this row's
 			// name in the sequence. Rows without bit 1 get the next index but do not consume it.
 			this.m_cfg[i]._Index = (byte)num2;
-			string en2 = (((byte)this.m_cfg[i]._Standard & 1) != 0) ? Module1.userbandName(num2++) : "";
+			string en2 = (((byte)this.m_cfg[i]._Standard & 1) != 0) ? Program.UBName(num2++) : "";
 			this.m_cfg[i].EN50607 = en2;
 			this.m_cfg[i].Checked = this.m_blank;
 		}
@@ -348,7 +348,7 @@ public class CTabDevOut
 		// consecutive choices starting at its ordinal. That leaves room for every later row to
 		// still get a distinct, higher band. Example: with 4 bits set, row 0 gets bands 0..29 and
 		// row 1 gets 1..30.
-		int num = Module1.bitCount(mask);
+		int num = Program.CountBits(mask);
 		int num2 = 0;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
@@ -365,14 +365,14 @@ public class CTabDevOut
 					// Rows take the set bits of mask from lowest to highest in row order, so the
 					// saved map is restored in ascending order. Clearing each bit after use hands
 					// the next row the next bit.
-					int num3 = Module1.lowestBit(mask);
+					int num3 = Program.FirstBit(mask);
 					this.m_cfg[i]._Index = (byte)num3;
 					mask &= ~(1u << num3);
 					for (int j = 0; j <= 32 - num; j++)
 					{
 						dataRow = dataTable.NewRow();
 						dataRow["ID"] = num2 + j;
-						dataRow["Name"] = Module1.userbandName(num2 + j);
+						dataRow["Name"] = Program.UBName(num2 + j);
 						dataTable.Rows.Add(dataRow);
 					}
 					num2++;
@@ -503,7 +503,7 @@ public class CTabDevOut
 					// Index, not from the raw cell value.
 					if (k == this.m_data.remap.Index && ((byte)this.m_cfg[j].Standard & 1) != 0)
 					{
-						text += Module1.userbandName((int)this.m_cfg[j].Index);
+						text += Program.UBName((int)this.m_cfg[j].Index);
 					}
 					else if (k == this.m_data.channelizer.Index)
 					{

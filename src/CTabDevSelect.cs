@@ -199,14 +199,14 @@ public class CTabDevSelect
 	{
 		// Copy is offered only when a usable path is found; otherwise the effect stays None and no
 		// drop follows.
-		if (CTabHelpers.GetPathFromDragEvent(e) != null) {
+		if (Program.GetDroppedFile(e) != null) {
 			e.Effect = System.Windows.Forms.DragDropEffects.Copy;
 		}
 	}
 	
 	private void onDragDrop (Object sender, DragEventArgs e)
 	{
-		var path = CTabHelpers.GetPathFromDragEvent(e);
+		var path = Program.GetDroppedFile(e);
 		if (path == null) {
 		} else {
 			raise_LoadFile(path);

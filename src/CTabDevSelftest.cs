@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-public class CTabDevSelftest : CPlot
+public partial class CTabDevSelftest : CPlot
 {
   //
   // Declarations
@@ -153,9 +153,9 @@ public class CTabDevSelftest : CPlot
         {
           // Only origin, graduation and step are written back. The min and max controls keep the
           // data range.
-          CTask.setNumeric(origin, (decimal)scale.min);
-          CTask.setNumeric(graduation, (decimal)scale.graduation);
-          CTask.setNumeric(step, (decimal)scale.step);
+          Program.SetValue(origin, (decimal)scale.min);
+          Program.SetValue(graduation, (decimal)scale.graduation);
+          Program.SetValue(step, (decimal)scale.step);
         }
       };
 
@@ -221,7 +221,7 @@ public class CTabDevSelftest : CPlot
     else if ((step > 0) && (graduation *= 2) > ScaleInfoX.max) return index;
     ScaleInfoX.step = graduation;
     decimal value = graduation;
-    CTask.setNumeric(m_data.display.Xscale.step, value);
+    Program.SetValue(m_data.display.Xscale.step, value);
     return index + step;
   }
 
@@ -247,26 +247,26 @@ public class CTabDevSelftest : CPlot
     decimal v;
 
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Xscale.origin, (decimal)ZERO, (decimal)ZERO, v);
+    Program.InitRange(m_data.display.Xscale.origin, (decimal)ZERO, (decimal)ZERO, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Xscale.graduation, (decimal)ONE, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Xscale.graduation, (decimal)ONE, (decimal)ONE, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Xscale.step, (decimal)ONE, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Xscale.step, (decimal)ONE, (decimal)ONE, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Xscale.min, (decimal)ZERO, (decimal)ZERO, v);
+    Program.InitRange(m_data.display.Xscale.min, (decimal)ZERO, (decimal)ZERO, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Xscale.max, (decimal)ZERO, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Xscale.max, (decimal)ZERO, (decimal)ONE, v);
 
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Yscale.origin, (decimal)MIN_V, (decimal)ZERO, v);
+    Program.InitRange(m_data.display.Yscale.origin, (decimal)MIN_V, (decimal)ZERO, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Yscale.graduation, (decimal)ONE, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Yscale.graduation, (decimal)ONE, (decimal)ONE, v);
     v = (decimal)MAX;
-    CTask.setNumeric(m_data.display.Yscale.step, (decimal)ONE, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Yscale.step, (decimal)ONE, (decimal)ONE, v);
     v = (decimal)MAX_V;
-    CTask.setNumeric(m_data.display.Yscale.min, (decimal)MIN_V, (decimal)ZERO, v);
+    Program.InitRange(m_data.display.Yscale.min, (decimal)MIN_V, (decimal)ZERO, v);
     v = (decimal)MAX_V;
-    CTask.setNumeric(m_data.display.Yscale.max, (decimal)MIN_V, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Yscale.max, (decimal)MIN_V, (decimal)ONE, v);
   }
 
   private void onAnswer(object sender, byte[] answer)
@@ -315,14 +315,14 @@ public class CTabDevSelftest : CPlot
     {
       decimal temperature;
       temperature = (decimal)(int)samples.MinTemperature;
-      CTask.setNumeric(m_data.display.Yscale.min, temperature);
+      Program.SetValue(m_data.display.Yscale.min, temperature);
       temperature = (decimal)(int)samples.MaxTemperature;
-      CTask.setNumeric(m_data.display.Yscale.max, temperature);
+      Program.SetValue(m_data.display.Yscale.max, temperature);
 
       temperature = 0;
-      CTask.setNumeric(m_data.display.Xscale.min, temperature);
+      Program.SetValue(m_data.display.Xscale.min, temperature);
       temperature = (decimal)samples.Count;
-      CTask.setNumeric(m_data.display.Xscale.max, temperature);
+      Program.SetValue(m_data.display.Xscale.max, temperature);
 
       ScaleInfoX.min = 0;
       ScaleInfoX.max = samples.Count;
@@ -423,11 +423,11 @@ public class CTabDevSelftest : CPlot
     }
 
     decimal temperature;
-    temperature = (decimal)minT;  CTask.setNumeric(m_data.display.Yscale.min, temperature);
-    temperature = (decimal)maxT;  CTask.setNumeric(m_data.display.Yscale.max, temperature);
+    temperature = (decimal)minT;  Program.SetValue(m_data.display.Yscale.min, temperature);
+    temperature = (decimal)maxT;  Program.SetValue(m_data.display.Yscale.max, temperature);
 
-    temperature = (decimal)min;  CTask.setNumeric(m_data.display.Xscale.min, temperature);
-    temperature = (decimal)max;  CTask.setNumeric(m_data.display.Xscale.max, temperature);
+    temperature = (decimal)min;  Program.SetValue(m_data.display.Xscale.min, temperature);
+    temperature = (decimal)max;  Program.SetValue(m_data.display.Xscale.max, temperature);
 
     ScaleInfoX.min = min;
     ScaleInfoX.max = max;
@@ -488,11 +488,11 @@ public class CTabDevSelftest : CPlot
     else
     {
       decimal frequency;
-      frequency = (decimal)samples.Min;  CTask.setNumeric(m_data.display.Yscale.min, frequency);
-      frequency = (decimal)samples.Max;  CTask.setNumeric(m_data.display.Yscale.max, frequency);
+      frequency = (decimal)samples.Min;  Program.SetValue(m_data.display.Yscale.min, frequency);
+      frequency = (decimal)samples.Max;  Program.SetValue(m_data.display.Yscale.max, frequency);
 
-      frequency = (decimal)samples.Start;  CTask.setNumeric(m_data.display.Xscale.min, frequency);
-      frequency = (decimal)samples.Stop;   CTask.setNumeric(m_data.display.Xscale.max, frequency);
+      frequency = (decimal)samples.Start;  Program.SetValue(m_data.display.Xscale.min, frequency);
+      frequency = (decimal)samples.Stop;   Program.SetValue(m_data.display.Xscale.max, frequency);
 
       ScaleInfoX.min = samples.Start;
       ScaleInfoX.max = samples.Stop;
@@ -648,10 +648,10 @@ public class CTabDevSelftest : CPlot
   private void onDragEnter(object sender, DragEventArgs e)
   {
     // The drop is accepted only when a file can be extracted from the drag data.
-    if (CTask.getDroppedFile(e) != null) e.Effect = DragDropEffects.Copy;
+    if (Program.GetDroppedFile(e) != null) e.Effect = DragDropEffects.Copy;
   }
 
-  private void onDragDrop(object sender, DragEventArgs e) { loadFile(CTask.getDroppedFile(e)); }
+  private void onDragDrop(object sender, DragEventArgs e) { loadFile(Program.GetDroppedFile(e)); }
 
   private void onDragLeave(object sender, EventArgs e)
   {
@@ -710,7 +710,7 @@ public class CTabDevSelftest : CPlot
     // Writes back the value the capture holds after assignment, so the control shows what will
     // actually be used.
     samples = (decimal)m_capture.Samples;
-    CTask.setNumeric(m_data.spectrumRun.samples, samples);
+    Program.SetValue(m_data.spectrumRun.samples, samples);
   }
 
   private void onBurnInHeaderChanged(CBurnIn burnIn)
@@ -735,8 +735,8 @@ public class CTabDevSelftest : CPlot
 	m_data.burnInRun.pattern_seq.Checked = command.Pattern == CNvramBurnInRun.PATTERN.SEQUENCE;
 
 	decimal value;
-	value = (decimal)command.Error;    CTask.setNumeric(m_data.burnInRun.errors, value);
-	value = (decimal)command.Duration; CTask.setNumeric(m_data.burnInRun.duration, value);
+	value = (decimal)command.Error;    Program.SetValue(m_data.burnInRun.errors, value);
+	value = (decimal)command.Duration; Program.SetValue(m_data.burnInRun.duration, value);
       }
 
       status = (CBurnIn.Status)burnIn;

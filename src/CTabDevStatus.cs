@@ -29,7 +29,7 @@ public class CTabDevStatus
         for (int index = 0; index < m_ub.Length; index++)
         {
             m_ub[index] = new DB_UB_Status();
-            m_ub[index].UB = CStringConverter.ub(index);
+            m_ub[index].UB = Program.UBName(index);
             m_ub[index].Available = m_blank;
             m_ub[index].Used = m_blank;
             m_ub[index].Protected = m_blank;
@@ -98,7 +98,7 @@ public class CTabDevStatus
             m_data.agcControl.CheckState = CheckState.Indeterminate;
             for (index = 0; index < m_ub.Length; index++)
             {
-                m_ub[index].UB = CStringConverter.ub(index);
+                m_ub[index].UB = Program.UBName(index);
                 m_ub[index].Available = m_blank;
                 m_ub[index].Used = m_blank;
                 m_ub[index].Protected = m_blank;

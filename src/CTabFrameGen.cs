@@ -66,11 +66,11 @@ public class CTabFrameGen
         int textBoxMin = 0;
         // Both byte counters are capped at the number of hex boxes so SendBuffer and
         // onSelectedFrameChanged never index past m_textBox.
-        CNumericUpDown.set(m_data.sendBytes, textBoxMin, textBoxMin, m_textBox.Length);
-        CNumericUpDown.set(m_data.receiveBytes, textBoxMin, textBoxMin, m_textBox.Length);
+        Program.InitRange(m_data.sendBytes, textBoxMin, textBoxMin, m_textBox.Length);
+        Program.InitRange(m_data.receiveBytes, textBoxMin, textBoxMin, m_textBox.Length);
         int sleepMax = 3600;
         // Sleep ranges from 0 to 3600.
-        CNumericUpDown.set(m_data.sleep, textBoxMin, textBoxMin, sleepMax);
+        Program.InitRange(m_data.sleep, textBoxMin, textBoxMin, sleepMax);
 
         // frame
         CFilter[] arr = { 
@@ -314,7 +314,7 @@ public class CTabFrameGen
         m_data.V13to18.Checked = x.init;
         m_data.V18to13.Checked = x.term;
         decimal d = x.sleep;
-        CNumericUpDown.set(m_data.sleep, d);
+        Program.SetValue(m_data.sleep, d);
 
         m_data.propertyGrid.SelectedObject = filter;
     }

@@ -148,9 +148,9 @@ public class CTabRefTp
 		CRange cRange2 = cRange;
 		if (this.m_cfg.Length != 0)
 		{
-			Module1.bpt(this.m_data.transponder, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMax);
-			Module1.bpt(this.m_data.frequency, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMax);
-			Module1.bpt(this.m_data.bandwidth, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMax);
+			Program.InitRange(this.m_data.transponder, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMax);
+			Program.InitRange(this.m_data.frequency, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMax);
+			Program.InitRange(this.m_data.bandwidth, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMax);
 		}
 		this.m_data.channelizer.Items.Clear();
 		for (int i = 0; i < this.m_cfg.Length; i++)
@@ -281,9 +281,9 @@ public class CTabRefTp
 			b4 = 0;
 		}
 		this.m_data.sat_B.Checked = (b4 != 0);
-		Module1.bpt(this.m_data.transponder, (decimal)cfg.Transponder);
-		Module1.bpt(this.m_data.frequency, (decimal)cfg.Frequency);
-		Module1.bpt(this.m_data.bandwidth, (decimal)cfg.Bandwidth);
+		Program.SetValue(this.m_data.transponder, (decimal)cfg.Transponder);
+		Program.SetValue(this.m_data.frequency, (decimal)cfg.Frequency);
+		Program.SetValue(this.m_data.bandwidth, (decimal)cfg.Bandwidth);
 	}
 	private void onDatabaseUpdate(DB_Ref_Entry[] entries)
 	{
@@ -366,19 +366,19 @@ public class CTabRefTp
 				// whatever the config actually kept.
 				int num = decimal.ToInt32(this.m_data.transponder.Value);
 				this.m_cfg[selectedIndex].Transponder = num;
-				Module1.bpt(this.m_data.transponder, (decimal)this.m_cfg[selectedIndex].Transponder);
+				Program.SetValue(this.m_data.transponder, (decimal)this.m_cfg[selectedIndex].Transponder);
 			}
 			else if (sender == this.m_data.frequency)
 			{
 				int num2 = decimal.ToInt32(this.m_data.frequency.Value);
 				this.m_cfg[selectedIndex].Frequency = num2;
-				Module1.bpt(this.m_data.frequency, (decimal)this.m_cfg[selectedIndex].Frequency);
+				Program.SetValue(this.m_data.frequency, (decimal)this.m_cfg[selectedIndex].Frequency);
 			}
 			else if (sender == this.m_data.bandwidth)
 			{
 				int num3 = decimal.ToInt32(this.m_data.bandwidth.Value);
 				this.m_cfg[selectedIndex].Bandwidth = num3;
-				Module1.bpt(this.m_data.bandwidth, (decimal)this.m_cfg[selectedIndex].Bandwidth);
+				Program.SetValue(this.m_data.bandwidth, (decimal)this.m_cfg[selectedIndex].Bandwidth);
 			}
 			// The editors are redrawn after every user edit so the plotted user band follows the
 			// change.

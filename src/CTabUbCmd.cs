@@ -234,7 +234,7 @@ public class CTabUbCmd
     private DB_UB_Config init(DB_UB_Config cfg, int index, STANDARD standard)
     {
         cfg.standard = standard;
-        cfg.UB = Form1.getUB(index);
+        cfg.UB = Program.UBName(index);
         cfg.ub = index;
         reset(cfg);
         
@@ -322,7 +322,7 @@ public class CTabUbCmd
                c[e.RowIndex].Selected && 
                c[i].Selected)
             {
-                f.Next = Form1.getC0Frame_DiSEqC_Controller(c[i], lo);
+                f.Next = Program.CreateFrame(c[i], lo);
                 if(f.Next != null)
                     f = f.Next;
             }
@@ -488,7 +488,7 @@ public class CTabUbCmd
                     }
                     
                     if((((byte)(cfg.cfg[i].Standard)) & 1) != 0) {
-                        k = Form1.find1st((uint)map);
+                        k = Program.FirstBit((uint)map);
                         
                         if(k >= 0 && k < m_cfg_init_II.Length) {
                             dst2[n] = m_cfg_init_II[k];
@@ -621,11 +621,11 @@ public class CTabUbCmd
         String frequency_tooltip_text = null;
         String transponder_tooltip_text = null;
         
-        frequency_tooltip_text = Form1.range("Intermediate Frequency", 
+        frequency_tooltip_text = Program.RangeText("Intermediate Frequency", 
             range.FrequencyMin,
             range.FrequencyMax);
         
-        transponder_tooltip_text = Form1.range("Frequency", 
+        transponder_tooltip_text = Program.RangeText("Frequency", 
             range.TransponderMin,
             range.TransponderMax);
         

@@ -9,7 +9,7 @@ internal class CUnicableI : CFilter
     protected CUnicableI(String name, byte cmd, int sendMax)
     : base(name, sendMax, 0)
     {
-        m_flag = FILTER_FLAG.UNICABLE_FILTER;
+        m_flag = (uint)CFilter.FLAG.UNICABLE_I;
         m_frame.send[0] = (byte)0xe0;
         m_frame.send[1] = (byte)0x00;
         m_frame.send[2] = cmd;
@@ -21,10 +21,10 @@ internal class CUbFilterI : CUnicableI
     protected CUbFilterI(int ub, String name, byte cmd, int sendMax)
         : base(name, cmd, sendMax)
     {
-        Support[OS.WINDOWS] = Globals.makeSupport(2, 1, 1, 12);
-        Support[OS.MONO] = Globals.makeSupport(0, 0, 0, 7);
-        Support[OS.MAC] = Globals.makeSupport(0, 10, 0, 0);
-        Support[OS.ANDROID] = Globals.makeSupport(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 12);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 7);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
         UB = ub;
     }
 

@@ -9,7 +9,7 @@ public class CUnicableII : CFilter
     protected CUnicableII(String name, byte cmd, int sendMax, int rcvMax)
     : base(name, sendMax, rcvMax)
     {
-        m_flag = FILTER_FLAG.UNICABLE_II_FILTER;
+        m_flag = (uint)CFilter.FLAG.UNICABLE_II;
         m_frame.send[0] = cmd;
     }
 
@@ -32,10 +32,10 @@ internal class CUnicableQuery : CUnicableII
     protected CUnicableQuery(String name, byte cmd)
     : base(name, cmd, 1, 5)
     {
-        Support[OS.WINDOWS] = Globals.makeSupport(2, 1, 1, 12);
-        Support[OS.MONO] = Globals.makeSupport(0, 0, 0, 7);
-        Support[OS.MAC] = Globals.makeSupport(0, 10, 0, 0);
-        Support[OS.ANDROID] = Globals.makeSupport(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 12);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 7);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
     }
 
     protected override Int32 check_answer(byte[] answer)
@@ -129,10 +129,10 @@ internal class CUbFilterII : CUnicableII
     protected CUbFilterII(int ub, String name, byte cmd, int sendMax, int rcvMax)
         : base(name, cmd, sendMax, rcvMax)
     {
-        Support[OS.WINDOWS] = Globals.makeSupport(2, 1, 1, 12);
-        Support[OS.MONO] = Globals.makeSupport(0, 0, 0, 7);
-        Support[OS.MAC] = Globals.makeSupport(0, 10, 0, 0);
-        Support[OS.ANDROID] = Globals.makeSupport(0, 0, 0, 1);
+        Support[OS.SELLADOR] = Program.ToUInt32(2, 1, 1, 12);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 7);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
         UB = ub;
     }
 
@@ -265,9 +265,9 @@ internal class CFrameUbBandwidth : CUbFilterII
     public CFrameUbBandwidth(int ub)
     : base(ub, "Bandwidth", 0x81, 2, 3)
     {
-        Support[OS.MONO] = Globals.makeSupport(0, 0, 0, 15);
-        Support[OS.ANDROID] = Globals.makeSupport(0, 0, 0, 1);
-        m_flag = FILTER_FLAG.SKY_FILTER;
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 15);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
+        m_flag = (uint)CFilter.FLAG.SKY;
     }
 
     public delegate void BandwidthEventHandler(int ub, int bw);

@@ -101,7 +101,7 @@ public partial class CVersion
 			byte[] cfg_v2 = CDeviceReader.Config(pic, 0x00, 4, p); 
 			if (cfg_v2 != null) {
 				res.Answer = true;
-				CBuffer.Copy(cfg_v2, cfg, 0); /* from buffer */
+				CContainer.Copy(cfg_v2, cfg, 0); /* from buffer */
 				CDBLornerex db = new CDBLornerex(cfg);
 				if (db != null) {
 					res.Configuration = db.Version;
@@ -123,7 +123,7 @@ public partial class CVersion
 			byte[] name_v2 = CDeviceReader.Config(pic, 0x04, 12, p);
 			if (name_v2 != null) {
 				res.Answer = true;
-				CBuffer.Copy(name_v2, cfg, 0x04); /* from buffer */
+				CContainer.Copy(name_v2, cfg, 0x04); /* from buffer */
 				CDBLornerex db = new CDBLornerex(cfg);
 				if (db != null) {
 					res.FriendlyName = db.Name;
@@ -157,7 +157,7 @@ public partial class CVersion
 			byte[] port_v2 = CDeviceReader.Config(pic, 0x20, 4, p);
 			if (port_v2 != null) {
 				res.Answer = true;
-				CBuffer.Copy(port_v2, cfg, 0x20);
+				CContainer.Copy(port_v2, cfg, 0x20);
 				setMarkers_ports(marker, new CDBLornerex(cfg));
 			}
 		}
@@ -181,7 +181,7 @@ public partial class CVersion
 
 		// With several OS bits set, the device list mixes OS families and no single OS can be
 		// reported.
-		if (BitRotation.bitCount(os) != 1) {
+		if (Program.CountBits(os) != 1) {
 			res.Os = OS.UNKNOWN;
 		}
 		return res;
@@ -263,7 +263,7 @@ public partial class CVersion
 		Update u = null;
 		CSerializer tmp = null;
 		CDBLornerex db = null;
-		CBuffer serializer = new CBuffer(0);
+		CContainer serializer = new CContainer(0);
 		CParser p;
 		string folder = null;
 		System.IO.DirectoryInfo tmp_dir = null;
@@ -315,7 +315,7 @@ public partial class CVersion
 				System.IO.File.Copy(p.Folder+u.File, path+"\\"+u.File);
 			}
 			tmp = new CSerializer();
-			tmp.put(BitRotation.crc32(serializer));
+			tmp.put(CCrc32.compute(serializer));
 			tmp.put((uint)serializer.Length);
 			tmp.append(serializer);
 			writer = new System.IO.BinaryWriter(System.IO.File.Open(path+"\\"+"cfg.bin", System.IO.FileMode.Create));

@@ -492,7 +492,7 @@ public class CWorker
                 length = 4008;
             }
             // Each block gets an equal share of the request's progress atom.
-            param.Progress = CProgress.sub_atom(m_progress.Atom, index, layout.Length);
+            param.Progress = Program.SetBlock(m_progress.Atom, index, layout.Length);
             CDeviceReader.BurnIn(m_pic, (int)layout[index].Begin, length, param);
         }
     }
@@ -529,7 +529,7 @@ public class CWorker
             {
                 length = 4096;
             }
-            param.Progress = CProgress.sub_atom(m_progress.Atom, param.Index, layout.Length);
+            param.Progress = Program.SetBlock(m_progress.Atom, param.Index, layout.Length);
             CDeviceReader.LongTermLog(m_pic, (int)layout[param.Index].Begin, length, param);
         }
     }

@@ -5,12 +5,12 @@ using System;
     /// PIN variant: one extra trailing byte holds the PIN, and the length byte at index 0 counts
     /// it.
     /// </summary>
-    class CFramePowerOffIIPin : CFramePowerOffII
+    class CFramePowerOffPinII : CFramePowerOffII
     {
-        new public static CFramePowerOffIIPin fromArray(byte[] data)
+        new public static CFramePowerOffPinII fromArray(byte[] data)
         {
 			byte []crc;
-			CFramePowerOffIIPin c = null;
+			CFramePowerOffPinII c = null;
 
 			// Strips the PIN byte and undoes the length increment so the base parser sees its own
 			// frame.
@@ -23,18 +23,18 @@ using System;
 			if (CFramePowerOffII.fromArray(crc) == null)
 				return null;
 			
-			c = new CFramePowerOffIIPin(0, 0);
+			c = new CFramePowerOffPinII(0, 0);
 			// Only the byte at offset 1 is probed against a fresh instance.
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
-        public CFramePowerOffIIPin(int ub, int pin)
+        public CFramePowerOffPinII(int ub, int pin)
             : base(ub)
         {
             // Grow first so the PIN index exists before the Pin setter writes to it.
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             ++m_frame.send[0];
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -75,7 +75,7 @@ using System;
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             ++m_frame.send[0];
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -116,7 +116,7 @@ using System;
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             ++m_frame.send[0];
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -157,7 +157,7 @@ using System;
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             ++m_frame.send[0];
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -170,17 +170,17 @@ using System;
         }
     }
 
-    class CFrameChannelChangeIIPin : CFrameChannelChangeII
+    class CFrameChannelChangePinII : CFrameChannelChangeII
     {
 
         /// <summary>
         /// Same layout as the other PIN frames: length at index 0, PIN at index 4.
         /// </summary>
-        new public static CFrameChannelChangeIIPin fromArray(byte[] data)
+        new public static CFrameChannelChangePinII fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFrameChannelChangeIIPin c = null;
+			CFrameChannelChangePinII c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -190,16 +190,16 @@ using System;
 			if (CFrameChannelChangeII.fromArray(crc) == null)
 				return null;
 			
-			c = new CFrameChannelChangeIIPin(0, 0);
+			c = new CFrameChannelChangePinII(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
-        public CFrameChannelChangeIIPin(int ub, int pin)
+        public CFrameChannelChangePinII(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             ++m_frame.send[0];
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -216,13 +216,13 @@ using System;
     /// For this frame family the length field sits at index 2 and grows by 2 for the PIN, and the
     /// PIN sits at index 5.
     /// </summary>
-    class CFramePowerOffIPin : CFramePowerOffI
+    class CFramePowerOffPinI : CFramePowerOffI
     {
-        new public static CFramePowerOffIPin fromArray(byte[] data)
+        new public static CFramePowerOffPinI fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFramePowerOffIPin c = null;
+			CFramePowerOffPinI c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -233,17 +233,17 @@ using System;
 			if (CFramePowerOffI.fromArray(crc) == null)
 				return null;
 
-			c = new CFramePowerOffIPin(0, 0);
+			c = new CFramePowerOffPinI(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
 
-        public CFramePowerOffIPin(int ub, int pin)
+        public CFramePowerOffPinI(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             m_frame.send[2] += 2;
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }
@@ -258,15 +258,15 @@ using System;
 	
 	
 	/// <summary>
-	/// Index-2 length layout with +2 adjustment, PIN at index 5, as in CFramePowerOffIPin.
+	/// Index-2 length layout with +2 adjustment, PIN at index 5, as in CFramePowerOffPinI.
 	/// </summary>
-	class CFrameChannelChangeIPin : CFrameChannelChangeI
+	class CFrameChannelChangePinI : CFrameChannelChangeI
     {
-        new public static CFrameChannelChangeIPin fromArray(byte[] data)
+        new public static CFrameChannelChangePinI fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFrameChannelChangeIPin c = null;
+			CFrameChannelChangePinI c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -276,17 +276,17 @@ using System;
 			if (CFrameChannelChangeI.fromArray(crc) == null)
 				return null;
 
-			c = new CFrameChannelChangeIPin(0, 0);
+			c = new CFrameChannelChangePinI(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
 
-        public CFrameChannelChangeIPin(int ub, int pin)
+        public CFrameChannelChangePinI(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
             m_frame.send[2] += 2;
-            buv += " (PIN)";
+            m_name += " (PIN)";
             
             Pin = pin;
         }

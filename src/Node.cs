@@ -592,8 +592,8 @@ public class CNodeSleep : CNode
 
         output("NODE Sleep " + val + unit);
         // The delay is the value times the scale in milliseconds; with scale 1000 the value 2
-        // sleeps 2000 ms. A negative value wraps to a very large wait when cast to UInt32.
-        Module1.Sleep((UInt32)(m_scale * val));
+        // sleeps 2000 ms. A negative value other than -1 (wait forever) throws.
+        System.Threading.Thread.Sleep(m_scale * val);
     }
 }
 
@@ -1095,7 +1095,7 @@ public class CNodeDB : CNode
                 // not placed in EN50607.
                 if ((((byte)config.cfg[i]._Standard & 1) != 0) && (map != 0))
                 {
-                    int j = (int)Module1.blu(map);
+                    int j = (int)Program.FirstBit(map);
                     m_global.EN50607[j] = config.cfg[i];
                     // Clears the slot just used so the next channel gets a different one; with a
                     // map of 0b1010, the first two channels go to slots 1 and 3.
@@ -1153,7 +1153,7 @@ public class CNodeDB : CNode
 
             output("NODE DB " + this[1].value());
             if (this[1].value() == "available")
-                Dict["$return"] = (int)Module1.blv(config_tab, index);
+                Dict["$return"] = (int)Program.ConfiguredMask(config_tab, index);
             else if (this[1].value() == "frequency")
             {
                 int result;

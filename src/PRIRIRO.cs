@@ -340,7 +340,7 @@ return result; }
 set {
 this.m_powerThreshold = value; } }
 public override string ToString() {
-string result = Module1.bfs( this.Item );
+string result = Program.ProductName( this.Item );
 return result; }
 public void setInput( CDevConfig.INPUT input ) {
 this.Config.Input = input; }
@@ -380,7 +380,7 @@ this.Config.EnableLegacy = true;
 if( (mode) != ( CDevChannel.MODE.DYNAMIC ) ) {
 this.Config.EnableLegacy = false;
 // Legacy output is only switched on when OutputMask holds more than one set bit as counted by bfu.
-if( ( (output) == ( CDevConfig.OUTPUT.LEGACY ) ) && ( (Module1.bfu( (uint) (this.OutputMask) )) > ( 0x0001 ) ) ) {
+if( ( (output) == ( CDevConfig.OUTPUT.LEGACY ) ) && ( (Program.CountBits( (uint) (this.OutputMask) )) > ( 0x0001 ) ) ) {
 legacy = 0x0001; }
 else {
 legacy = 0x00000000; }
@@ -597,10 +597,10 @@ set {
 uint fw;
 // The stored runtime firmware is never lower than the bft(0,0,0,7) value. Lower values are raised
 // to it.
-if( ( value ) > ( (Module1.bft( 0x00, 0x00, 0x00, 0x07 )) ) ) {
+if( ( value ) > ( (Program.ToUInt32( 0x00, 0x00, 0x00, 0x07 )) ) ) {
 fw = value; }
 else {
-fw = Module1.bft( 0x00, 0x00, 0x00, 0x07 ); }
+fw = Program.ToUInt32( 0x00, 0x00, 0x00, 0x07 ); }
 base.RuntimeFw = fw; } }
 public override uint RuntimeCfg {
 get {
@@ -610,7 +610,7 @@ set {
 uint runtimeCfg;
 // For one specific runtime firmware value the configuration word is byte-swapped before storing.
 // RuntimeFw must therefore be set before RuntimeCfg.
-if( (this.RuntimeFw) == ( Module1.bft( 0x00, 0x00, 0x00, 0x0D ) ) ) {
+if( (this.RuntimeFw) == ( Program.ToUInt32( 0x00, 0x00, 0x00, 0x0D ) ) ) {
 runtimeCfg = (uint) (CSerialize.swap( (int) (value) )); }
 else {
 runtimeCfg = value; }
@@ -638,7 +638,7 @@ outputMask = this.OutputMask;
 // Older runtime firmware on this item cannot do fixed plus legacy. The request is built with
 // legacy off and both masks set to 2, and the caller's settings are restored afterwards so the
 // request does not change them.
-if( ( ( (this.Item) == ( 0x141F ) ) && ( (this.Config.Mode) == ( CDevChannel.MODE.FIXED ) ) ) && ( (this.RuntimeFw) < ( Module1.bft( 0x00, 0x00, 0x00, 0x0A ) ) ) ) {
+if( ( ( (this.Item) == ( 0x141F ) ) && ( (this.Config.Mode) == ( CDevChannel.MODE.FIXED ) ) ) && ( (this.RuntimeFw) < ( Program.ToUInt32( 0x00, 0x00, 0x00, 0x0A ) ) ) ) {
 CPopUp.warn( "The setup option \"Static + Legacy\" is not supported by the current firmware of your device.\nOnly the Static output will work.\nPlease contact Lornerex support for the latest firmware of your device." );
 this.Config.Legacy = false;
 this.DiseqcMask = 0x00000002;

@@ -1,8 +1,3 @@
-using BDALIB;
-using _CS.Diagnostics;
-
-using IBDA_LNBInput = BDALIB.IBDA_DISEQC;
-
 public class CDevChannel
 {
     public enum MODE

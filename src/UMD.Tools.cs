@@ -1,6 +1,3 @@
-using BDALIB;
-using BDALIB.Int;
-
 public class DevInput
 {
     public LO Lo;

@@ -70,9 +70,9 @@ class CNvramEnterPersoWo : CNvramEnter
 	{
         // Each entry records the first firmware version, per device family, that accepts this
         // command.
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 9);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 10, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 9);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 }
 
@@ -90,9 +90,9 @@ class CNvramEnterPersoRo : CNvramEnter
     public CNvramEnterPersoRo(int offset)
 		: base("Enter Personalisation Area (Read)", 1, offset)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 7);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 10, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 7);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 }
 
@@ -110,9 +110,9 @@ class CNvramEnterProgWo : CNvramEnter
     public CNvramEnterProgWo(int offset)
 		: base("Enter Program Area (Write)", 2, offset)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 9);
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 10, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 9);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 10, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 }
 
@@ -128,14 +128,14 @@ class CNvramEnterProgRo : CNvramEnter
 	}
 	
     /// <summary>
-    /// Only two device families list support for reading the program area; there is no JNC20_16
+    /// Only two device families list support for reading the program area; there is no ENTROPIC
     /// entry.
     /// </summary>
     public CNvramEnterProgRo(int offset)
 		: base("Enter Program Area (Read)", 3, offset)
 	{
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 15, 0, 0);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 15, 0, 0);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 }
 
@@ -153,8 +153,8 @@ class CNvramEnterPersoWoRle : CNvramEnter
     public CNvramEnterPersoWoRle(int offset)
 		: base("Enter Personalisation Area (Write RLE)", 4, offset)
 	{
-        Support[CVersion.JNC20_16] = CVersion.GEN(0, 0, 0, 9);
-        Support[CVersion.TS20_ID] = CVersion.GEN(0, 0, 0, 1);
+        Support[OS.ENTROPIC] = Program.ToUInt32(0, 0, 0, 9);
+        Support[OS.MXLLORNEREX] = Program.ToUInt32(0, 0, 0, 1);
 	}
 }
 
@@ -172,7 +172,7 @@ class CNvramEnterProgWoLz : CNvramEnter
 	public CNvramEnterProgWoLz(int offset)
 		: base("Enter Program Area (Write LZ)", 5, offset)
 	{
-        Support[CVersion.MST20_37] = CVersion.GEN(0, 0, 0, 20);
+        Support[OS.BROADCOM] = Program.ToUInt32(0, 0, 0, 20);
 	}
 }
 

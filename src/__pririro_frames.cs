@@ -33,7 +33,7 @@ class CFrameSwitchOnCwCenterBandwidth : CFrameSwitchOnCwCenterII
 	}
 	public override string ToString()
 	{
-		return "[SKY] " + buv + " (UB" + UB + ")";
+		return "[SKY] " + m_name + " (UB" + UB + ")";
 	}
 }
 /// <summary>
@@ -65,7 +65,7 @@ class CFrameSwitchOnCwCenter20MHZBandwidth : CFrameSwitchOnCwCenter20MHZII
 	}
 	public override string ToString()
 	{
-		return "[SKY] " + buv + " (UB" + UB + ")";
+		return "[SKY] " + m_name + " (UB" + UB + ")";
 	}
 }
 /// <summary>
@@ -98,7 +98,7 @@ class CFrameSwitchAllOnBandwidth : CFrameSwitchAllOnII
 	}
 	public override string ToString()
 	{
-		return "[SKY] " + buv + " (UB" + UB + ")";
+		return "[SKY] " + m_name + " (UB" + UB + ")";
 	}
 }
 /// <summary>
@@ -130,7 +130,7 @@ class CFrameChannelChangeBandwidth : CFrameChannelChangeII
 	}
 	public override string ToString()
 	{
-		return "[SKY] " + buv + " (UB" + UB + ")";
+		return "[SKY] " + m_name + " (UB" + UB + ")";
 	}
 }
 /// <summary>
@@ -162,6 +162,6 @@ class CFramePowerOffBandwidth : CFramePowerOffII
 	}
 	public override string ToString()
 	{
-		return "[SKY] " + buv + " (UB" + UB + ")";
+		return "[SKY] " + m_name + " (UB" + UB + ")";
 	}
 }

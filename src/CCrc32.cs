@@ -1,0 +1,16 @@
+/// <summary>
+/// Standard reflected CRC-32 (polynomial 0xEDB88320, start and final XOR 0xFFFFFFFF).
+/// </summary>
+public static class CCrc32
+{
+	public static uint compute(byte[] data)
+	{
+		uint crc = 0xFFFFFFFF;
+		foreach (byte b in data) {
+			crc ^= b;
+			for (int bit = 0; bit < 8; bit++)
+				crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+		}
+		return ~crc;
+	}
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PRIRIRO;
+using Xunit;
+
+public class MainWindowTests
+{
+    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+    }
+
+    static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, ANY).GetValue(target);
+    }
+
+    static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
+    {
+        foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+        {
+            if (item.Text == text) return item;
+            ToolStripMenuItem found = Item(item.DropDownItems, text);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    class Sink : CConsole
+    {
+        public int Disconnected;
+        public void write(string str) { }
+        public void writeline(string str) { }
+        public void clear() { }
+        public void disconnect() { Disconnected++; }
+    }
+
+    [Fact]
+    public void SetupItemsChangeTheDeviceAsTheMenuShows()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            CDevice device = worker.Version.Devices.First(d => d != null && d.SupportModeFix && d.SupportRemap && d.Quattro != null);
+            Call(form, "onDeviceSelected", device);
+            CResource res = worker.Resource;
+            ToolStripItemCollection setup = Item(form.MainMenuStrip.Items, res.get(CResource.STRING.MENU_SETUP)).DropDownItems;
+
+            ToolStripMenuItem fixedMode = Item(setup, res.get(CResource.STRING.MENU_SETUP_MODE_STATIC));
+            fixedMode.PerformClick();
+            Assert.NotEqual(CDevChannel.MODE.DYNAMIC, device.Config.Mode);
+            Assert.True(fixedMode.Checked);
+
+            bool remap = device.Config.Remap;
+            ToolStripMenuItem remapItem = Item(setup, res.get(CResource.STRING.MENU_SETUP_REMAP));
+            Call(form, "onSetupItemClicked", CMenu.SETUP.REMAP);
+            Assert.NotEqual(remap, device.Config.Remap);
+            Assert.Equal(device.Config.Remap, remapItem.Checked);
+
+            Call(form, "onSetupItemClicked", CMenu.SETUP.QUATTRO_C);
+            Assert.Equal(CDevConfig.INPUT.QUATTRO_C, device.Config.Input);
+            Assert.Equal(device.Config.Input == CDevConfig.INPUT.QUATTRO_C, Item(setup, res.get(CResource.STRING.MENU_SETUP_INPUT_QUATTRO_C)).Checked);
+        }
+    }
+
+    [Fact]
+    public void EachViewShowsItsPanelAndHelpTopic()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            HelpProvider help = Field<HelpProvider>(form, "helpProvider1");
+            Assert.True(System.IO.File.Exists(help.HelpNamespace));
+            var views = new (Action go, string panel, string keyword)[] {
+                (() => Call(form, "onTaskItemClicked", CMenu.TASK.CREATE), "panel7", "device_selection.htm"),
+                (() => Call(form, "onDeviceSelected", worker.Version.Devices.First(d => d != null)), "panel4", "config_edition.htm"),
+                (() => Call(form, "onTaskItemClicked", CMenu.TASK.DEVICE_STATUS), "panel1", "device_status.htm"),
+                (() => Call(form, "onTaskItemClicked", CMenu.TASK.TEST_USERBAND), "panel3", "ub_testing.htm"),
+                (() => Call(form, "onDebugItemClicked", CMenu.DEBUG.SELFTEST), "panel10", null),
+                (() => Call(form, "onDebugItemClicked", CMenu.DEBUG.FRAME_GENERATOR), "panel2", null),
+                (() => Call(form, "onDebugItemClicked", CMenu.DEBUG.PROGRAMMER), "panel17", null),
+            };
+            string[] panels = views.Select(v => v.panel).ToArray();
+            foreach (var view in views)
+            {
+                view.go();
+                foreach (string panel in panels)
+                    Assert.Equal(panel == view.panel, Field<Panel>(form, panel).Visible);
+                HelpNavigator navigator = help.GetHelpNavigator(form);
+                Assert.Equal(view.keyword == null ? HelpNavigator.TableOfContents : HelpNavigator.Topic, navigator);
+                if (view.keyword != null)
+                {
+                    Assert.Equal(view.keyword, help.GetHelpKeyword(form));
+                    Assert.True(System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(help.HelpNamespace), view.keyword)));
+                }
+            }
+            // Start view: every other view hidden, the start panel left showing.
+            Call(form, "onDeviceLoaded", new CRequest(CRequest.TYPE.DEVICE_LOAD));
+            Assert.All(panels, panel => Assert.False(Field<Panel>(form, panel).Visible));
+            Assert.True(Field<Panel>(form, "panel8").Visible);
+            Assert.Equal("tasks.htm", help.GetHelpKeyword(form));
+        }
+    }
+
+    [Fact]
+    public void LogConsoleIsAttachedUntilItsWindowCloses()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            Sink previous = new Sink();
+            worker.console_add(previous);
+            Call(form, "onDebugItemClicked", CMenu.DEBUG.CONSOLE);
+            Assert.Equal(1, previous.Disconnected);
+            Form console = Field<CConsole>(worker, "m_console") as Form;
+            Assert.NotNull(console);
+            Assert.True(console.Visible);
+
+            ((CConsole)console).writeline("frame");
+            Assert.Contains("frame", console.Controls[0].Text);
+
+            console.Close();
+            Assert.Null(Field<CConsole>(worker, "m_console"));
+        }
+    }
+}
