@@ -84,7 +84,7 @@ using System;
 			
 			switch( os )
 			{
-			case OS.P85X: 
+			case OS.BROADCOM: // P85X
                     // Ranges must start and end on 4 KiB sector boundaries, or add rejects them
                     // silently in the constructor.
                     flashII = new Block[] {
@@ -99,7 +99,7 @@ using System;
 					
 					blocks = flashII;
 					break;
-			case OS.P86X: 
+			case OS.ENTROPIC: // P86X
 					flashE = new Block[] {
 					new Block(0x00000, 0x00FFF, Block.TYPE.BOOTCODE),
 					new Block(0x01000, 0x01FFF, Block.TYPE.BURNIN),
@@ -115,7 +115,7 @@ using System;
 
 					blocks = flashE;
 					break;
-			case OS.P87X: 
+			case OS.MXLLORNEREX: // P87X
 					flashP = new Block[] {
 					new Block(0x00000, 0x00FFF, Block.TYPE.BOOTCODE),
 					new Block(0x01000, 0x01FFF, Block.TYPE.BOOTCODE),

@@ -21,7 +21,7 @@ public class CParser
         ProcessStartInfo startInfo = null;
         Process process = null;
         m_filename = filename;
-        tokens = filename.Split(new char[1] { '\\' });
+        tokens = filename.Split(new char[2] { '\\', '/' });
 
         // A last path part of four characters or fewer has no base name left, so the parser is not
         // run and the base stays null.
@@ -61,7 +61,7 @@ public class CParser
     {
         get
         {
-            string txt = "output" + "\\";
+            string txt = "output" + Path.DirectorySeparatorChar;
             return txt;
         }
     }

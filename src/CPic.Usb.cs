@@ -15,7 +15,6 @@ public partial class CPic
     {
     byte[] _count;
       m_driver=driver;
-      m_addr=0;
       _count=read(1);
       if(_count!=null) Length=_count[0];
     }

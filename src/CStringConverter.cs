@@ -66,10 +66,10 @@ public static class CStringConverter
 		return timings == null ? "" : string.Join(" ", timings);
 	}
 
-	/// <summary>An .ini line split at '=': one token for "[section]", two for key and value.</summary>
+	/// <summary>An .ini line without its ';' comment split at '=': one token for "[section]", two for key and value.</summary>
 	public static string[] splitAssign(string line)
 	{
-		return line == null ? null : line.Trim().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+		return line == null ? null : line.Split(';')[0].Trim().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
 	}
 
 	/// <summary>A .dsq or script line: the text before ';' split at spaces and tabs; null stays null.</summary>

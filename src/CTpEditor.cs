@@ -141,7 +141,7 @@ internal partial class CTpEditor : CPlot
 	{
 		// The same bandwidth is passed for both widths. The vertical flag picks which side of the
 		// axis the shape is drawn on.
-		PointF[] trapezoid = base.Trapezoid(cfg.Transponder, (double)cfg.Bandwidth, (double)cfg.Bandwidth, cfg.Polarization == POLARIZATION.VERTICAL);
+		PointF[] trapezoid = base.Trapezoid(cfg.Transponder, cfg.Bandwidth, cfg.Bandwidth, cfg.Polarization == POLARIZATION.VERTICAL);
 		this.m_pen.Color = color;
 		this.m_pen.Width = 2f;
 		RectangleF area2 = default(RectangleF);

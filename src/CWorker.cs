@@ -268,7 +268,7 @@ public class CWorker
             frame = (CPic.Frame)filter;
             // This must agree with DEVICE_SEND_FRAME, which advances its step index by 1 + Sleep
             // for each frame.
-            res += frame.sleep + 1;
+            res += (int)frame.sleep + 1;
             filter = filter.Next;
         }
 
@@ -426,7 +426,7 @@ public class CWorker
             }
             // Skips the step index past this frame's sleep so that step numbers line up with
             // count_frames.
-            i += filter.Sleep;
+            i += (int)filter.Sleep;
             filter = filter.Next;
         }
     }
@@ -462,7 +462,7 @@ public class CWorker
 
     /// <summary>
     /// Runs burn-in over each BURNIN block of the probed memory layout. It returns without testing
-    /// if the probe reports an OS error.
+    /// if the probe finds no single OS.
     /// </summary>
     private void SELFTEST_BURNIN(CRequest req)
     {
@@ -474,7 +474,7 @@ public class CWorker
         layout = null;
         param = null;
         probe = m_version.probe(m_pic, m_progress.Atom);
-        if (probe.Os == CMemory.OS.ERROR)
+        if (probe.Os == OS.UNKNOWN)
         {
             return;
         }
@@ -511,7 +511,7 @@ public class CWorker
         layout = null;
         param = null;
         probe = m_version.probe(m_pic, m_progress.Atom);
-        if (probe.Os == CMemory.OS.ERROR)
+        if (probe.Os == OS.UNKNOWN)
         {
             return;
         }

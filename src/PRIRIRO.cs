@@ -379,7 +379,7 @@ this.Config.Chained = chained != 0x00;
 this.Config.EnableLegacy = true;
 if( (mode) != ( CDevChannel.MODE.DYNAMIC ) ) {
 this.Config.EnableLegacy = false;
-// Legacy output is only switched on when OutputMask holds more than one set bit as counted by bfu.
+// Legacy output is only switched on when OutputMask holds more than one set bit as counted by CountBits.
 if( ( (output) == ( CDevConfig.OUTPUT.LEGACY ) ) && ( (Program.CountBits( (uint) (this.OutputMask) )) > ( 0x0001 ) ) ) {
 legacy = 0x0001; }
 else {
@@ -595,7 +595,7 @@ uint result = base.RuntimeFw;
 return result; }
 set {
 uint fw;
-// The stored runtime firmware is never lower than the bft(0,0,0,7) value. Lower values are raised
+// The stored runtime firmware is never lower than the 0.0.0.7 value. Lower values are raised
 // to it.
 if( ( value ) > ( (Program.ToUInt32( 0x00, 0x00, 0x00, 0x07 )) ) ) {
 fw = value; }

@@ -85,7 +85,10 @@ public enum STANDARD : byte
 {
 	EN50607 = 1,
 	EN50494 = 2,
-	EN50XXX = 3
+	EN50XXX = 3,
+	DVBT2 = EN50607,
+	DVBC = EN50494,
+	ISDBT = EN50XXX
 }
 
 public enum TOPIC : int

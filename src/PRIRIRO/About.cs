@@ -16,7 +16,7 @@ namespace PRIRIRO
 			label.Location = new Point(80, 16);
 			label.AutoSize = true;
 			label.Text = name + "\n\n" +
-				"Version: " + Application.ProductVersion + "\n" +
+				"Version: " + typeof(About).Assembly.GetName().Version + "\n" +
 				"Driver version: " + CStringConverter.firmware(dll, '.') + "\n" +
 				"Programmer firmware: " + ((firmware != 0) ? CStringConverter.firmware(firmware, '.') : "no programmer");
 			PictureBox icon = new PictureBox();
@@ -26,11 +26,12 @@ namespace PRIRIRO
 			icon.Image = resource.Icon.ToBitmap();
 			Button ok = new Button();
 			ok.Text = "OK";
-			ok.Location = new Point(232, 112);
+			int width = System.Math.Max(320, label.PreferredWidth + 96);
+			ok.Location = new Point(width - 88, 112);
 			ok.DialogResult = DialogResult.OK;
 			Controls.AddRange(new Control[]{icon, label, ok});
 			AcceptButton = ok;
-			ClientSize = new Size(320, 148);
+			ClientSize = new Size(width, 148);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;

@@ -94,13 +94,13 @@ namespace PRIRIRO
             this.label61 = put(this.panel4, new Label(), 140, 10, 440, 20, null, TL);
             this.checkBox5 = put(this.panel4, new CheckBox(), 140, 32, 440, 22, null, TL);
             this.checkBox5.Visible = false; // the configuration tab gives it no use
-            this.panel9 = put(this.panel4, new Panel(), 140, 58, 440, 44, null, TL);
-            this.pictureBox4 = put(this.panel9, new PictureBox(), 0, 4, 36, 36, null, TL);
-            this.label13 = put(this.panel9, new Label(), 40, 14, 100, 20, null, TL);
-            this.pictureBox5 = put(this.panel9, new PictureBox(), 146, 4, 36, 36, null, TL);
-            this.label14 = put(this.panel9, new Label(), 186, 14, 100, 20, null, TL);
-            this.pictureBox6 = put(this.panel9, new PictureBox(), 292, 4, 36, 36, null, TL);
-            this.label15 = put(this.panel9, new Label(), 332, 14, 100, 20, null, TL);
+            this.panel9 = put(this.panel4, new Panel(), 140, 58, 660, 44, null, TL);
+            this.pictureBox6 = put(this.panel9, new PictureBox(), 0, 4, 36, 36, null, TL);
+            this.label15 = put(this.panel9, new Label(), 40, 14, 176, 20, null, TL);
+            this.pictureBox4 = put(this.panel9, new PictureBox(), 220, 4, 36, 36, null, TL);
+            this.label13 = put(this.panel9, new Label(), 260, 14, 176, 20, null, TL);
+            this.pictureBox5 = put(this.panel9, new PictureBox(), 440, 4, 36, 36, null, TL);
+            this.label14 = put(this.panel9, new Label(), 480, 14, 176, 20, null, TL);
             foreach (PictureBox input in new PictureBox[] { this.pictureBox4, this.pictureBox5, this.pictureBox6 })
                 input.SizeMode = PictureBoxSizeMode.Zoom;
             this.button5 = put(this.panel4, new Button(), 600, 10, 120, 28, "Save to File", TL);
@@ -149,7 +149,7 @@ namespace PRIRIRO
             this.button24 = put(this.panel18, new Button(), 390, 10, 140, 28, null, TL);
             this.button24.TextImageRelation = TextImageRelation.ImageBeforeText;
             text(this.panel18, "Channelizer:", 550, 15);
-            this.comboBox3 = put(this.panel18, new ComboBox(), 630, 12, 80, 24, null, TL);
+            this.comboBox3 = put(this.panel18, new ComboBox(), 630, 12, 120, 24, null, TL);
             this.comboBox3.DropDownStyle = ComboBoxStyle.DropDownList;
             this.button25 = put(this.panel18, new Button(), 860, 10, 120, 28, null, TL);
             this.button25.TextImageRelation = TextImageRelation.ImageBeforeText;
@@ -315,18 +315,14 @@ namespace PRIRIRO
                 this.polarizationDataGridViewComboBoxColumn = col(new DataGridViewComboBoxColumn(), "Polarization", "Polarization"),
                 this.positionDataGridViewComboBoxColumn = col(new DataGridViewComboBoxColumn(), "Position", "Position"),
                 this.pinDataGridViewComboBoxColumn = col(new DataGridViewComboBoxColumn(), "Pin", "Pin"),
-                this.switchOnDataGridViewButtonColumn = col(new DataGridViewButtonColumn(), null, ""),
-                this.switchOffDataGridViewButtonColumn = col(new DataGridViewButtonColumn(), null, "")});
-            this.switchOnDataGridViewButtonColumn.Text = "Switch On";
-            this.switchOffDataGridViewButtonColumn.Text = "Switch Off";
-            this.switchOnDataGridViewButtonColumn.UseColumnTextForButtonValue = true;
-            this.switchOffDataGridViewButtonColumn.UseColumnTextForButtonValue = true;
+                this.switchOnDataGridViewButtonColumn = col(new DataGridViewButtonColumn(), null, "Switch on"),
+                this.switchOffDataGridViewButtonColumn = col(new DataGridViewButtonColumn(), null, "Switch off")});
             // 
             // frame generator (panel2)
             // 
-            this.checkedListBox1 = put(this.panel2, new CheckedListBox(), 10, 10, 220, 150, null, TL);
-            this.listBox1 = put(this.panel2, new ListBox(), 10, 170, 220, 490, null, TL | AnchorStyles.Bottom);
-            this.propertyGrid1 = put(this.panel2, new PropertyGrid(), 240, 10, 300, 650, null, TL | AnchorStyles.Bottom);
+            this.checkedListBox1 = put(this.panel2, new CheckedListBox(), 10, 10, 300, 150, null, TL);
+            this.listBox1 = put(this.panel2, new ListBox(), 10, 170, 300, 490, null, TL | AnchorStyles.Bottom);
+            this.propertyGrid1 = put(this.panel2, new PropertyGrid(), 320, 10, 230, 650, null, TL | AnchorStyles.Bottom);
             this.checkBox4 = put(this.panel2, new CheckBox(), 560, 10, 120, 22, "Manual frame", TL);
             text(this.panel2, "Bytes to send:", 560, 40);
             this.numericUpDown1 = put(this.panel2, new NumericUpDown(), 660, 38, 60, 22, null, TL);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace PRIRIRO
@@ -210,6 +211,26 @@ namespace PRIRIRO
 		}
 
 		/// <summary>
+		/// Mono's Help.ShowHelp with a navigator does nothing and its F1 reaches only the focused
+		/// control: there F1 gives the page helpProvider1 holds for this window (the contents page,
+		/// or the topic's page beside it) to Mono's help viewer (MONO_HELP_VIEWER).
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if(keyData != Keys.F1 || Type.GetType("Mono.Runtime") == null)
+			{
+				return base.ProcessCmdKey(ref msg, keyData);
+			}
+			string page = helpProvider1.HelpNamespace;
+			if(helpProvider1.GetHelpNavigator(this) == HelpNavigator.Topic)
+			{
+				page = Path.Combine(Path.GetDirectoryName(page), helpProvider1.GetHelpKeyword(this));
+			}
+			System.Windows.Forms.Help.ShowHelp(this, page);
+			return true;
+		}
+
+		/// <summary>
 		/// Log window of the traffic. The worker writes from its own thread, so text is posted to the
 		/// window's thread; once closed, the window takes no more text.
 		/// </summary>
@@ -224,6 +245,7 @@ namespace PRIRIRO
 				m_text = new TextBox();
 				m_text.Multiline = true;
 				m_text.ReadOnly = true;
+				m_text.BackColor = SystemColors.Window;
 				m_text.WordWrap = false;
 				m_text.ScrollBars = ScrollBars.Both;
 				m_text.Dock = DockStyle.Fill;

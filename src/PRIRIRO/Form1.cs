@@ -354,6 +354,7 @@ namespace PRIRIRO
 				// Every view change first clears the menu's device state; onDeviceSelected sets it
 				// again after changing the view, so that order must be kept.
 				m_menu.onDeviceChanged(null);
+				m_view = value;
 				for(int i = 0; i < m_views.Length; i++)
 				{
 					// Every view is notified, visible or not, so tabs can stop their own work when
