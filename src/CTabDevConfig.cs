@@ -137,7 +137,7 @@ public class CTabDevConfig
 		int n = 0;
 		for (int i = 0; i < inputs.Length; i++) {
 			if (inputs[i] != null && n < m_data.input.Length) {
-				m_data.input[n].label.Text = names[i] + " (" + inputs[i].Lo + ")";
+				m_data.input[n].label.Text = names[i];
 				m_data.input[n].picture.Image = (((int)dev.Config.Input & masks[i]) != 0) ? m_tick : m_blank;
 				n++;
 			}

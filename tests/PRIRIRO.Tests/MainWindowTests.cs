@@ -45,25 +45,29 @@ public class MainWindowTests
         CWorker worker = new CWorker(new CIPC());
         using (Form1 form = new Form1(worker))
         {
-            CDevice device = worker.Version.Devices.First(d => d != null && d.SupportModeFix && d.SupportRemap && d.Quattro != null);
+            // A device with plain Unicable/Static modes, chained Quattro inputs and remapping.
+            CDevice device = worker.Version.Devices.First(d => d != null && d.SupportModeDyn && d.SupportModeFix && d.SupportChain && d.SupportRemap);
             Call(form, "onDeviceSelected", device);
             CResource res = worker.Resource;
             ToolStripItemCollection setup = Item(form.MainMenuStrip.Items, res.get(CResource.STRING.MENU_SETUP)).DropDownItems;
+            Func<CResource.STRING, ToolStripMenuItem> item = text => Item(setup, res.get(text));
 
-            ToolStripMenuItem fixedMode = Item(setup, res.get(CResource.STRING.MENU_SETUP_MODE_STATIC));
-            fixedMode.PerformClick();
-            Assert.NotEqual(CDevChannel.MODE.DYNAMIC, device.Config.Mode);
-            Assert.True(fixedMode.Checked);
+            item(CResource.STRING.MENU_SETUP_MODE_UNICABLE).PerformClick();
+            Assert.Equal(CDevChannel.MODE.DYNAMIC, device.Config.Mode);
+            item(CResource.STRING.MENU_SETUP_INPUT_QUATTRO_C).PerformClick();
+            Assert.Equal(CDevConfig.INPUT.QUATTRO_C, device.Config.Input);
+            Assert.True(item(CResource.STRING.MENU_SETUP_INPUT_QUATTRO_C).Checked);
+            Assert.False(item(CResource.STRING.MENU_SETUP_INPUT_QUATTRO_A).Checked);
 
             bool remap = device.Config.Remap;
-            ToolStripMenuItem remapItem = Item(setup, res.get(CResource.STRING.MENU_SETUP_REMAP));
-            Call(form, "onSetupItemClicked", CMenu.SETUP.REMAP);
+            item(CResource.STRING.MENU_SETUP_REMAP).PerformClick();
             Assert.NotEqual(remap, device.Config.Remap);
-            Assert.Equal(device.Config.Remap, remapItem.Checked);
+            Assert.Equal(device.Config.Remap, item(CResource.STRING.MENU_SETUP_REMAP).Checked);
 
-            Call(form, "onSetupItemClicked", CMenu.SETUP.QUATTRO_C);
-            Assert.Equal(CDevConfig.INPUT.QUATTRO_C, device.Config.Input);
-            Assert.Equal(device.Config.Input == CDevConfig.INPUT.QUATTRO_C, Item(setup, res.get(CResource.STRING.MENU_SETUP_INPUT_QUATTRO_C)).Checked);
+            item(CResource.STRING.MENU_SETUP_MODE_STATIC).PerformClick();
+            Assert.NotEqual(CDevChannel.MODE.DYNAMIC, device.Config.Mode);
+            Assert.True(item(CResource.STRING.MENU_SETUP_MODE_STATIC).Checked);
+            Assert.False(item(CResource.STRING.MENU_SETUP_MODE_UNICABLE).Checked);
         }
     }
 

@@ -8,12 +8,13 @@ public class ZzH5Scratch
 {
     ITestOutputHelper o;
     public ZzH5Scratch(ITestOutputHelper o) { this.o = o; }
+    void T(string x){ System.IO.File.AppendAllText("/tmp/h5/trace.txt", x+"\n"); }
     CRequest Run(CWorker w, CRequest req)
     {
         var done = new ManualResetEventSlim();
         CRequest last = req; while (last.Next != null) last = last.Next;
         last.Done = r => done.Set();
-        Assert.Equal(0, w.IPC.post(req));
+        T("run "+req.Type+" "+req.Next?.Type); Assert.Equal(0, w.IPC.post(req));
         Assert.True(done.Wait(120000));
         return req;
     }
