@@ -179,9 +179,9 @@ public class CTabDevConfig
 	
 	private void updateButtons()
 	{
-		// A configuration with errors is not exported anywhere.
+		// A configuration with errors is not sent to the device or the programmer.
 		bool ok = m_device != null && !m_device.Errors;
-		m_data.file.Enabled = ok;
+		m_data.file.Enabled = m_device != null;
 		m_data.device.Enabled = ok && m_detected;
 		m_data.programmer.Enabled = ok && m_detected;
 	}

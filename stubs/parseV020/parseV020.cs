@@ -1,9 +1,7 @@
 // Stand-in for parseV020.exe, the outside converter CParser starts on a configuration .txt: it
 // writes <name>.bin and <name>.dsq into the "output" folder of the working directory, through the
 // program's own loader (CLoader, CVersion) and writers (CDBLornerex). A program of its own, built
-// beside PRIRIRO.exe (the program starts it from its working directory):
-//   mcs -d:PARSEV020 -r:PRIRIRO.exe -r:System.Drawing -out:parseV020.exe stubs/parseV020/parseV020.cs
-#if PARSEV020
+// beside PRIRIRO.exe (PRIRIRO.csproj builds it; the program starts it from its working directory).
 using System.IO;
 
 static class CParseV020
@@ -22,4 +20,3 @@ static class CParseV020
 		return 0;
 	}
 }
-#endif
