@@ -39,6 +39,7 @@ public class CStubLnb
   // The configuration area the program itself writes for the catalogue device as it comes.
   private static byte[] factory(CDevice dev)
   {
+    dev.RuntimeFw=dev.ProdFw;
     return CRequestParser.Config(new CRequest(new CRequest[]{dev.ToDsq(null)}));
   }
 
