@@ -9,54 +9,30 @@ public class CProgress
 {
     public delegate void NotifyEventHandler(CAtom atom);
 
-    public class CAtom
+    /// <summary>
+    /// One request's share: a ProgressBar (steps clamped to Count) that tells its owner of each change.
+    /// </summary>
+    public class CAtom : CWorker.ProgressBar
     {
         private CProgress m_owner;
-
-        private string m_text;
-
-        private int m_count;
-
-        private int m_step;
 
         private uint m_low;
 
         private uint m_high;
 
         public CAtom(CProgress owner, string text, int count)
+            : base(text, 0, count)
         {
             m_owner = owner;
-            m_text = text;
-            m_count = count;
             m_high = (uint)count;
-        }
-
-        public string Text
-        {
-            get { return m_text; }
-            set { m_text = value; notify(); }
-        }
-
-        public int Count
-        {
-            get { return m_count; }
-        }
-
-        /// <summary>
-        /// A step past Count is clamped to Count.
-        /// </summary>
-        public int Step
-        {
-            get { return m_step; }
-            set { m_step = Math.Max(0, Math.Min(value, m_count)); notify(); }
         }
 
         /// <summary>
         /// The percentage of the span set by setBoundaries (the whole atom by default).
         /// </summary>
-        public uint Percent
+        public new uint Percent
         {
-            set { Step = (int)(m_low + (m_high - m_low) * Math.Min(value, 100u) / 100u); }
+            set { setStep(this, null, (int)(m_low + (m_high - m_low) * Math.Min(value, 100u) / 100u)); }
         }
 
         public void setBoundaries(uint low, uint high)
@@ -70,8 +46,10 @@ public class CProgress
             if (atom == null)
                 return;
             if (text != null)
-                atom.m_text = text;
+                atom.Text = text;
             atom.Step = step;
+            if (atom.m_owner.Notify != null)
+                atom.m_owner.Notify(atom);
         }
 
         public static void setPercent(CAtom atom, string text, int percent)
@@ -79,14 +57,8 @@ public class CProgress
             if (atom == null)
                 return;
             if (text != null)
-                atom.m_text = text;
+                atom.Text = text;
             atom.Percent = (uint)Math.Max(0, percent);
-        }
-
-        private void notify()
-        {
-            if (m_owner != null && m_owner.Notify != null)
-                m_owner.Notify(this);
         }
     }
 
@@ -110,7 +82,7 @@ public class CProgress
         if (atom == null)
             return;
         m_index++;
-        atom.Step = atom.Count;
+        CAtom.setStep(atom, null, atom.Count);
     }
 
     public CAtom Atom
