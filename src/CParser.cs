@@ -40,9 +40,8 @@ public class CParser
             }
         }
 
-        // Started without the shell, so the executable is looked up relative to the working
-        // directory and system path.
-        startInfo = new ProcessStartInfo("parseV020.exe");
+        // Started without the shell; the executable is taken from the working directory.
+        startInfo = new ProcessStartInfo(Path.GetFullPath("parseV020.exe"));
 
         startInfo.Arguments = "\"" + filename + "\"";
         startInfo.WindowStyle = ProcessWindowStyle.Hidden;

@@ -274,9 +274,9 @@ public class CScript
 		m_sr = null;
 		m_line = 0;
 		m_global = new Global(pic, version);
-		// Everything up to and including the last backslash becomes the base path; "C:\s\a.txt"
-		// gives "C:\s\", a bare name leaves Path empty.
-		int index = filename.LastIndexOf('\\') + 1;
+		// Everything up to and including the last directory separator becomes the base path;
+		// "C:\s\a.txt" gives "C:\s\", a bare name leaves Path empty.
+		int index = filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
 		if (index > 0)
 		{
 			m_global.Path = filename.Substring(0, index);

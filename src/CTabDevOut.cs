@@ -198,6 +198,9 @@ public class CTabDevOut
 		this.updateUserband();
 		if (this.m_data.remap.Visible)
 		{
+			// Remapping just switched on starts from the bands in their own order.
+			if (currentChannelConfig.map == 0)
+				currentChannelConfig.map = this.map();
 			this.updateUserbandMapping(currentChannelConfig.map);
 		}
 		this.m_data.grid.ResumeLayout();

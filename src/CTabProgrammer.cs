@@ -75,9 +75,10 @@ public class CTabProgrammer {
 
     public void onTabVisibleChanged(bool visible) {
         if (visible) {
-            // force update
-            onClick(m_data.timing.programmer, null);
-            onClick(m_data.status.refresh, null);
+            // force update: one chain, as the worker's mailbox holds a single request
+            CRequest timings = new CRequest(CRequest.TYPE.PROGRAMMER_TIMINGS), status = new CRequest(CRequest.TYPE.PROGRAMMER_STATUS);
+            timings.Done = status.Done = onRequestPerformed;
+            raise_Request(this, new CRequest(new CRequest[] { timings, status }));
         }
         m_data.panel.Visible = visible;
     }

@@ -307,7 +307,9 @@ internal static class Program
             return null;
         if (e.Data == null || e.Data.GetType() != typeof(DataObject))
             return null;
-        string[] files = ((DataObject)e.Data).GetData("FileNameW") as string[];
+        // Mono hands the dropped file's name as a plain string.
+        object data = ((DataObject)e.Data).GetData("FileNameW");
+        string[] files = data is string ? new string[] { (string)data } : data as string[];
         if (files == null || files.Length != 1 || files[0] == null)
             return null;
         return files[0];

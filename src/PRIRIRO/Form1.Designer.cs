@@ -68,8 +68,8 @@ namespace PRIRIRO
             // 
             // start (panel8)
             // 
-            this.pictureBox3 = put(this.panel8, new PictureBox(), 0, 0, 0, 0, null, TL);
-            this.pictureBox3.Dock = DockStyle.Fill;
+            // Centred, not filling: a file dropped on the start view lands on panel8.
+            this.pictureBox3 = put(this.panel8, new PictureBox(), 260, 177, 480, 320, null, AnchorStyles.None);
             this.pictureBox3.SizeMode = PictureBoxSizeMode.CenterImage;
             this.panel8.BackColor = Color.White;
             // 

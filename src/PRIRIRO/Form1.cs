@@ -732,7 +732,10 @@ namespace PRIRIRO
 			if(help == CMenu.HELP.F1)
 			{
 				// F1 is simulated so the help provider opens the topic set for the current view.
-				SendKeys.Send("{F1}");
+				// Mono's SendKeys cannot simulate it: there ProcessCmdKey shows the page itself.
+				Message f1 = new Message();
+				if(!ProcessCmdKey(ref f1, Keys.F1))
+					SendKeys.Send("{F1}");
 			}
 			else if(help == CMenu.HELP.ABOUT)
 			{

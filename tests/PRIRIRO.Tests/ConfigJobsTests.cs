@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PRIRIRO;
+using Xunit;
+
+// Configuration jobs: a dropped file, UB remapping, the gain dialog, the transponder database.
+public class ConfigJobsTests
+{
+    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+    }
+
+    static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, ANY).GetValue(target);
+    }
+
+    [Fact]
+    public void FileDroppedOnTheStartViewOpensForEditing()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CDevice dev = worker.Version.Devices.Single(d => d.Item == 5200);
+            string file = Path.Combine(Path.GetTempPath(), "dropped.dsq");
+            dev.Channel.Dynamic.cfg[0].Frequency = 1300;
+            new CDBLornerex(new byte[CDBLornerex.Size]).ToDsqFile(dev, file);
+            dev.Channel.Dynamic.cfg[0].Frequency = 1284;
+            // Under Mono the dropped file's name arrives as a string.
+            DataObject drop = new DataObject();
+            drop.SetData("FileNameW", file);
+            Call(Field<Panel>(form, "panel8"), "OnDragDrop", new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            File.Delete(file);
+            Assert.True(Field<Panel>(form, "panel4").Visible);
+            Assert.Equal(1300, dev.Channel.Dynamic.cfg[0].Frequency);
+        }
+    }
+
+    [Fact]
+    public void RemappingSwitchedOnMapsTheBandsInOrderAndIsSaved()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CDevice dev = worker.Version.Devices.Single(d => d.Item == 5200);
+            Call(form, "onDeviceSelected", dev);
+            Assert.Equal(0u, dev.CurrentChannelConfig.map);
+            Call(form, "onSetupItemClicked", CMenu.SETUP.REMAP);
+            Assert.Equal(0xFFu, dev.CurrentChannelConfig.map);
+            Assert.Equal(Enumerable.Range(0, 8), dev.CurrentChannelConfig.cfg.Take(8).Select(c => c.Index));
+
+            string txt = Path.Combine(Path.GetTempPath(), "remap.txt");
+            new CDBLornerex(new byte[CDBLornerex.Size]).ToTxtFile(dev, txt);
+            dev.setRemap();
+            worker.Version.load(txt);
+            File.Delete(txt);
+            Assert.True(dev.Config.Remap);
+        }
+    }
+
+    [Fact]
+    public void GainAppliedInTheAgcDialogGoesIntoTheConfiguration()
+    {
+        CDevice dev = new CVersion().Devices.Single(d => d.Item == 5200);
+        using (Agc agc = new Agc(dev))
+        {
+            Field<NumericUpDown>(agc, "m_atten").Value = -40;
+            Field<CheckBox>(agc, "m_power_enable").Checked = false;
+            Call(agc, "onClick", null, EventArgs.Empty);
+        }
+        Assert.Equal(-40m, dev.DacAttenuation.Data);
+        string txt = Path.GetTempFileName();
+        new CDBLornerex(new byte[CDBLornerex.Size]).ToTxtFile(dev, txt);
+        string[] lines = File.ReadAllLines(txt);
+        File.Delete(txt);
+        Assert.Contains(lines, l => l.StartsWith("dac_atten=15 "));
+        // A disabled digital gain is written as no threshold.
+        Assert.Contains(lines, l => l.StartsWith("power_threshold=0x00000 "));
+    }
+
+    [Fact]
+    public void TransponderPageImportedIntoANewListReachesTheStaticEditorAndTheDbFile()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CTabRefTp refTp = Field<CTabRefTp>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_refTp");
+            CDbManager db = Field<CDbManager>(refTp, "m_db");
+            CDbManager.Data data = Field<CDbManager.Data>(db, "m_data");
+            string html = Path.GetTempFileName(), file = Path.GetTempFileName();
+            File.WriteAllText(html, "<html><head><title>Sat 13E</title></head><body><table>"
+                + "<tr><td>Frequency</td><td>Provider Name</td><td>SR-FEC</td></tr>"
+                + "<tr><td>11778 V<br>tp 45<br>Germany</td><td>ARD</td><td>27500-3/4</td></tr>"
+                + "<tr><td>12111 H<br>France</td><td><b>TF1</b></td><td>22000-5/6</td></tr>"
+                + "<tr><td>12345 R</td><td>none</td><td>none</td></tr></table></body></html>");
+            Call(db, "onClick", data.add, EventArgs.Empty);
+            CXml xml = new CXml(html);
+            xml.NodeEnter += (CXml.NodeEventHandler)Delegate.CreateDelegate(typeof(CXml.NodeEventHandler), db, "onNodeEnter");
+            xml.NodeLeave += (CXml.NodeEventHandler)Delegate.CreateDelegate(typeof(CXml.NodeEventHandler), db, "onNodeLeave");
+            Call(db, "parse", xml);
+            xml.Close();
+            Call(db, "onClick", data.apply, EventArgs.Empty);
+            Call(db, "onClick", data.back, EventArgs.Empty);
+            Assert.Equal("Sat 13E", Field<CTabRefTp.Data>(refTp, "m_data").sat_entry.Items.Cast<string>().Last());
+
+            new CLocalDb(file).save(db.Entries);
+            DB_Ref_Entry entry = new CLocalDb(file).load(file).Last();
+            File.Delete(html);
+            File.Delete(file);
+            Assert.Equal("Sat 13E", entry.Description);
+            Assert.Equal(new[] { "11778 VERTICAL 27500 Germany ARD", "12111 HORIZONTAL 22000 France TF1" },
+                entry.Transponders.Select(t => t.Frequency + " " + t.Polarization + " " + t.SymbolRate + " " + t.Country + " " + t.Provider));
+        }
+    }
+}

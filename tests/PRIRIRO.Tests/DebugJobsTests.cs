@@ -1,0 +1,250 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using PRIRIRO;
+using Xunit;
+
+// The board and device stand-ins are one state for the whole process (and these tests change the
+// working directory): test classes must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class DebugJobsTests
+{
+    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+    }
+
+    static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, ANY).GetValue(target);
+    }
+
+    // The main window and its worker thread, as Program.Main joins them; the window is pumped
+    // while the worker runs, since its answers come back through Invoke.
+    sealed class Window : IDisposable
+    {
+        public CWorker Worker = new CWorker(new CIPC());
+        public Form1 Form;
+        int m_idle;
+        Thread m_thread;
+
+        public Window()
+        {
+            Form = new Form1(Worker);
+            Form.Show();
+            // The detection posted at start is taken out, so the views' requests come next.
+            Assert.Equal(CRequest.TYPE.PROGRAMMER_DETECTION, Worker.IPC.Request.Type);
+            Worker.Progress += p => { if (p == null) m_idle++; };
+        }
+
+        public void Until(Func<bool> done)
+        {
+            if (m_thread == null)
+            {
+                m_thread = new Thread(Worker.entryPoint) { IsBackground = true };
+                m_thread.Start();
+            }
+            for (int i = 0; i < 6000 && !done(); i++) { Application.DoEvents(); Thread.Sleep(10); }
+            Assert.True(done());
+        }
+
+        // Does what posts a chain and waits for the worker to finish it.
+        public void Run(Action post)
+        {
+            int idle = m_idle;
+            post();
+            Until(() => m_idle > idle);
+        }
+
+        public void Dispose()
+        {
+            if (m_thread != null)
+            {
+                Worker.IPC.post(new CRequest(CRequest.TYPE.EXIT));
+                Until(() => !m_thread.IsAlive);
+            }
+            Form.Dispose();
+        }
+    }
+
+    class DbgSink : CConsole { public System.Collections.Generic.List<string> L = new System.Collections.Generic.List<string>();
+        public void write(string s) { L.Add(s); } public void writeline(string s) { L.Add(s); } public void clear() { } public void disconnect() { } }
+
+    [Fact]
+    public void UserBandSwitchedOnIsReadLoadedAndFreedByReset()
+    {
+        using (Window w = new Window())
+        {
+            Call(w.Form, "onTaskItemClicked", CMenu.TASK.TEST_USERBAND);
+            CTabUbCmd tab = Field<CTabUbCmd>(w.Form, "m_tabUbCmd");
+            CTabUbCmd.Data data = Field<CTabUbCmd.Data>(tab, "m_data");
+            DB_UB_Config ub1 = Field<DB_UB_Config[]>(tab, "m_cfg_II")[0];
+            Image tick = Field<Image>(tab, "m_tick"), cross = Field<Image>(tab, "m_cross");
+            Call(tab, "onCellContentClick", data.grid, new DataGridViewCellEventArgs(data.switchOn.Index, 0));
+            w.Until(() => ub1.Used == tick);
+            // Loading keeps the device's own user bands, then reads them again.
+            Call(tab, "onClick", data.load, EventArgs.Empty);
+            w.Until(() => Field<DB_UB_Config[]>(tab, "m_cfg_II").Length == 8 && ub1.Used == tick);
+            w.Run(() => Call(tab, "onClick", data.reset, EventArgs.Empty));
+            Call(tab, "onClick", data.read, EventArgs.Empty);
+            w.Until(() => ub1.Used == cross);
+            Assert.Same(tick, ub1.Available);
+        }
+    }
+
+    [Fact]
+    public void StatusShowsVersionsTemperatureAndTheAvailableBands()
+    {
+        using (Window w = new Window())
+        {
+            w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.DEVICE_STATUS));
+            CTabDevStatus tab = Field<CTabDevStatus>(w.Form, "m_tabDevStatus");
+            CTabDevStatus.Data data = Field<CTabDevStatus.Data>(tab, "m_data");
+            DB_UB_Status[] ub = Field<DB_UB_Status[]>(tab, "m_ub");
+            Assert.Equal(w.Worker.Version.Devices[0].ToString(), data.label[1, 0].Text);
+            Assert.EndsWith("°C", data.label[1, 3].Text);
+            Assert.Same(Field<Image>(tab, "m_tick"), ub[0].Available);
+            Assert.True(ub[0].Frequency > 950);
+            // A band the device does not offer shows no frequency.
+            Assert.Same(Field<Image>(tab, "m_cross"), ub[31].Available);
+            Assert.Equal(0, ub[31].Frequency);
+        }
+    }
+
+    [Fact]
+    public void RestoreProgrammerPutsBackTheTimingsAndEmptiesTheEeprom()
+    {
+        using (Window w = new Window())
+        using (CPic pic = new CPic())
+        {
+            pic.send_timings(new[] { 9, 9, 9, 99, 9 });
+            pic.Eeprom.write(new byte[] { 1, 1, 0xAA });
+            Assert.Equal(1, pic.Eeprom.Length);
+            w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.PROGRAMMER_DEFAULT));
+            Assert.Equal(CTabProgrammer.Default_Timings, pic.read_timings());
+            Assert.Equal(0, pic.Eeprom.Length);
+        }
+    }
+
+    [Fact]
+    public void ProgrammerViewReadsTimingsAndVoltagesAtOnce()
+    {
+        using (Window w = new Window())
+        using (CPic pic = new CPic())
+        {
+            // Both reads are posted before the worker runs, as the single-slot mailbox sees them.
+            w.Run(() => Call(w.Form, "onDebugItemClicked", CMenu.DEBUG.PROGRAMMER));
+            CTabProgrammer.Data data = Field<CTabProgrammer.Data>(Field<CTabProgrammer>(w.Form, "m_tabProgrammer"), "m_data");
+            Assert.Equal(pic.read_timings(), data.timing.value.Select(v => decimal.ToInt32(v.Value)));
+            Assert.EndsWith(" V", data.status.DC_in.Text);
+            Assert.Equal(pic.read_status().sta_voltage == CPic.CFG.CFG_SET_18V, data.status.V18.Checked);
+        }
+    }
+
+    [Fact]
+    public void ScriptSummaryDocumentsEveryCommand()
+    {
+        string file = Path.GetTempFileName();
+        CScriptSummary.ToFile(file);
+        string text = File.ReadAllText(file);
+        File.Delete(file);
+        foreach (string command in new[] { "popup info", "repeat", "while", "if", "end", "exit", "file", "log start", "echo",
+            "random range", "$var =", "test X ==", "sleep", "msleep", "diseqc", "frame", "pic timings", "db load", "script" })
+            Assert.Contains("  ; " + command + " ", text);
+    }
+
+    [Fact]
+    public void SelfTestCapturesTheSpectrumAndReadsTheLongTermLog()
+    {
+        using (Window w = new Window())
+        {
+            Call(w.Form, "onDebugItemClicked", CMenu.DEBUG.SELFTEST);
+            CTabDevSelftest tab = Field<CTabDevSelftest>(w.Form, "m_tabDevSelftest");
+            CTabDevSelftest.Data data = Field<CTabDevSelftest.Data>(tab, "m_data");
+            data.modeSpectrum.Checked = true;
+            data.spectrumRun.samples.Value = 256;
+            w.Run(() => Call(tab, "onClick", data.spectrumRun.start, EventArgs.Empty));
+            w.Run(() => Call(tab, "onClick", data.read, EventArgs.Empty));
+            CSpectrum.Samples spectrum = Field<CSpectrum>(tab, "m_spectrum");
+            Assert.Equal(256, spectrum.Count);
+            Assert.True(spectrum.Max > spectrum.Min);
+
+            data.modeLTL.Checked = true;
+            DbgSink sink = new DbgSink(); w.Worker.console_add(sink);
+            w.Run(() => Call(tab, "onClick", data.read, EventArgs.Empty));
+            System.IO.File.WriteAllLines("/tmp/v3h/dbg.txt", sink.L);
+            CLongTermLog[] ltl = Field<CLongTermLog[]>(tab, "m_ltl");
+            Assert.NotEmpty(ltl);
+            Assert.All(ltl, log => Assert.True(((CLongTermLog.Samples)log).Count > 0));
+        }
+    }
+
+    [Fact]
+    public void UpdateFolderPacksEveryConfigurationOfTheFolder()
+    {
+        // parseV020.exe is started from the working directory: the program's build folder.
+        string root = AppDomain.CurrentDomain.BaseDirectory, cwd = Environment.CurrentDirectory;
+        while (!File.Exists(Path.Combine(root, "PRIRIRO.csproj"))) root = Path.GetDirectoryName(root);
+        string parser = Directory.GetFiles(Path.Combine(root, "bin"), "parseV020.exe", SearchOption.AllDirectories).First();
+        string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid())).FullName;
+        CDevice[] devices = new CVersion().Devices.Where(d => d != null).ToArray();
+        foreach (CDevice dev in devices)
+            new CDBLornerex(new byte[CDBLornerex.Size]).ToTxtFile(dev, Path.Combine(folder, "cfg" + dev.Item + ".txt"));
+        File.WriteAllText(Path.Combine(folder, "notes.txt"), "no configuration");
+        try
+        {
+            Environment.CurrentDirectory = Path.GetDirectoryName(parser);
+            // A failure shows a pop-up: the run is given its own thread.
+            Thread run = new Thread(() => new CVersion().generatUpdate(folder)) { IsBackground = true };
+            run.Start();
+            Assert.True(run.Join(120000));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = cwd;
+        }
+        string update = Path.Combine(folder, "UPDATE");
+        Assert.Equal(devices.Length + 1, Directory.GetFiles(update).Length);
+        byte[] cfg = File.ReadAllBytes(Path.Combine(update, "cfg.bin"));
+        byte[] entries = cfg.Skip(12).ToArray();
+        Assert.Equal(CCrc32.compute(entries), BitConverter.ToUInt32(cfg, 2));
+        Assert.Equal(entries.Length, BitConverter.ToInt32(cfg, 8));
+        foreach (CDevice dev in devices)
+            Assert.Contains("cfg" + dev.Item + ".bin", Encoding.ASCII.GetString(entries));
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void HelpItemHandsTheViewsPageToTheHelpViewer()
+    {
+        string log = Path.GetTempFileName(), viewer = log + ".sh";
+        File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > " + log + "\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+        Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+        try
+        {
+            using (Window w = new Window())
+            {
+                Call(w.Form, "onTaskItemClicked", CMenu.TASK.DEVICE_STATUS);
+                Call(w.Form, "onHelpItemClicked", CMenu.HELP.F1);
+                w.Until(() => File.ReadAllText(log).Length > 0);
+                string help = Field<HelpProvider>(w.Form, "helpProvider1").HelpNamespace;
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(help), "device_status.htm"), File.ReadAllText(log).Trim());
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+            File.Delete(viewer);
+            File.Delete(log);
+        }
+    }
+}
