@@ -115,12 +115,13 @@ public class CDeviceReader
             rd.Count = size - i;
             if (rd.onAnswer(pic.send_frame(rd)) != 0)
                 break;
-            if (ltl.add(rd.Data) == false)
-                break;
+            bool more = ltl.add(rd.Data);
             i += rd.Data.Length;
             @params.OnProgress(i, size);
             // The callback fires after every chunk, so listeners see a partial log as it fills.
             @params.OnLongTermLog();
+            if (more == false)
+                break;
         }
 
     finish:

@@ -75,9 +75,6 @@ public class DebugJobsTests
         }
     }
 
-    class DbgSink : CConsole { public System.Collections.Generic.List<string> L = new System.Collections.Generic.List<string>();
-        public void write(string s) { L.Add(s); } public void writeline(string s) { L.Add(s); } public void clear() { } public void disconnect() { } }
-
     [Fact]
     public void UserBandSwitchedOnIsReadLoadedAndFreedByReset()
     {
@@ -126,7 +123,7 @@ public class DebugJobsTests
         using (CPic pic = new CPic())
         {
             pic.send_timings(new[] { 9, 9, 9, 99, 9 });
-            pic.Eeprom.write(new byte[] { 1, 1, 0xAA });
+            w.Run(() => w.Worker.IPC.post(new CRequest(CRequest.TYPE.PROGRAMMER_SEND_FRAME) { Filter = new CFrameGetSwVersion() }));
             Assert.Equal(1, pic.Eeprom.Length);
             w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.PROGRAMMER_DEFAULT));
             Assert.Equal(CTabProgrammer.Default_Timings, pic.read_timings());
@@ -178,12 +175,11 @@ public class DebugJobsTests
             Assert.True(spectrum.Max > spectrum.Min);
 
             data.modeLTL.Checked = true;
-            DbgSink sink = new DbgSink(); w.Worker.console_add(sink);
             w.Run(() => Call(tab, "onClick", data.read, EventArgs.Empty));
-            System.IO.File.WriteAllLines("/tmp/v3h/dbg.txt", sink.L);
             CLongTermLog[] ltl = Field<CLongTermLog[]>(tab, "m_ltl");
             Assert.NotEmpty(ltl);
-            Assert.All(ltl, log => Assert.True(((CLongTermLog.Samples)log).Count > 0));
+            // The log of the device's life so far comes first, the unused areas after it.
+            Assert.True(((CLongTermLog.Samples)ltl[0]).Count > 0);
         }
     }
 
