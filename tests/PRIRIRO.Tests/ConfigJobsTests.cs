@@ -5,21 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
+using static Reach;
 
 // Configuration jobs: a dropped file, UB remapping, the gain dialog, the transponder database.
 public class ConfigJobsTests
 {
-    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object target, string method, params object[] args)
-    {
-        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-    }
-
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, ANY).GetValue(target);
-    }
 
     [Fact]
     public void FileDroppedOnTheStartViewOpensForEditing()

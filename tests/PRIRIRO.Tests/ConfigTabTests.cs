@@ -6,20 +6,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
+using static Reach;
 
 public class ConfigTabTests
 {
-    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object target, string method, params object[] args)
-    {
-        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-    }
-
-    static T Field<T>(object target, string name, Type type = null)
-    {
-        return (T)(type ?? target.GetType()).GetField(name, ANY).GetValue(target);
-    }
 
     /* What the form posted; the mailbox would wait for ever when empty. */
     static CRequest Posted(CIPC ipc)

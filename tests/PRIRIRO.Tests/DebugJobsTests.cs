@@ -8,24 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
-
-// The board and device stand-ins are one state for the whole process (and these tests change the
-// working directory): test classes must not run at the same time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static Reach;
 
 public class DebugJobsTests
 {
-    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object target, string method, params object[] args)
-    {
-        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-    }
-
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, ANY).GetValue(target);
-    }
 
     // The main window and its worker thread, as Program.Main joins them; the window is pumped
     // while the worker runs, since its answers come back through Invoke.

@@ -5,31 +5,18 @@ using System.Threading;
 using Xunit;
 
 // Device jobs posted to a worker as Form1 posts them, against the device stand-in of stubs/.
-// The stand-in board is one for the whole run: these tests share ProgrammerTests' collection.
-[Collection("Test collection for ProgrammerTests")]
 public class DeviceJobsTests : IDisposable
 {
-    CWorker m_worker = new CWorker(new CIPC());
-
-    public DeviceJobsTests()
-    {
-        new Thread(m_worker.entryPoint) { IsBackground = true }.Start();
-    }
+    Session m_session = new Session();
 
     public void Dispose()
     {
-        m_worker.IPC.post(new CRequest(CRequest.TYPE.EXIT));
+        m_session.Dispose();
     }
 
     CRequest Run(CRequest req)
     {
-        ManualResetEventSlim done = new ManualResetEventSlim();
-        CRequest last = req;
-        while (last.Next != null) last = last.Next;
-        last.Done = r => done.Set();
-        Assert.Equal(0, m_worker.IPC.post(req));
-        Assert.True(done.Wait(60000));
-        return req;
+        return m_session.Run(req);
     }
 
     // As the device button and Task > Update send: programming timings around the frames.
@@ -47,7 +34,7 @@ public class DeviceJobsTests : IDisposable
         Assert.True(read.Answer && read.Firmware != 0);
         Assert.Same(dev, read.Devices.Single());
         int frequency = dev.Channel.Dynamic.cfg[0].Frequency;
-        Send(m_worker.Version.loadFactory(read).ToDsq(null));
+        Send(m_session.Worker.Version.loadFactory(read).ToDsq(null));
         return frequency;
     }
 
@@ -64,7 +51,7 @@ public class DeviceJobsTests : IDisposable
     public void UpdateFileIsCheckedAgainstTheDeviceLayout()
     {
         CVersion.Probe probe = Run(new CRequest(CRequest.TYPE.DEVICE_PROBE)).Probe;
-        CDevice dev = m_worker.Version.Devices.First(d => d.Os == probe.Os);
+        CDevice dev = m_session.Worker.Version.Devices.First(d => d.Os == probe.Os);
         string file = Path.Combine(Path.GetTempPath(), "update.dsq"), partial = file + ".dsq";
         dev.Channel.Dynamic.cfg[0].Frequency = 1310;
         new CDBLornerex(new byte[CDBLornerex.Size]).ToDsqFile(dev, file);
@@ -88,6 +75,6 @@ public class DeviceJobsTests : IDisposable
         byte[] dump = File.ReadAllBytes(file);
         File.Delete(file);
         Assert.Equal(CDBLornerex.Size, dump.Length);
-        Assert.True(m_worker.Version.load(dump).Devices.Single().dfltConfig());
+        Assert.True(m_session.Worker.Version.load(dump).Devices.Single().dfltConfig());
     }
 }

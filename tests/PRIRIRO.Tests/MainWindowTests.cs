@@ -4,20 +4,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
+using static Reach;
 
 public class MainWindowTests
 {
-    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object target, string method, params object[] args)
-    {
-        return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-    }
-
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, ANY).GetValue(target);
-    }
 
     static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
     {
@@ -28,15 +18,6 @@ public class MainWindowTests
             if (found != null) return found;
         }
         return null;
-    }
-
-    class Sink : CConsole
-    {
-        public int Disconnected;
-        public void write(string str) { }
-        public void writeline(string str) { }
-        public void clear() { }
-        public void disconnect() { Disconnected++; }
     }
 
     [Fact]
@@ -117,7 +98,7 @@ public class MainWindowTests
         CWorker worker = new CWorker(new CIPC());
         using (Form1 form = new Form1(worker))
         {
-            Sink previous = new Sink();
+            Log previous = new Log();
             worker.console_add(previous);
             Call(form, "onDebugItemClicked", CMenu.DEBUG.CONSOLE);
             Assert.Equal(1, previous.Disconnected);

@@ -7,45 +7,6 @@ using Xunit;
 // The programmer board and the device behind it are the stand-ins of stubs/, shared by the tests.
 public class ProgrammerTests
 {
-    // A worker thread fed through its CIPC, as Program.Main joins them.
-    sealed class Session : IDisposable
-    {
-        public CWorker Worker = new CWorker(new CIPC());
-        Thread m_thread;
-
-        public Session()
-        {
-            m_thread = new Thread(Worker.entryPoint) { IsBackground = true };
-            m_thread.Start();
-        }
-
-        public CRequest Run(CRequest req)
-        {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            CRequest last = req;
-            while (last.Next != null) last = last.Next;
-            last.Done = r => done.Set();
-            Assert.Equal(0, Worker.IPC.post(req));
-            Assert.True(done.Wait(60000));
-            return req;
-        }
-
-        public void Dispose()
-        {
-            Worker.IPC.post(new CRequest(CRequest.TYPE.EXIT));
-            m_thread.Join(5000);
-        }
-    }
-
-    sealed class Log : CConsole
-    {
-        public List<string> Lines = new List<string>();
-        public void write(string str) { Lines.Add(str); }
-        public void writeline(string str) { Lines.Add(str); }
-        public void clear() { Lines.Clear(); }
-        public void disconnect() { }
-    }
-
     static CRequest Status(CPic.CFG voltage, bool tone, bool loop)
     {
         return new CRequest(CRequest.TYPE.PROGRAMMER_STATUS) { Status = new CPic.Status(voltage, tone, loop) };
