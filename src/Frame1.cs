@@ -5,12 +5,12 @@ using System;
     /// PIN variant: one extra trailing byte holds the PIN, and the length byte at index 0 counts
     /// it.
     /// </summary>
-    class CFramePowerOffPinII : CFramePowerOffII
+    class CFramePowerOffIIPin : CFramePowerOffII
     {
-        new public static CFramePowerOffPinII fromArray(byte[] data)
+        new public static CFramePowerOffIIPin fromArray(byte[] data)
         {
 			byte []crc;
-			CFramePowerOffPinII c = null;
+			CFramePowerOffIIPin c = null;
 
 			// Strips the PIN byte and undoes the length increment so the base parser sees its own
 			// frame.
@@ -23,12 +23,12 @@ using System;
 			if (CFramePowerOffII.fromArray(crc) == null)
 				return null;
 			
-			c = new CFramePowerOffPinII(0, 0);
+			c = new CFramePowerOffIIPin(0, 0);
 			// Only the byte at offset 1 is probed against a fresh instance.
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
-        public CFramePowerOffPinII(int ub, int pin)
+        public CFramePowerOffIIPin(int ub, int pin)
             : base(ub)
         {
             // Grow first so the PIN index exists before the Pin setter writes to it.
@@ -170,17 +170,17 @@ using System;
         }
     }
 
-    class CFrameChannelChangePinII : CFrameChannelChangeII
+    class CFrameChannelChangeIIPin : CFrameChannelChangeII
     {
 
         /// <summary>
         /// Same layout as the other PIN frames: length at index 0, PIN at index 4.
         /// </summary>
-        new public static CFrameChannelChangePinII fromArray(byte[] data)
+        new public static CFrameChannelChangeIIPin fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFrameChannelChangePinII c = null;
+			CFrameChannelChangeIIPin c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -190,11 +190,11 @@ using System;
 			if (CFrameChannelChangeII.fromArray(crc) == null)
 				return null;
 			
-			c = new CFrameChannelChangePinII(0, 0);
+			c = new CFrameChannelChangeIIPin(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
-        public CFrameChannelChangePinII(int ub, int pin)
+        public CFrameChannelChangeIIPin(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
@@ -216,13 +216,13 @@ using System;
     /// For this frame family the length field sits at index 2 and grows by 2 for the PIN, and the
     /// PIN sits at index 5.
     /// </summary>
-    class CFramePowerOffPinI : CFramePowerOffI
+    class CFramePowerOffIPin : CFramePowerOffI
     {
-        new public static CFramePowerOffPinI fromArray(byte[] data)
+        new public static CFramePowerOffIPin fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFramePowerOffPinI c = null;
+			CFramePowerOffIPin c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -233,12 +233,12 @@ using System;
 			if (CFramePowerOffI.fromArray(crc) == null)
 				return null;
 
-			c = new CFramePowerOffPinI(0, 0);
+			c = new CFramePowerOffIPin(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
 
-        public CFramePowerOffPinI(int ub, int pin)
+        public CFramePowerOffIPin(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);
@@ -258,15 +258,15 @@ using System;
 	
 	
 	/// <summary>
-	/// Index-2 length layout with +2 adjustment, PIN at index 5, as in CFramePowerOffPinI.
+	/// Index-2 length layout with +2 adjustment, PIN at index 5, as in CFramePowerOffIPin.
 	/// </summary>
-	class CFrameChannelChangePinI : CFrameChannelChangeI
+	class CFrameChannelChangeIPin : CFrameChannelChangeI
     {
-        new public static CFrameChannelChangePinI fromArray(byte[] data)
+        new public static CFrameChannelChangeIPin fromArray(byte[] data)
         {
 			byte []crc;
 
-			CFrameChannelChangePinI c = null;
+			CFrameChannelChangeIPin c = null;
 
 			crc = CContainer.Sub(data, 0, data.Length - 1);
             if (crc.Length == 0)
@@ -276,12 +276,12 @@ using System;
 			if (CFrameChannelChangeI.fromArray(crc) == null)
 				return null;
 
-			c = new CFrameChannelChangePinI(0, 0);
+			c = new CFrameChannelChangeIPin(0, 0);
 			return (c.probe(data, 1, 1) ? c : null);
         }
 
 
-        public CFrameChannelChangePinI(int ub, int pin)
+        public CFrameChannelChangeIPin(int ub, int pin)
             : base(ub)
         {
             Array.Resize<byte>(ref m_frame.send, m_frame.send.Length + 1);

@@ -358,13 +358,13 @@ internal static class Program
             if (lo == null) {
                 if (cfg.pin == 256)
                     return new CFramePowerOffI(cfg.ub);
-                return new CFramePowerOffPinI(cfg.ub, cfg.pin);
+                return new CFramePowerOffIPin(cfg.ub, cfg.pin);
             }
             CFrameChannelChangeI frame;
             if (cfg.pin == 256)
                 frame = new CFrameChannelChangeI(cfg.ub);
             else
-                frame = new CFrameChannelChangePinI(cfg.ub, cfg.pin);
+                frame = new CFrameChannelChangeIPin(cfg.ub, cfg.pin);
             frame.Lo = lo;
             frame.Position = cfg.position;
             frame.Polarization = cfg.polarization;
@@ -376,13 +376,13 @@ internal static class Program
             if (lo == null) {
                 if (cfg.pin == 256)
                     return new CFramePowerOffII(cfg.ub);
-                return new CFramePowerOffPinII(cfg.ub, cfg.pin);
+                return new CFramePowerOffIIPin(cfg.ub, cfg.pin);
             }
             CFrameChannelChangeII frame;
             if (cfg.pin == 256)
                 frame = new CFrameChannelChangeII(cfg.ub);
             else
-                frame = new CFrameChannelChangePinII(cfg.ub, cfg.pin);
+                frame = new CFrameChannelChangeIIPin(cfg.ub, cfg.pin);
             // EN50607 frames get no Frequency; only Transponder is passed.
             frame.Lo = lo;
             frame.Position = cfg.position;
