@@ -129,7 +129,7 @@ public partial class CPic
     for(uint i=0; i<frame.sleep; i++)
     {
       Thread.Sleep(TICK);
-      if(atom!=null) atom.Step++;
+      if(atom!=null) CProgress.CAtom.setStep(atom, null, atom.Step+1);
     }
     return _answer;
   }
