@@ -5,19 +5,16 @@ using System.ComponentModel;
 // the argument.
 internal class CFrameConfigI : CUbFilterI
 {
-    private int m_sub;
-
     protected CFrameConfigI(int ub, String name, int sub, int value)
         : base(ub, name, 0x5B, 5)
     {
-        m_sub = sub;
         m_frame.send[3] = (byte)((m_frame.send[3] & 0xE0) | sub);
         Value = value;
     }
 
     protected bool probeSub(byte[] data)
     {
-        return probe(data) && (data[3] & 0x1F) == m_sub && probe(data, 1, 1);
+        return probe(data) && (data[3] & 0x1F) == (m_frame.send[3] & 0x1F) && probe(data, 1, 1);
     }
 
     [Category("Properties")]

@@ -28,9 +28,11 @@ internal class CFrameConfigII : CUbFilterII
         Value = value;
     }
 
-    protected static bool match(byte[] data, int group, int value)
+    /* The same command, setting group and value as this frame. */
+    protected bool probeValue(byte[] data)
     {
-        return data.Length == 3 && data[0] == 0x77 && (data[1] & 0x07) == group && data[2] == value;
+        return data.Length == 3 && data[0] == m_frame.send[0] && (data[1] & 0x07) == (m_frame.send[1] & 0x07)
+            && data[2] == m_frame.send[2] && probe(data, 1, 1);
     }
 
     [Category("Properties")]
@@ -80,7 +82,7 @@ internal class CFrameDiseqcBurstDisLoII : CFrameMisselaneousII
     public static CFrameDiseqcBurstDisLoII fromArray(byte[] data)
     {
         CFrameDiseqcBurstDisLoII frame = new CFrameDiseqcBurstDisLoII(0);
-        return match(data, 2, 0x00) && frame.probe(data, 1, 1) ? frame : null;
+        return frame.probeValue(data) ? frame : null;
     }
 
     public CFrameDiseqcBurstDisLoII(int ub)
@@ -93,7 +95,7 @@ internal class CFrameDiseqcBurstDisHiII : CFrameMisselaneousII
     public static CFrameDiseqcBurstDisHiII fromArray(byte[] data)
     {
         CFrameDiseqcBurstDisHiII frame = new CFrameDiseqcBurstDisHiII(0);
-        return match(data, 2, 0x01) && frame.probe(data, 1, 1) ? frame : null;
+        return frame.probeValue(data) ? frame : null;
     }
 
     public CFrameDiseqcBurstDisHiII(int ub)
@@ -106,7 +108,7 @@ internal class CFrameDiseqcBurstEvenLoII : CFrameMisselaneousII
     public static CFrameDiseqcBurstEvenLoII fromArray(byte[] data)
     {
         CFrameDiseqcBurstEvenLoII frame = new CFrameDiseqcBurstEvenLoII(0);
-        return match(data, 2, 0x02) && frame.probe(data, 1, 1) ? frame : null;
+        return frame.probeValue(data) ? frame : null;
     }
 
     public CFrameDiseqcBurstEvenLoII(int ub)
@@ -119,7 +121,7 @@ internal class CFrameDiseqcBurstEvenHiII : CFrameMisselaneousII
     public static CFrameDiseqcBurstEvenHiII fromArray(byte[] data)
     {
         CFrameDiseqcBurstEvenHiII frame = new CFrameDiseqcBurstEvenHiII(0);
-        return match(data, 2, 0x03) && frame.probe(data, 1, 1) ? frame : null;
+        return frame.probeValue(data) ? frame : null;
     }
 
     public CFrameDiseqcBurstEvenHiII(int ub)
@@ -132,7 +134,7 @@ internal class CFrameDiseqcBurstPosHiII : CFrameMisselaneousII
     public static CFrameDiseqcBurstPosHiII fromArray(byte[] data)
     {
         CFrameDiseqcBurstPosHiII frame = new CFrameDiseqcBurstPosHiII(0);
-        return match(data, 2, 0x05) && frame.probe(data, 1, 1) ? frame : null;
+        return frame.probeValue(data) ? frame : null;
     }
 
     public CFrameDiseqcBurstPosHiII(int ub)

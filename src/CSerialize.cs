@@ -4,10 +4,10 @@
 public class CSerialize
 {
 	/// <summary>Reverses the byte order: 0x12345678 gives 0x78563412.</summary>
-	public static int swap( int value)
+	public static unsafe int swap( int value)
 	{
-		uint v = (uint)value;
-		return (int)((v >> 24) | ((v >> 8) & 0xFF00) | ((v << 8) & 0xFF0000) | (v << 24));
+		Program.big_little_swap( &value, 4);
+		return value;
 	}
 
 	public static byte[] serialize( uint inputCell)

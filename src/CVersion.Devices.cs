@@ -152,7 +152,7 @@ public partial class CVersion
 			p.Devices = findBestDevices(marker);
 		}
 		if (p.Devices.Length == 1) {
-			p.Devices[0].RuntimeDB = new CDBLornerex(db);
+			p.Devices[0].RuntimeDB = cfg;
 			p.Os = p.Devices[0].Os;
 		}
 		return p;
