@@ -93,8 +93,8 @@ public class CBurnIn
         {
             get
             {
-                // 8 minus fls8 of the second byte; for example 0x20 gives 8 - 6 = 2 (fls8 is
-                // 1-based).
+                // 8 minus fls8 of the second byte; for example 0x20 gives 8 - 6 = 2, assuming fls8
+                // is 1-based.
                 return (byte)(8 - power.fls8(m_data[index * 2 + 1]));
             }
         }

@@ -30,7 +30,6 @@ public partial class CMicroChip
   public CMicroChip()
   {
     CMpUsbApi api=CMpUsbApi.load();
-    if(api==null) return;
     m_dll=GCHandle.ToIntPtr(GCHandle.Alloc(api));
     m_api=GCHandle.ToIntPtr(GCHandle.Alloc(api));
   }

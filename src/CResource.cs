@@ -104,14 +104,12 @@ public class CResource
 
     public Image get(ICON id)
     {
-        lock (m_icons) {
-            Image image;
-            if (!m_icons.TryGetValue(id, out image)) {
-                image = tile(16, 16, s_colors[(int)id], s_signs[(int)id], 9f);
-                m_icons[id] = image;
-            }
-            return image;
+        Image image;
+        if (!m_icons.TryGetValue(id, out image)) {
+            image = tile(16, 16, s_colors[(int)id], s_signs[(int)id], 9f);
+            m_icons[id] = image;
         }
+        return image;
     }
 
     public Image get(IMAGE id)

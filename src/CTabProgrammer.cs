@@ -75,7 +75,7 @@ public class CTabProgrammer {
 
     public void onTabVisibleChanged(bool visible) {
         if (visible) {
-            // force update: one chain, as the worker's mailbox holds a single request
+            // force update: timings then status, in one chain
             CRequest timings = new CRequest(CRequest.TYPE.PROGRAMMER_TIMINGS), status = new CRequest(CRequest.TYPE.PROGRAMMER_STATUS);
             timings.Done = status.Done = onRequestPerformed;
             raise_Request(this, new CRequest(new CRequest[] { timings, status }));

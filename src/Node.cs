@@ -592,8 +592,8 @@ public class CNodeSleep : CNode
 
         output("NODE Sleep " + val + unit);
         // The delay is the value times the scale in milliseconds; with scale 1000 the value 2
-        // sleeps 2000 ms. A negative value other than -1 (wait forever) throws.
-        System.Threading.Thread.Sleep(m_scale * val);
+        // sleeps 2000 ms. A negative value wraps to a very large wait when cast to UInt32.
+        System.Threading.Thread.Sleep((int)Math.Min((UInt32)(m_scale * val), int.MaxValue));
     }
 }
 

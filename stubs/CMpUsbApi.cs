@@ -52,8 +52,6 @@ public class CStubBoard
 
   public CStubBoard() { reset(); }
 
-  public CStubLnb Lnb { get { return m_lnb; } }
-
   private void reset()
   {
     m_timings=(int[])DEFAULT_TIMINGS.Clone();
