@@ -344,7 +344,8 @@ public class CStubLnb
   }
 
   // The long-term log, one sample an hour: temperature code, user bands in use, reboots since the
-  // previous sample. Brought up to date at boot and before it is read.
+  // previous sample. Brought up to date at boot and before it is read. Its header gives the hour of
+  // the first sample: the log starts with the device's life, at hour 0.
   private void log()
   {
     int at=sector(Block.TYPE.LTL), c=(Temperature+54)/2, h=Hours, lo, hi;
@@ -352,7 +353,7 @@ public class CStubLnb
       m_ltl.Add(new byte[]{(byte)(c<<1|(Load>>4&1)), (byte)((Load&0xF)<<4|(0x8>>Math.Min(m_since, 4)))});
     if(at<0) return;
     lo=level(false); hi=level(true);
-    byte[] s={(byte)(h>>10), (byte)(h>>2), (byte)((h&3)<<6|lo>>1), (byte)((lo&1)<<7|hi), 0, 0, 0, 0};
+    byte[] s={0, 0, (byte)(lo>>1), (byte)((lo&1)<<7|hi), 0, 0, 0, 0};
     s.CopyTo(m_flash, at);
     for(int i=0; i<2044; i++)
     {
