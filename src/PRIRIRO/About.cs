@@ -12,11 +12,12 @@ namespace PRIRIRO
 		public About(CResource resource, uint dll, ushort firmware)
 		{
 			string name = resource.get(CResource.STRING.PROGRAM_NAME);
+			System.Version version = typeof(About).Assembly.GetName().Version;
 			Label label = new Label();
 			label.Location = new Point(80, 16);
 			label.AutoSize = true;
 			label.Text = name + "\n\n" +
-				"Version: " + typeof(About).Assembly.GetName().Version + "\n" +
+				"Version: V" + version.ToString(3) + "-" + version.Revision + "\n" +
 				"Driver version: " + CStringConverter.firmware(dll, '.') + "\n" +
 				"Programmer firmware: " + ((firmware != 0) ? CStringConverter.firmware(firmware, '.') : "no programmer");
 			PictureBox icon = new PictureBox();
