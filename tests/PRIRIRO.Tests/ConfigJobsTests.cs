@@ -77,6 +77,34 @@ public class ConfigJobsTests
     }
 
     [Fact]
+    public void TransponderChosenInTheStaticEditorReachesTheChannel()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CDevice dev = worker.Version.Devices.Single(d => d.Item == 0x141F);
+            Call(form, "onDeviceSelected", dev);
+            CTabDevConfig tab = Field<CTabDevConfig>(form, "m_tabDevCfg");
+            // The output grid's menu item "Edit configuration".
+            Call(Field<CTabDevOut[]>(tab, "m_out")[0], "onContextMenuEdit", null, EventArgs.Empty);
+            CTabRefTp refTp = Field<CTabRefTp>(tab, "m_refTp");
+            CTabRefTp.Data data = Field<CTabRefTp.Data>(refTp, "m_data");
+            Assert.True(data.panel.Visible);
+            data.channelizer.SelectedIndex = 1;
+            DB_DEV_Config channel = Field<DB_DEV_Config[]>(refTp, "m_cfg")[1];
+            Assert.Contains(channel, dev.Channel.Fixed.cfg);
+            POLARIZATION other = channel.Polarization == POLARIZATION.VERTICAL ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
+            data.transponder.Value = 12604;
+            (other == POLARIZATION.VERTICAL ? data.vertical : data.horizontal).Checked = true;
+            Assert.Equal(12604, channel.Transponder);
+            Assert.Equal(other, channel.Polarization);
+            data.done.PerformClick();
+            Assert.False(data.panel.Visible);
+        }
+    }
+
+    [Fact]
     public void TransponderPageImportedIntoANewListReachesTheStaticEditorAndTheDbFile()
     {
         CWorker worker = new CWorker(new CIPC());

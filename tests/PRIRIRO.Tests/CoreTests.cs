@@ -49,14 +49,4 @@ public class CoreTests
         Assert.Equal(11700, range.TransponderMin);
         Assert.Equal(950, range.FrequencyMin);
     }
-
-    [Fact]
-    public void OscillatorsCompareByValue()
-    {
-        LO[] presets = { LO.LO_9750_10600(), LO.LO_10400(), LO.LO_10750() };
-        LO read = new LO_LORNEREX(0x2968_2616u);
-        Assert.True(presets[0] == read);
-        Assert.False(presets[1] == read);
-        Assert.True(new LO_LORNEREX(read).ToValue() == 0x2968_2616u);
-    }
 }

@@ -12,55 +12,6 @@ using static Reach;
 
 public class DebugJobsTests
 {
-
-    // The main window and its worker thread, as Program.Main joins them; the window is pumped
-    // while the worker runs, since its answers come back through Invoke.
-    sealed class Window : IDisposable
-    {
-        public CWorker Worker = new CWorker(new CIPC());
-        public Form1 Form;
-        int m_idle;
-        Thread m_thread;
-
-        public Window()
-        {
-            Form = new Form1(Worker);
-            Form.Show();
-            // The detection posted at start is taken out, so the views' requests come next.
-            Assert.Equal(CRequest.TYPE.PROGRAMMER_DETECTION, Worker.IPC.Request.Type);
-            Worker.Progress += p => { if (p == null) m_idle++; };
-        }
-
-        public void Until(Func<bool> done)
-        {
-            if (m_thread == null)
-            {
-                m_thread = new Thread(Worker.entryPoint) { IsBackground = true };
-                m_thread.Start();
-            }
-            for (int i = 0; i < 6000 && !done(); i++) { Application.DoEvents(); Thread.Sleep(10); }
-            Assert.True(done());
-        }
-
-        // Does what posts a chain and waits for the worker to finish it.
-        public void Run(Action post)
-        {
-            int idle = m_idle;
-            post();
-            Until(() => m_idle > idle);
-        }
-
-        public void Dispose()
-        {
-            if (m_thread != null)
-            {
-                Worker.IPC.post(new CRequest(CRequest.TYPE.EXIT));
-                Until(() => !m_thread.IsAlive);
-            }
-            Form.Dispose();
-        }
-    }
-
     [Fact]
     public void UserBandSwitchedOnIsReadLoadedAndFreedByReset()
     {
@@ -227,6 +178,67 @@ public class DebugJobsTests
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
             File.Delete(viewer);
             File.Delete(log);
+        }
+    }
+
+    [Fact]
+    public void DsqFileSentUncheckedReadsBackAndRestoreWritesTheFactoryConfiguration()
+    {
+        using (Window w = new Window())
+        {
+            // The device on the line is the catalogue's first.
+            CDevice dev = w.Worker.Version.Devices[0];
+            dev.Channel.Dynamic.cfg[0].Frequency = 1320;
+            string file = Path.Combine(Path.GetTempPath(), "unchecked.dsq");
+            new CDBLornerex(new byte[CDBLornerex.Size]).ToDsqFile(dev, file);
+            dev.Channel.Dynamic.cfg[0].Frequency = 1500;
+            // Debug > Send DSQ: the file chosen, then the reset offered once it is sent.
+            Field<CFileDialog>(w.Form, "m_dialog").Previous.name = file;
+            Modal.Answer(() => w.Run(() => Call(w.Form, "onDebugItemClicked", CMenu.DEBUG.DSQ_FILE), 2));
+            File.Delete(file);
+            w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.EDIT_DEVICE));
+            Assert.Equal(1320, dev.Channel.Dynamic.cfg[0].Frequency);
+
+            // Task > Restore: probe, factory configuration and reset, then the offered read.
+            Modal.Answer(() => w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.DEVICE_DEFAULT), 3));
+            Assert.True(dev.dfltConfig());
+            Assert.Same(dev, Field<CDevice>(w.Form, "m_device"));
+        }
+    }
+
+    [Fact]
+    public void AboutShowsTheTitlesVersionTheDriverAndTheFirmware()
+    {
+        using (Window w = new Window())
+        {
+            w.Run(() => w.Worker.IPC.post(new CRequest(CRequest.TYPE.PROGRAMMER_DETECTION)));
+            Assert.NotEqual(0, w.Worker.Firmware);
+            string text = null;
+            Modal.Answer(() => Call(w.Form, "onHelpItemClicked", CMenu.HELP.ABOUT), about => text = about.Controls.OfType<Label>().Single().Text);
+            Assert.Contains("Version: " + w.Form.Text.Split('(', ')')[1] + "\n", text);
+            Assert.Contains("Driver version: " + CStringConverter.firmware(w.Worker.Dll, '.'), text);
+            Assert.Contains("Programmer firmware: " + CStringConverter.firmware(w.Worker.Firmware, '.'), text);
+        }
+    }
+
+    [Fact]
+    public void CreateOpensTheChosenModelAndAutoDetectTheProbedOne()
+    {
+        using (Window w = new Window())
+        {
+            Call(w.Form, "onTaskItemClicked", CMenu.TASK.CREATE);
+            CTabDevSelect.Data data = Field<CTabDevSelect.Data>(Field<CTabDevSelect>(w.Form, "m_tabDevSelect"), "m_data");
+            CDevice[] devices = w.Worker.Version.Devices;
+            Assert.Equal(devices.Select(d => d.ToString()), data.list.Items.Cast<string>());
+            data.list.SelectedIndex = 2;
+            data.ok.PerformClick();
+            Assert.Same(devices[2], Field<CDevice>(w.Form, "m_device"));
+            Assert.True(Field<Panel>(w.Form, "panel4").Visible);
+
+            Call(w.Form, "onTaskItemClicked", CMenu.TASK.CREATE);
+            w.Run(() => data.detect.PerformClick());
+            Assert.Same(devices[0], Field<CDevice>(w.Form, "m_device"));
+            Assert.True(Field<Panel>(w.Form, "panel4").Visible);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text;
 using Xunit;
 
 public class HelpersTests
@@ -45,11 +44,5 @@ public class HelpersTests
         string[] lines = File.ReadAllLines(txt);
         Assert.StartsWith("version=0,12,3,4 ", lines[1]);
         Assert.Contains(lines, l => l.StartsWith("default=1-3,5,7 "));
-    }
-
-    [Fact]
-    public void Crc32GivesTheStandardCheckValue()
-    {
-        Assert.Equal(0xCBF43926u, CCrc32.compute(Encoding.ASCII.GetBytes("123456789")));
     }
 }

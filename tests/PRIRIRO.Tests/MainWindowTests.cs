@@ -53,6 +53,37 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void DishAlignmentAndDlnbItemsToggleTheirFlags()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            CResource res = worker.Resource;
+            Func<CResource.STRING, ToolStripMenuItem> item = text => Item(form.MainMenuStrip.Items, res.get(text));
+            // Dish alignment on the Unicable factory configuration of the MxL device.
+            CDevice mcr = worker.Version.Devices.Single(d => d.Item == 5357);
+            Call(form, "onDeviceSelected", mcr);
+            bool legacy = mcr.Config.Legacy;
+            item(CResource.STRING.MENU_SETUP_DISH_ALIGNMENT).PerformClick();
+            Assert.NotEqual(legacy, mcr.Config.Legacy);
+            Assert.Equal(mcr.Config.Legacy, item(CResource.STRING.MENU_SETUP_DISH_ALIGNMENT).Checked);
+
+            // The dLNB DB update is offered on a static configuration, as it loads from a file.
+            CDevice bcm = worker.Version.Devices.Single(d => d.Item == 5200);
+            bcm.setOutput(CDevChannel.MODE.FIXED, CDevConfig.OUTPUT.LEGACY);
+            string txt = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dlnb.txt");
+            new CDBLornerex(new byte[CDBLornerex.Size]).ToTxtFile(bcm, txt);
+            Assert.Same(bcm, worker.Version.load(txt).Devices.Single());
+            System.IO.File.Delete(txt);
+            Call(form, "onDeviceSelected", bcm);
+            bool dlnb = bcm.Config.Dlnb;
+            item(CResource.STRING.MENU_SETUP_DLNB).PerformClick();
+            Assert.NotEqual(dlnb, bcm.Config.Dlnb);
+            Assert.Equal(bcm.Config.Dlnb, item(CResource.STRING.MENU_SETUP_DLNB).Checked);
+        }
+    }
+
+    [Fact]
     public void EachViewShowsItsPanelAndHelpTopic()
     {
         CWorker worker = new CWorker(new CIPC());
