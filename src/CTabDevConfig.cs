@@ -199,6 +199,10 @@ public class CTabDevConfig
 	
 	private void onConfigChanged(DB_DEV_Config cfg)
 	{
+		if (m_data.panel.InvokeRequired) {
+			m_data.panel.Invoke(new Action<DB_DEV_Config>(onConfigChanged), cfg);
+			return;
+		}
 		if (m_device == null) {
 			return;
 		}
@@ -212,6 +216,10 @@ public class CTabDevConfig
 	
 	private void onStandardChanged(DB_DEV_Config cfg, STANDARD standard)
 	{
+		if (m_data.panel.InvokeRequired) {
+			m_data.panel.Invoke(new Action<DB_DEV_Config, STANDARD>(onStandardChanged), cfg, standard);
+			return;
+		}
 		cfg._Standard = standard;
 		for (int i = 0; i < m_out.Length && m_device != null && i < m_device.Port.Length; i++) {
 			if (m_out[i].hold(cfg)) {
@@ -226,6 +234,10 @@ public class CTabDevConfig
 	
 	private void onMapChanged(DB_DEV_Config cfg, int index)
 	{
+		if (m_data.panel.InvokeRequired) {
+			m_data.panel.Invoke(new Action<DB_DEV_Config, int>(onMapChanged), cfg, index);
+			return;
+		}
 		for (int i = 0; i < m_out.Length && m_device != null && i < m_device.Port.Length; i++) {
 			if (m_out[i].hold(cfg)) {
 				m_out[i].remap(cfg, index);

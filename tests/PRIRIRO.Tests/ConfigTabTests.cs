@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
@@ -68,6 +70,34 @@ public class ConfigTabTests
             grid[frequency, 1].Value = f1;
             Assert.Same(Field<Image>(output, "m_tick"), rows[1].Checked);
             Assert.True(data.device.Enabled);
+        }
+    }
+
+    /* Task > Edit > Device on a running worker; the window thread keeps pumping meanwhile. */
+    static CDevice Read(Session session)
+    {
+        CRequest read = new CRequest(CRequest.TYPE.DEVICE_LOAD);
+        bool done = false;
+        read.Done = r => done = true;
+        Assert.Equal(0, session.Worker.IPC.post(read));
+        for (int i = 0; !done && i < 6000; i++) { Application.DoEvents(); Thread.Sleep(10); }
+        return read.Probe.Devices.Single();
+    }
+
+    [Fact]
+    public void DeviceReadWithTheViewOpenRedrawsItOnTheWindowThread()
+    {
+        using (Session session = new Session())
+        using (Form1 form = new Form1(session.Worker))
+        {
+            form.Show();
+            CDevice dev = Read(session);
+            Call(form, "onDeviceSelected", dev);
+            DataGridView grid = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out.grid;
+            List<Thread> threads = new List<Thread>();
+            grid.Invalidated += (s, e) => threads.Add(Thread.CurrentThread);
+            Assert.Same(dev, Read(session));
+            Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
         }
     }
 
