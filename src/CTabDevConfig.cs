@@ -210,6 +210,7 @@ public class CTabDevConfig
 		for (int i = 0; i < m_out.Length && i < m_device.Port.Length; i++) {
 			m_out[i].updateUserbandChecking();
 			m_data.output[i].@out.grid.Invalidate();
+			m_data.output[i].panel.Invalidate(true);
 		}
 		updateButtons();
 	}

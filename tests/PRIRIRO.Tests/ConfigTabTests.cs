@@ -55,8 +55,11 @@ public class ConfigTabTests
             Assert.True(data.device.Enabled);
             int check = data.output[0].@out.@checked.Index, frequency = data.output[0].@out.frequency.Index;
             int f1 = rows[1].Frequency;
+            bool graph = false;
+            Field<Control>(Field<CUbEditor>(output, "m_editor"), "m_view", typeof(CPlot)).Invalidated += (s, e) => graph = true;
 
             grid[frequency, 1].Value = rows[0].Frequency + 1;
+            Assert.True(graph);
             Assert.Equal("Overlap with Channel 1", grid[check, 1].ToolTipText);
             Assert.Same(Field<Image>(output, "m_cross"), rows[1].Checked);
             Assert.False(data.device.Enabled);
