@@ -58,6 +58,7 @@ public class CTabDevOut
 		this.m_data.remap.HeaderText = this.m_en50607;
 		this.m_data.grid.CurrentCellDirtyStateChanged += new EventHandler(this.onCurrentCellDirtyStateChanged);
 		this.m_data.grid.DataError += new DataGridViewDataErrorEventHandler(this.onDataError);
+		this.m_data.grid.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.onEditingControlShowing);
 		this.m_data.position.ValueType = typeof(POSITION);
 		this.m_data.position.DataSource = Enum.GetValues(typeof(POSITION));
 		this.m_data.polarization.ValueType = typeof(POLARIZATION);
@@ -455,6 +456,17 @@ public class CTabDevOut
 		if (currentCell != null && this.m_data.grid.IsCurrentCellDirty && currentCell.GetType() == typeof(DataGridViewComboBoxCell))
 		{
 			this.m_data.grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+		}
+	}
+
+	private void onEditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+	{
+		// Mono opens the editing combo on the last choice made in its list: it starts on the cell's
+		// value (the lists keep some values in their underlying type).
+		ComboBox comboBox = e.Control as ComboBox;
+		if (comboBox != null && comboBox.SelectedValue != null)
+		{
+			comboBox.SelectedValue = Convert.ChangeType(this.m_data.grid.CurrentCell.Value, comboBox.SelectedValue.GetType());
 		}
 	}
 
