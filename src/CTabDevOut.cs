@@ -473,6 +473,14 @@ public class CTabDevOut
 	private void onDataError(object sender, DataGridViewDataErrorEventArgs e)
 	{
 		Console.WriteLine("{0}: column({1}) row({2})", this.m_data.grid.Name, e.ColumnIndex, e.RowIndex);
+		// Mono parses a combo cell's shown text into the value type and fails: the choice is taken
+		// from the editing combo instead.
+		ComboBox comboBox = this.m_data.grid.EditingControl as ComboBox;
+		if (comboBox != null)
+		{
+			this.m_data.grid.CurrentCell.Value = comboBox.SelectedValue;
+			this.m_data.grid.CancelEdit();
+		}
 	}
 
 	private void onContextMenuCopy(object sender, EventArgs e)

@@ -76,6 +76,34 @@ public class ConfigTabTests
         }
     }
 
+    [Fact]
+    public void StandardChosenInAGridComboReachesTheConfiguration()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CDevice dev = worker.Version.Devices.Single(d => d.Item == 5200);
+            Call(form, "onDeviceSelected", dev);
+            CTabDevOut.Data data = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out;
+            DataGridView grid = data.grid;
+            DB_DEV_Config[] rows = (DB_DEV_Config[])grid.DataSource;
+            Assert.Equal(STANDARD.EN50XXX, rows[1].Standard);
+            // The list reads EN 50494, EN 50607, both.
+            grid.CurrentCell = grid[data.standard.Index, 0];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedIndex = 1;
+            grid.EndEdit();
+            Assert.Equal(STANDARD.EN50607, rows[0].Standard);
+
+            // A cell opened and left without a choice keeps its value.
+            grid.CurrentCell = grid[data.standard.Index, 1];
+            grid.BeginEdit(true);
+            grid.EndEdit();
+            Assert.Equal(STANDARD.EN50XXX, rows[1].Standard);
+        }
+    }
+
     /* Task > Edit > Device on a running worker; the window thread keeps pumping meanwhile. */
     static CDevice Read(Session session)
     {
