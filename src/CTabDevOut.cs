@@ -58,6 +58,7 @@ public class CTabDevOut
 		this.m_data.remap.HeaderText = this.m_en50607;
 		this.m_data.grid.CurrentCellDirtyStateChanged += new EventHandler(this.onCurrentCellDirtyStateChanged);
 		this.m_data.grid.DataError += new DataGridViewDataErrorEventHandler(this.onDataError);
+		this.m_data.grid.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.onEditingControlShowing);
 		this.m_data.position.ValueType = typeof(POSITION);
 		this.m_data.position.DataSource = Enum.GetValues(typeof(POSITION));
 		this.m_data.polarization.ValueType = typeof(POLARIZATION);
@@ -458,9 +459,28 @@ public class CTabDevOut
 		}
 	}
 
+	private void onEditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+	{
+		// Mono opens the editing combo on the last choice made in its list: it starts on the cell's
+		// value (the lists keep some values in their underlying type).
+		ComboBox comboBox = e.Control as ComboBox;
+		if (comboBox != null && comboBox.SelectedValue != null)
+		{
+			comboBox.SelectedValue = Convert.ChangeType(this.m_data.grid.CurrentCell.Value, comboBox.SelectedValue.GetType());
+		}
+	}
+
 	private void onDataError(object sender, DataGridViewDataErrorEventArgs e)
 	{
 		Console.WriteLine("{0}: column({1}) row({2})", this.m_data.grid.Name, e.ColumnIndex, e.RowIndex);
+		// Mono parses a combo cell's shown text into the value type and fails: the choice is taken
+		// from the editing combo instead.
+		ComboBox comboBox = this.m_data.grid.EditingControl as ComboBox;
+		if (comboBox != null)
+		{
+			this.m_data.grid.CurrentCell.Value = comboBox.SelectedValue;
+			this.m_data.grid.CancelEdit();
+		}
 	}
 
 	private void onContextMenuCopy(object sender, EventArgs e)

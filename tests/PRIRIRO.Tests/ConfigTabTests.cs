@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
@@ -53,8 +55,11 @@ public class ConfigTabTests
             Assert.True(data.device.Enabled);
             int check = data.output[0].@out.@checked.Index, frequency = data.output[0].@out.frequency.Index;
             int f1 = rows[1].Frequency;
+            bool graph = false;
+            Field<Control>(Field<CUbEditor>(output, "m_editor"), "m_view", typeof(CPlot)).Invalidated += (s, e) => graph = true;
 
             grid[frequency, 1].Value = rows[0].Frequency + 1;
+            Assert.True(graph);
             Assert.Equal("Overlap with Channel 1", grid[check, 1].ToolTipText);
             Assert.Same(Field<Image>(output, "m_cross"), rows[1].Checked);
             Assert.False(data.device.Enabled);
@@ -68,6 +73,62 @@ public class ConfigTabTests
             grid[frequency, 1].Value = f1;
             Assert.Same(Field<Image>(output, "m_tick"), rows[1].Checked);
             Assert.True(data.device.Enabled);
+        }
+    }
+
+    [Fact]
+    public void StandardChosenInAGridComboReachesTheConfiguration()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        using (Form1 form = new Form1(worker))
+        {
+            form.Show();
+            CDevice dev = worker.Version.Devices.Single(d => d.Item == 5200);
+            Call(form, "onDeviceSelected", dev);
+            CTabDevOut.Data data = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out;
+            DataGridView grid = data.grid;
+            DB_DEV_Config[] rows = (DB_DEV_Config[])grid.DataSource;
+            Assert.Equal(STANDARD.EN50XXX, rows[1].Standard);
+            // The list reads EN 50494, EN 50607, both.
+            grid.CurrentCell = grid[data.standard.Index, 0];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedIndex = 1;
+            grid.EndEdit();
+            Assert.Equal(STANDARD.EN50607, rows[0].Standard);
+
+            // A cell opened and left without a choice keeps its value.
+            grid.CurrentCell = grid[data.standard.Index, 1];
+            grid.BeginEdit(true);
+            grid.EndEdit();
+            Assert.Equal(STANDARD.EN50XXX, rows[1].Standard);
+        }
+    }
+
+    /* Task > Edit > Device on a running worker; the window thread keeps pumping meanwhile. */
+    static CDevice Read(Session session)
+    {
+        CRequest read = new CRequest(CRequest.TYPE.DEVICE_LOAD);
+        bool done = false;
+        read.Done = r => done = true;
+        Assert.Equal(0, session.Worker.IPC.post(read));
+        for (int i = 0; !done && i < 6000; i++) { Application.DoEvents(); Thread.Sleep(10); }
+        return read.Probe.Devices.Single();
+    }
+
+    [Fact]
+    public void DeviceReadWithTheViewOpenRedrawsItOnTheWindowThread()
+    {
+        using (Session session = new Session())
+        using (Form1 form = new Form1(session.Worker))
+        {
+            form.Show();
+            CDevice dev = Read(session);
+            Call(form, "onDeviceSelected", dev);
+            DataGridView grid = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out.grid;
+            List<Thread> threads = new List<Thread>();
+            grid.Invalidated += (s, e) => threads.Add(Thread.CurrentThread);
+            Assert.Same(dev, Read(session));
+            Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
         }
     }
 
