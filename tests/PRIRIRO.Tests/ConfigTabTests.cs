@@ -104,30 +104,18 @@ public class ConfigTabTests
         }
     }
 
-    /* Task > Edit > Device on a running worker; the window thread keeps pumping meanwhile. */
-    static CDevice Read(Session session)
-    {
-        CRequest read = new CRequest(CRequest.TYPE.DEVICE_LOAD);
-        bool done = false;
-        read.Done = r => done = true;
-        Assert.Equal(0, session.Worker.IPC.post(read));
-        for (int i = 0; !done && i < 6000; i++) { Application.DoEvents(); Thread.Sleep(10); }
-        return read.Probe.Devices.Single();
-    }
-
     [Fact]
     public void DeviceReadWithTheViewOpenRedrawsItOnTheWindowThread()
     {
-        using (Session session = new Session())
-        using (Form1 form = new Form1(session.Worker))
+        using (Window w = new Window())
         {
-            form.Show();
-            CDevice dev = Read(session);
-            Call(form, "onDeviceSelected", dev);
-            DataGridView grid = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out.grid;
+            // Task > Edit > Device opens the view; a second read comes while it is shown.
+            w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.EDIT_DEVICE));
+            DataGridView grid = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(w.Form, "m_tabDevCfg"), "m_data").output[0].@out.grid;
             List<Thread> threads = new List<Thread>();
             grid.Invalidated += (s, e) => threads.Add(Thread.CurrentThread);
-            Assert.Same(dev, Read(session));
+            w.Run(() => Call(w.Form, "onTaskItemClicked", CMenu.TASK.EDIT_DEVICE));
+            Assert.NotEmpty(threads);
             Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
         }
     }
