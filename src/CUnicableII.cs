@@ -291,9 +291,9 @@ internal class CFrameUbBandwidth : CUbFilterII
     {
         m_bw = 0;
         int ret = base.check_answer(answer);
-        // The bandwidth is taken only from an answer starting with 0x84 that echoes this user
+        // The bandwidth is taken only from an answer starting with 0x74 that echoes this user
         // band.
-        if (ret == 0 && answer[0] == 0x84 && (answer[1] >> 3) == (m_frame.send[1] >> 3))
+        if (ret == 0 && answer[0] == 0x74 && (answer[1] >> 3) == (m_frame.send[1] >> 3))
         {
             m_bw = answer[2];
         }

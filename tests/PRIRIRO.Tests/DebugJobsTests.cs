@@ -145,6 +145,22 @@ public class DebugJobsTests
     }
 
     [Fact]
+    public void FrameGeneratorReadsTheBandwidthOfAUserBand()
+    {
+        using (Window w = new Window())
+        {
+            Call(w.Form, "onDebugItemClicked", CMenu.DEBUG.FRAME_GENERATOR);
+            CTabFrameGen tab = Field<CTabFrameGen>(w.Form, "m_tabFrameGen");
+            CTabFrameGen.Data data = Field<CTabFrameGen.Data>(tab, "m_data");
+            CFrameUbBandwidth query = data.frames.Items.OfType<CFrameUbBandwidth>().Single();
+            data.frames.SelectedItem = query;
+            w.Run(() => Call(tab, "onClick", data.send, EventArgs.Empty));
+            // The stand-in holds the first catalogue device's factory configuration.
+            Assert.Equal(w.Worker.Version.Devices[0].Channel.Fixed.cfg[query.UB].Bandwidth, query.Bandwidth);
+        }
+    }
+
+    [Fact]
     public void SelfTestCapturesTheSpectrumAndReadsTheLongTermLog()
     {
         using (Window w = new Window())
