@@ -12,6 +12,12 @@ public class CFrameGetCfgVersion : CCrcFrame
 {
 	protected byte[] m_version;
 
+	public static CFrameGetCfgVersion fromArray(byte[] data)
+	{
+		CFrameGetCfgVersion f = new CFrameGetCfgVersion();
+		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;
+	}
+
 	public CFrameGetCfgVersion()
 		: base("Get Config Version", 0xA0, 7)
 	{

@@ -9,6 +9,13 @@ public class CFrameGetChannelPower : CCrcFrame
 {
 	protected double m_power; // dBm
 
+	public static CFrameGetChannelPower fromArray(byte[] data)
+	{
+		CFrameGetChannelPower f = new CFrameGetChannelPower();
+		// Any UB byte matches; the length and checksum must hold.
+		return f.probe(data, 2, 3) ? f : null;
+	}
+
     public CFrameGetChannelPower()
 		: base("Get Channel Power", 0x93, 1, 5)
 	{

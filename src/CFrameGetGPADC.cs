@@ -9,6 +9,12 @@ public class CFrameGetGPADC : CCrcFrame
 {
 	protected int m_gpadc; // mV
 
+	public static CFrameGetGPADC fromArray(byte[] data)
+	{
+		CFrameGetGPADC f = new CFrameGetGPADC();
+		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;
+	}
+
     public CFrameGetGPADC()
 		: base("Get GPADC Value", 148, 5)
 	{

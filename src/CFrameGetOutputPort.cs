@@ -9,6 +9,12 @@ public class CFrameGetOutputPort : CCrcFrame
 {
 	protected int m_port;
 	
+	public static CFrameGetOutputPort fromArray(byte[] data)
+	{
+		CFrameGetOutputPort f = new CFrameGetOutputPort();
+		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;
+	}
+
 	public CFrameGetOutputPort()
 		: base("Get Output Port Number", unchecked((byte)0xA2), 0, 2)
 	{

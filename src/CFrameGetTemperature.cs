@@ -13,6 +13,12 @@ public class CFrameGetTemperature : CCrcFrame
 	public static int INVALID_TEMPERATURE = 256;
 	protected int m_temperature;
 	
+	public static CFrameGetTemperature fromArray(byte[] data)
+	{
+		CFrameGetTemperature f = new CFrameGetTemperature();
+		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;
+	}
+
     public CFrameGetTemperature()
 		: base("Get Temperature", 0x91, 4)
 	{

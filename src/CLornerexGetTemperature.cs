@@ -10,6 +10,12 @@ public class CLornerexGetTemperature : CCrcFrame
 	public static int INVALID_TEMPERATURE = 256;
 	protected int m_temperature;
 	
+	public static CLornerexGetTemperature fromArray(byte[] data)
+	{
+		CLornerexGetTemperature f = new CLornerexGetTemperature();
+		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;
+	}
+
 	public CLornerexGetTemperature()
 		: base("Get Temperature", unchecked((byte)0xA1), 0, 2)
 	{

@@ -117,8 +117,30 @@ public class CProbeFilter
                     return filter;
             }
 
+            if ((data[0] & 0xF0) == 0x90)
+            {
+                filter = CFrameGetTemperature.fromArray(data);
+                if (filter != null)
+                    return filter;
+                filter = CFrameGetChannelPower.fromArray(data);
+                if (filter != null)
+                    return filter;
+                filter = CFrameGetGPADC.fromArray(data);
+                if (filter != null)
+                    return filter;
+            }
+
             if ((data[0] & 0xF0) == 0xA0)
             {
+                filter = CFrameGetCfgVersion.fromArray(data);
+                if (filter != null)
+                    return filter;
+                filter = CLornerexGetTemperature.fromArray(data);
+                if (filter != null)
+                    return filter;
+                filter = CFrameGetOutputPort.fromArray(data);
+                if (filter != null)
+                    return filter;
                 filter = CNvramCodeRelocate.fromArray(data);
                 if (filter != null)
                     return filter;
