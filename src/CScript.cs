@@ -262,6 +262,10 @@ public class CScript
 			{
 				run(node.Next);
 			}
+			else
+			{
+				global.Exit = true;
+			}
 			m_sr.Close();
 		}
  	}
