@@ -25,6 +25,7 @@ namespace PRIRIRO
 			m_menu.HelpItemClicked += new CMenu.HelpItemClickedEventHandler(onHelpItemClicked);
 			m_version = m_worker.Version;
 			m_dialog = new CFileDialog();
+			CPopUp.Owner = this;
 			CTabDevStatus.Data dataStatus = new CTabDevStatus.Data();
 			dataStatus.panel = panel1;
 			dataStatus.grid = dataGridView1;
