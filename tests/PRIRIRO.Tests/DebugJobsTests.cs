@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -142,6 +143,27 @@ public class DebugJobsTests
         foreach (string command in new[] { "popup info", "repeat", "while", "if", "end", "exit", "file", "log start", "echo",
             "random range", "$var =", "test X ==", "sleep", "msleep", "diseqc", "frame", "pic timings", "db load", "script" })
             Assert.Contains("  ; " + command + " ", text);
+    }
+
+    [Fact]
+    public void ScriptSetsReturnFromAQueryAndEndsAbortedOnAParseError()
+    {
+        string script = Path.GetTempFileName();
+        CFrameGetTemperature query = new CFrameGetTemperature();
+        List<string> popups = new List<string>();
+        using (Window w = new Window())
+        using (System.Windows.Forms.Timer reader = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
+        {
+            // The script's popups show on the window's thread: each is read and closed there.
+            reader.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired).ToArray()) { popups.Add(Field<string>(f, "msgbox_text")); f.Close(); } };
+            w.Run(() => w.Worker.IPC.post(new CRequest(query)));
+            File.WriteAllLines(script, new[] { "diseqc 91 04 5A EF", "popup info $return" });
+            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+            File.WriteAllLines(script, new[] { "popup info before", "$x = 1 +" });
+            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+        }
+        File.Delete(script);
+        Assert.Equal(new[] { query.Temperature + " ", "Script completed", "Invalid request at line 2", "Script aborted" }, popups);
     }
 
     [Fact]
