@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -93,6 +94,43 @@ public class DebugJobsTests
         foreach (string command in new[] { "popup info", "repeat", "while", "if", "end", "exit", "file", "log start", "echo",
             "random range", "$var =", "test X ==", "sleep", "msleep", "diseqc", "frame", "pic timings", "db load", "script" })
             Assert.Contains("  ; " + command + " ", text);
+    }
+
+    [Fact]
+    public void ScriptSetsReturnFromAQueryAndEndsAbortedOnAParseError()
+    {
+        string script = Path.GetTempFileName();
+        CFrameGetTemperature query = new CFrameGetTemperature();
+        List<string> popups = new List<string>();
+        using (Window w = new Window())
+        using (System.Windows.Forms.Timer reader = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
+        {
+            // The script's popups show on the window's thread: each is read and closed there.
+            reader.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired).ToArray()) { popups.Add(Field<string>(f, "msgbox_text")); f.Close(); } };
+            w.Run(() => w.Worker.IPC.post(new CRequest(query)));
+            File.WriteAllLines(script, new[] { "diseqc 91 04 5A EF", "popup info $return" });
+            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+            File.WriteAllLines(script, new[] { "popup info before", "$x = 1 +" });
+            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+        }
+        File.Delete(script);
+        Assert.Equal(new[] { query.Temperature + " ", "Script completed", "Invalid request at line 2", "Script aborted" }, popups);
+    }
+
+    [Fact]
+    public void FrameGeneratorReadsTheBandwidthOfAUserBand()
+    {
+        using (Window w = new Window())
+        {
+            Call(w.Form, "onDebugItemClicked", CMenu.DEBUG.FRAME_GENERATOR);
+            CTabFrameGen tab = Field<CTabFrameGen>(w.Form, "m_tabFrameGen");
+            CTabFrameGen.Data data = Field<CTabFrameGen.Data>(tab, "m_data");
+            CFrameUbBandwidth query = data.frames.Items.OfType<CFrameUbBandwidth>().Single();
+            data.frames.SelectedItem = query;
+            w.Run(() => Call(tab, "onClick", data.send, EventArgs.Empty));
+            // The stand-in holds the first catalogue device's factory configuration.
+            Assert.Equal(w.Worker.Version.Devices[0].Channel.Fixed.cfg[query.UB].Bandwidth, query.Bandwidth);
+        }
     }
 
     [Fact]
