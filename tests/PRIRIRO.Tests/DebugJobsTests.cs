@@ -102,19 +102,22 @@ public class DebugJobsTests
         string script = Path.GetTempFileName();
         CFrameGetTemperature query = new CFrameGetTemperature();
         List<string> popups = new List<string>();
+        List<Thread> threads = new List<Thread>();
         using (Window w = new Window())
-        using (System.Windows.Forms.Timer reader = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
         {
-            // The script's popups show on the window's thread: each is read and closed there.
-            reader.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired).ToArray()) { popups.Add(Field<string>(f, "msgbox_text")); f.Close(); } };
             w.Run(() => w.Worker.IPC.post(new CRequest(query)));
-            File.WriteAllLines(script, new[] { "diseqc 91 04 5A EF", "popup info $return" });
-            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
-            File.WriteAllLines(script, new[] { "popup info before", "$x = 1 +" });
-            w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+            // The script's popups show on the window's thread: each is read and answered there.
+            Modal.Answer(() =>
+            {
+                File.WriteAllLines(script, new[] { "diseqc 91 04 5A EF", "popup info $return" });
+                w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+                File.WriteAllLines(script, new[] { "popup info before", "$x = 1 +" });
+                w.Run(() => Call(w.Form, "onRequest", w.Form, new CRequest(CRequest.TYPE.SCRIPT) { Filename = script }));
+            }, popup => { threads.Add(Thread.CurrentThread); popups.Add(Field<string>(popup, "msgbox_text")); });
         }
         File.Delete(script);
         Assert.Equal(new[] { query.Temperature + " ", "Script completed", "Invalid request at line 2", "Script aborted" }, popups);
+        Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
     }
 
     [Fact]
