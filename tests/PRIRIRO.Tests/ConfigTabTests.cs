@@ -82,10 +82,8 @@ public class ConfigTabTests
         CWorker worker = new CWorker(new CIPC());
         using (Form1 form = new Form1(worker))
         {
-            form.Show();
-            CDevice dev = worker.Version.Devices.Single(d => d.Item == 5200);
-            Call(form, "onDeviceSelected", dev);
-            CTabDevOut.Data data = Field<CTabDevConfig.Data>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_data").output[0].@out;
+            CDevice dev;
+            CTabDevOut.Data data = Field<CTabDevConfig.Data>(Show(form, worker, out dev), "m_data").output[0].@out;
             DataGridView grid = data.grid;
             DB_DEV_Config[] rows = (DB_DEV_Config[])grid.DataSource;
             Assert.Equal(STANDARD.EN50XXX, rows[1].Standard);
