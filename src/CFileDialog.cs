@@ -119,8 +119,8 @@ public class CFileDialog
             {
                 if (Previous.ext == ext[i]) fdlg.FilterIndex = i + 1;
             }
-            // The dialog result is not checked; a cancel is recognized only by an empty file name.
-            fdlg.ShowDialog();
+            // A cancel gives null, even with the previous file name prefilled.
+            if (fdlg.ShowDialog() != DialogResult.OK) return null;
             {
                 if (fdlg.FileName == "") return null;
                 // The chosen filter decides the extension stored, so ext must be in the same order

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 // The device catalogue of CVersion, its factory configurations and the configuration files.
@@ -54,6 +55,20 @@ public class CatalogueTests
         Assert.Equal(12604, dev.Channel.Fixed.cfg[1].Transponder);
         Assert.True(db.compare(dev, saved));
         Assert.False(dev.dfltConfig());
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void SaveCancelledWithThePreviousFileNameLeavesThatFileAlone()
+    {
+        CDevice dev = new CVersion().Devices[0];
+        string file = Path.Combine(Path.GetTempPath(), "previous.txt");
+        File.WriteAllBytes(file, new byte[0]);
+        CFileDialog dialog = new CFileDialog();
+        dialog.Previous = new CFileDialog.File(file, CFileDialog.EXT.TXT);
+        typeof(CDevice).GetField("m_dialog", Reach.ANY).SetValue(dev, dialog);
+        Modal.Answer(() => dev.ToLocalFile(), form => form.AcceptButton = form.CancelButton);
+        Assert.Empty(File.ReadAllBytes(file));
         File.Delete(file);
     }
 
