@@ -26,14 +26,13 @@ public class CLongTermLog
         private sbyte m_Tmin;
         private sbyte m_Tmax;
 
-        /// <summary>
-        /// The min and max fields keep their default of 0, so a log whose temperatures are all
-        /// above zero still reports a minimum of 0.
-        /// </summary>
         public Samples(int count)
         {
             m_data = new byte[count];
             m_size = 0;
+            // Min starts high and max starts low so that the first sample replaces both.
+            m_Tmin = sbyte.MaxValue;
+            m_Tmax = sbyte.MinValue;
         }
 
         public int Count { get { return m_size / 2; } }

@@ -218,9 +218,9 @@ public class CPlot : System.IDisposable
 
         for (int i = 1; i <= stepX; ++i)
         {
-            // The pixel spacing comes from the plot height. Example: height 200, range 10, stepX
+            // The pixel spacing comes from the plot width. Example: width 200, range 10, stepX
             // 5, i 1 gives 200/50*5 = 20. The first i that reaches graduationX is kept.
-            int graduation = i * (int)m_rect.Height / ((max - min) * stepX) * stepX;
+            int graduation = i * (int)m_rect.Width / ((max - min) * stepX) * stepX;
             
             if (graduation >= graduationX && graduation != 0)
             {
@@ -514,7 +514,8 @@ public class CPlot : System.IDisposable
                 m_pen.Width = 1;
                 Color color = Color.Black;
                 m_pen.Color = color;
-                m_bufGfx.Graphics.FillRectangle(new SolidBrush(legend[i].color), area);
+                using (Brush brush = new SolidBrush(legend[i].color))
+                    m_bufGfx.Graphics.FillRectangle(brush, area);
                 m_bufGfx.Graphics.DrawRectangle(m_pen, area.X, area.Y, area.Width, area.Height);
             }
             else if (legend[i].shape == Legend.Shape.Line)
@@ -525,7 +526,8 @@ public class CPlot : System.IDisposable
             }
             else if (legend[i].shape == Legend.Shape.Symbol)
             {
-                m_bufGfx.Graphics.DrawString("XX", m_font, new SolidBrush(legend[i].color), origin, m_format);
+                using (Brush brush = new SolidBrush(legend[i].color))
+                    m_bufGfx.Graphics.DrawString("XX", m_font, brush, origin, m_format);
             }
             origin.X += area.Width;
             m_bufGfx.Graphics.DrawString(legend[i].name, m_font, Brushes.Black, origin, m_format);
@@ -639,7 +641,7 @@ public class CPlot : System.IDisposable
             }
             Rectangle rect = new Rectangle(0, 0, m_width, m_height);
 
-            m_bufGfx = m_bufGfxMgr.Allocate(m_view.CreateGraphics(), rect);
+            m_bufGfx = m_bufGfxMgr.Allocate(e.Graphics, rect);
 
             m_bufGfx.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
         }
@@ -672,6 +674,10 @@ public class CPlot : System.IDisposable
         if (disposing)
         {
             release_buffer();
+            m_pen.Dispose();
+            m_font.Dispose();
+            m_bold.Dispose();
+            m_format.Dispose();
         }
     }
 

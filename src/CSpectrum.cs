@@ -21,11 +21,10 @@ public class CSpectrum
             // Fixed 4096-byte buffer; a capture larger than this overruns it in CContainer.Copy.
             m_data = new byte[4096];
             m_size = 0;
-            m_min = 0;
-            // Max starts at -255, below any value the indexer can produce (-25 to -280 or 0 to
-            // 255), so the first sample replaces it. Min starts at 0, which is already at or above
-            // every non-inverted value.
-            m_max = m_min - 255;
+            // Min starts at 255 and max at -280, the ends of what the indexer can produce (-25 to
+            // -280 or 0 to 255), so the first sample replaces both.
+            m_min = 255;
+            m_max = -280;
             m_position = capture.Position;
             m_polarization = capture.Polarization;
             m_wideband = capture.Wideband;
@@ -57,12 +56,14 @@ public class CSpectrum
             return true;
         }
         /// <summary>
-        /// Resets the fill count but not min and max, so those carry over into the next capture.
+        /// Resets the fill count, min and max for the next capture.
         /// </summary>
         public void clear(OS os)
         {
             m_size = 0;
             m_os = os;
+            m_min = 255;
+            m_max = -280;
         }
 
         public int Min { get { return m_min; } }

@@ -373,7 +373,8 @@ public partial class CTabDevSelftest : CPlot
 	    // after the running total passes header.Error, and only when the total is strictly
 	    // greater.
 	    if (count > header.Error)
-	      g.FillRectangle(new SolidBrush(errorAreaColor), xbg, area.Top, x1 - xbg , area.Height);
+	      using (Brush brush = new SolidBrush(errorAreaColor))
+		g.FillRectangle(brush, xbg, area.Top, x1 - xbg , area.Height);
 	    count += error;
 	    m_pen.Color = errorColor;
 	    g.DrawLine(m_pen, xbg, y0, x1, y1);
@@ -671,7 +672,7 @@ public partial class CTabDevSelftest : CPlot
     if (title != null)
     {
       CFileDialog ofd = new CFileDialog();
-      loadFile(ofd.open("Select Binary File", CFileDialog.EXT.BIN));
+      loadFile(ofd.open(title, CFileDialog.EXT.BIN));
     }
   }
 
@@ -876,10 +877,12 @@ public partial class CTabDevSelftest : CPlot
       CLongTermLog ltl = new CLongTermLog();
       CBinaryFile input = new CBinaryFile(file);
       // Same layout as the burn-in file: an 8-byte header followed by samples, which are added
-      // only if the header is accepted.
-      if (ltl.setHeader(input.read(8), input.Length - 8))
+      // only if the header is accepted. A log whose header is rejected is not shown.
+      bool accepted = ltl.setHeader(input.read(8), input.Length - 8);
+      if (accepted)
 	ltl.add(input.read());
       input.close();
+      if (! accepted) return;
 
       bool full = false;
       // A log with the same start hour replaces the existing entry. Otherwise it is appended, and

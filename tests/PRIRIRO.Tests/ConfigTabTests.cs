@@ -180,7 +180,7 @@ public class ConfigTabTests
     }
 
     [Fact]
-    public void BurnInFileDroppedOnTheSelfTestIsPlotted()
+    public void BurnInAndLongTermLogFilesLoadedInTheSelfTestArePlotted()
     {
         CWorker worker = new CWorker(new CIPC());
         using (Form1 form = new Form1(worker))
@@ -195,15 +195,30 @@ public class ConfigTabTests
             DataObject drop = new DataObject();
             drop.SetData("FileNameW", new string[] { file });
             Call(data.panel, "OnDragDrop", new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-            File.Delete(file);
             Assert.Equal(10m, data.burnInRun.duration.Value);
             Assert.Equal(2m, data.burnInRun.errors.Value);
             Assert.True(data.burnInRun.pattern_seq.Checked);
 
-            Field<Control>(tab, "m_view", typeof(CPlot)).Refresh();
+            Control view = Field<Control>(tab, "m_view", typeof(CPlot));
+            view.Refresh();
             Assert.Equal(-5m, data.display.Yscale.min.Value);
             Assert.Equal(35m, data.display.Yscale.max.Value);
             Assert.Equal(3m, data.display.Xscale.max.Value);
+            // The three samples are spread over the view's width.
+            Assert.InRange(3 * data.display.Xscale.graduation.Value / data.display.Xscale.step.Value, view.Width / 2, view.Width);
+
+            // Long-term logs: a file too short for the header is not taken; a log from hour 0 with
+            // samples 20, 34 and 26 degrees is.
+            data.modeLTL.Checked = true;
+            File.WriteAllBytes(file, new byte[] { 0, 0, 0, 0 });
+            Call(tab, "loadFile", file);
+            Assert.Empty(Field<CLongTermLog[]>(tab, "m_ltl"));
+            File.WriteAllBytes(file, new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 74, 0x08, 88, 0x08, 80, 0x08 });
+            Call(tab, "loadFile", file);
+            File.Delete(file);
+            view.Refresh();
+            Assert.Equal(20m, data.display.Yscale.min.Value);
+            Assert.Equal(34m, data.display.Yscale.max.Value);
         }
     }
 }

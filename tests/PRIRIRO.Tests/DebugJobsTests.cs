@@ -151,6 +151,7 @@ public class DebugJobsTests
             CSpectrum.Samples spectrum = Field<CSpectrum>(tab, "m_spectrum");
             Assert.Equal(256, spectrum.Count);
             Assert.True(spectrum.Max > spectrum.Min);
+            Assert.Equal(Enumerable.Range(0, spectrum.Count).Min(i => spectrum[i]), spectrum.Min);
 
             data.modeLTL.Checked = true;
             w.Run(() => Call(tab, "onClick", data.read, EventArgs.Empty));
