@@ -647,7 +647,7 @@ public class CTabUbCmd
         if(sender.Selected) {
             for (i = 0; i < Current.Length; i++) {
                 if(Current[i].Selected)
-                    Current[i].frequency = freq;
+                    Current[i].frequency = sender.frequency;
             }
         }
         
@@ -663,7 +663,7 @@ public class CTabUbCmd
         if(sender.Selected) {
             for (i = 0; i < Current.Length; i++) {
                 if(Current[i].Selected)
-                    Current[i].transponder = freq;
+                    Current[i].transponder = sender.transponder;
             }
         }
         

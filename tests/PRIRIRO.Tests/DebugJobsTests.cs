@@ -32,6 +32,16 @@ public class DebugJobsTests
             Call(tab, "onClick", data.read, EventArgs.Empty);
             w.Until(() => ub1.Used == cross);
             Assert.Same(tick, ub1.Available);
+
+            // An edit of a selected band reaches every selected band as the edited one keeps it.
+            DB_UB_Config[] ubs = Field<DB_UB_Config[]>(tab, "m_cfg_II");
+            CRange range = Field<CRange>(tab, "m_range");
+            ubs[0].Selected = ubs[1].Selected = true;
+            data.grid[data.frequency.Index, 0].Value = 5000;
+            data.grid[data.transponder.Index, 0].Value = 20000;
+            Assert.All(ubs.Take(2), ub => Assert.Equal(range.FrequencyMax, ub.Frequency));
+            Assert.All(ubs.Take(2), ub => Assert.Equal(range.TransponderMax, ub.Transponder));
+            Assert.NotEqual(range.TransponderMax, ubs[2].Transponder);
         }
     }
 
