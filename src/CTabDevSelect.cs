@@ -172,6 +172,8 @@ public class CTabDevSelect
 	private void onDrawItem(Object sender, DrawItemEventArgs e)
 	{
 		e.DrawBackground();
+		// An empty list still draws its focus with no item (index -1).
+		if (e.Index < 0) return;
 		
 		var bounds = (RectangleF) e.Bounds;
 		Brush brush;

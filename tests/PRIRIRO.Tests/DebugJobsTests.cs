@@ -293,4 +293,15 @@ public class DebugJobsTests
             Assert.True(Field<Panel>(w.Form, "panel4").Visible);
         }
     }
+
+    [Fact]
+    public void EmptyDeviceListDrawsItsFocusWithoutAnItem()
+    {
+        CTabDevSelect.Data data = new CTabDevSelect.Data { panel = new Panel(), list = new ListBox(), picture = new PictureBox(), ok = new Button(), detect = new Button() };
+        CTabDevSelect tab = new CTabDevSelect(data, new CDevice[0]);
+        // Windows draws the focus of an empty owner-drawn list as item -1.
+        using (Bitmap bitmap = new Bitmap(100, 20))
+        using (Graphics g = Graphics.FromImage(bitmap))
+            Call(tab, "onDrawItem", data.list, new DrawItemEventArgs(g, data.list.Font, new Rectangle(0, 0, 100, 13), -1, DrawItemState.Focus));
+    }
 }
