@@ -196,7 +196,9 @@ public class CFHTriStateCheckedListBox<T> : CFHCheckedListBox<T>
                 else
                 {
                     // Unlocking keeps the row checked, because GetItemChecked also reports true
-                    // while in the Indeterminate state.
+                    // while in the Indeterminate state. itemCheck is detached meanwhile, since it
+                    // would hold a locked row in the Indeterminate state.
+                    m_clb.ItemCheck -= itemCheck;
                     if (m_clb.GetItemChecked(index))
                     {
                         m_clb.SetItemCheckState(index, CheckState.Checked);
@@ -205,6 +207,7 @@ public class CFHTriStateCheckedListBox<T> : CFHCheckedListBox<T>
                     {
                         m_clb.SetItemCheckState(index, CheckState.Unchecked);
                     }
+                    m_clb.ItemCheck += itemCheck;
                 }
             }
         }

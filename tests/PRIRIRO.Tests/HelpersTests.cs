@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 public class HelpersTests
@@ -44,5 +45,19 @@ public class HelpersTests
         string[] lines = File.ReadAllLines(txt);
         Assert.StartsWith("version=0,12,3,4 ", lines[1]);
         Assert.Contains(lines, l => l.StartsWith("default=1-3,5,7 "));
+    }
+
+    [Fact]
+    public void LockedRowOfTheTriStateListUnlocksChecked()
+    {
+        using (CheckedListBox clb = new CheckedListBox())
+        {
+            CFHTriStateCheckedListBox<string> list = new CFHTriStateCheckedListBox<string>(clb, new[] { "A", "B" }, 0);
+            list[0] = true;
+            Assert.True(list[0]);
+            list[0] = false;
+            Assert.False(list[0]);
+            Assert.Equal(CheckState.Checked, clb.GetItemCheckState(0));
+        }
     }
 }
