@@ -32,6 +32,16 @@ public class DebugJobsTests
             Call(tab, "onClick", data.read, EventArgs.Empty);
             w.Until(() => ub1.Used == cross);
             Assert.Same(tick, ub1.Available);
+
+            // An edit of a selected band reaches every selected band as the edited one keeps it.
+            DB_UB_Config[] ubs = Field<DB_UB_Config[]>(tab, "m_cfg_II");
+            CRange range = Field<CRange>(tab, "m_range");
+            ubs[0].Selected = ubs[1].Selected = true;
+            data.grid[data.frequency.Index, 0].Value = 5000;
+            data.grid[data.transponder.Index, 0].Value = 20000;
+            Assert.All(ubs.Take(2), ub => Assert.Equal(range.FrequencyMax, ub.Frequency));
+            Assert.All(ubs.Take(2), ub => Assert.Equal(range.TransponderMax, ub.Transponder));
+            Assert.NotEqual(range.TransponderMax, ubs[2].Transponder);
         }
     }
 
@@ -151,6 +161,7 @@ public class DebugJobsTests
             CSpectrum.Samples spectrum = Field<CSpectrum>(tab, "m_spectrum");
             Assert.Equal(256, spectrum.Count);
             Assert.True(spectrum.Max > spectrum.Min);
+            Assert.Equal(Enumerable.Range(0, spectrum.Count).Min(i => spectrum[i]), spectrum.Min);
 
             data.modeLTL.Checked = true;
             w.Run(() => Call(tab, "onClick", data.read, EventArgs.Empty));
@@ -281,5 +292,16 @@ public class DebugJobsTests
             Assert.Same(devices[0], Field<CDevice>(w.Form, "m_device"));
             Assert.True(Field<Panel>(w.Form, "panel4").Visible);
         }
+    }
+
+    [Fact]
+    public void EmptyDeviceListDrawsItsFocusWithoutAnItem()
+    {
+        CTabDevSelect.Data data = new CTabDevSelect.Data { panel = new Panel(), list = new ListBox(), picture = new PictureBox(), ok = new Button(), detect = new Button() };
+        CTabDevSelect tab = new CTabDevSelect(data, new CDevice[0]);
+        // Windows draws the focus of an empty owner-drawn list as item -1.
+        using (Bitmap bitmap = new Bitmap(100, 20))
+        using (Graphics g = Graphics.FromImage(bitmap))
+            Call(tab, "onDrawItem", data.list, new DrawItemEventArgs(g, data.list.Font, new Rectangle(0, 0, 100, 13), -1, DrawItemState.Focus));
     }
 }
