@@ -19,6 +19,20 @@ internal class CLocalDb
     private String m_filename;
     private DB_Ref_Entry[] m_db;
     
+    /* a file may build only the types a saved database holds */
+    private class CBinder : SerializationBinder
+    {
+        private static readonly Type[] m_types = { typeof(DB_Ref_Entry[]), typeof(DB_Ref_Entry), typeof(DB_Ref_Transponder[]), typeof(DB_Ref_Transponder), typeof(POLARIZATION) };
+        
+        public override Type BindToType(String assemblyName, String typeName)
+        {
+            foreach (Type type in m_types)
+                if (type.FullName == typeName)
+                    return type;
+            throw new SerializationException("Type not allowed in a database: " + typeName);
+        }
+    }
+    
     /* === implementation ================================================== */
     
     public CLocalDb(String filename)
@@ -60,6 +74,7 @@ internal class CLocalDb
         // open
         
         formatter = new BinaryFormatter();
+        formatter.Binder = new CBinder();
         stream = null;
         
         try { 

@@ -2,10 +2,21 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using PRIRIRO;
 using Xunit;
 using static Reach;
+
+// A list of a type no saved database holds.
+[Serializable]
+public class OtherEntry : DB_Ref_Entry
+{
+    public static bool Built;
+    public OtherEntry() : base("other") { }
+    [OnDeserialized]
+    void built(StreamingContext context) { Built = true; }
+}
 
 // Configuration jobs: a dropped file, UB remapping, the gain dialog, the transponder database.
 public class ConfigJobsTests
@@ -138,5 +149,16 @@ public class ConfigJobsTests
             Assert.Equal(new[] { "11778 VERTICAL 27500 Germany ARD", "12111 HORIZONTAL 22000 France TF1" },
                 entry.Transponders.Select(t => t.Frequency + " " + t.Polarization + " " + t.SymbolRate + " " + t.Country + " " + t.Provider));
         }
+    }
+
+    [Fact]
+    public void DatabaseFileHoldingAnotherTypeIsRefusedWithoutBuildingIt()
+    {
+        string file = Path.GetTempFileName();
+        new CLocalDb(file).save(new DB_Ref_Entry[] { DB_Ref_Entry.Astra(), new OtherEntry() });
+        DB_Ref_Entry[] entries = new CLocalDb(file).load(file);
+        File.Delete(file);
+        Assert.Null(entries);
+        Assert.False(OtherEntry.Built);
     }
 }
