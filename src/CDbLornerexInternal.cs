@@ -80,9 +80,7 @@ public class CDbLornerexInternal
                 m_db[n + 1] = 0;
                 for (int i = 0; i < 4; i++)
                 {
-                    // Casting a negative SByte to int sign-extends, so the OR in the next steps
-                    // also sets the upper bits of this word for bytes above 0x7F.
-                    int v1 = ((n * 4 + i) < value.Length) ? ((int)value[n * 4 + i]) : 0;
+                    int v1 = ((n * 4 + i) < value.Length) ? ((int)(byte)value[n * 4 + i]) : 0;
                     int v2 = v1 << (8 * i);
                     m_db[n + 1] |= v2;
                 }
@@ -115,12 +113,12 @@ public class CDbLornerexInternal
         return lo;
     }
     /// <summary>
-    /// Only position B writes word 6; D writes word 5 here even though the getter reads D from word
-    /// 6.
+    /// Positions B and D both write word 6, as the getter reads them; every other position writes
+    /// word 5.
     /// </summary>
     public void set_odu_inlo(POSITION pos, LO value)
     {
-        int n = (pos == POSITION.B) ? 1 : 0;
+        int n = (pos == POSITION.B || pos == POSITION.D) ? 1 : 0;
         LO_LORNEREX lo = new LO_LORNEREX(value);
         m_db[n + 5] = (Int32)lo.ToValue();
     }
@@ -681,7 +679,7 @@ public class CDbLornerexInternal
         return BW;
     }
     /// <summary>
-    /// Bit 6 of value goes into group bit 3 first; the bandwidth setter then masks value to six
+    /// Bit 6 of value goes into group bit 3 first; the bandwidth setter then masks the code to six
     /// bits, so the flag survives only in the group.
     /// </summary>
     public void set_odu_ubx_bandwidth(int index, int value)
@@ -772,7 +770,8 @@ public class CDbLornerexInternal
     }
     public void set_odu_freqx(Int32 index, POSITION pos, POLARIZATION pol, BAND band, Int32 freq)
     {
-        if (pos == POSITION.B)
+        // D shares B's oscillator word, so it is stored with B's bit.
+        if (pos == POSITION.B || pos == POSITION.D)
             m_db[index + 80] |= (1 << 18);
         else
             m_db[index + 80] &= ~(1 << 18);
@@ -898,13 +897,13 @@ public class CDbLornerexInternal
         return bandwidth;
     }
     /// <summary>
-    /// Bandwidth 0 wraps to -1 after subtraction and sets bits above the field.
+    /// The code is masked to the six-bit field after the subtraction, so bandwidth 64 is stored as
+    /// code 63 and nothing reaches the bits above the field.
     /// </summary>
     private Int32 _set_odu_bandwidth(Int32 value, Int32 bandwidth)
     {
-        bandwidth &= 63;
         value &= ~0xFC000;
-        value |= (Int32)((bandwidth - 1) << 14);
+        value |= (Int32)(((bandwidth - 1) & 63) << 14);
         return value;
     }
 

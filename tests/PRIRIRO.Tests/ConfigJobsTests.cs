@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -149,6 +150,24 @@ public class ConfigJobsTests
             Assert.Equal(new[] { "11778 VERTICAL 27500 Germany ARD", "12111 HORIZONTAL 22000 France TF1" },
                 entry.Transponders.Select(t => t.Frequency + " " + t.Polarization + " " + t.SymbolRate + " " + t.Country + " " + t.Provider));
         }
+    }
+
+    [Fact]
+    public void ConfigurationFileKeepsTheAgcOfA64MHzAlignmentBandAndTheTransponderOfPositionD()
+    {
+        CWorker worker = new CWorker(new CIPC());
+        CDevice dev = worker.Version.Devices.Single(d => d.Item == 0x141F);
+        string txt = Path.Combine(Path.GetTempPath(), "position.txt");
+        new CDBLornerex(new byte[CDBLornerex.Size]).ToTxtFile(dev, txt);
+        List<string> lines = File.ReadAllLines(txt).Select(l => l.StartsWith("input_b=") ? "input_b=9750,10700"
+            : l.StartsWith("FREQ1 =") ? "FREQ1 =D,12604,H" : l).ToList();
+        lines.Insert(lines.FindIndex(l => l.StartsWith("[ODU_UB_ALIGN]")) + 1, "UB1 =1210,1100,64");
+        File.WriteAllLines(txt, lines);
+        worker.Version.load(txt);
+        File.Delete(txt);
+        Assert.Equal(1100, dev.Channel.Align.cfg[0]._AGC);
+        Assert.Equal(64, dev.Channel.Align.cfg[0].Bandwidth);
+        Assert.Equal(12604, dev.Channel.Fixed.cfg[0].Transponder);
     }
 
     [Fact]
