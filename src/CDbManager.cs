@@ -83,9 +83,9 @@ public class CDbManager
     // index into m_entries.
     m_data.selector.Items.AddRange(m_entries);
     m_data.selector.SelectedIndexChanged += onSelectedIndexChanged;
-    // Setting index 0 raises onSelectedIndexChanged, which shows the first list; this assumes the
-    // database loaded at least one entry.
-    m_data.selector.SelectedIndex     = 0;
+    // Setting index 0 raises onSelectedIndexChanged, which shows the first list; a database with
+    // no entry leaves nothing selected.
+    if (m_entries.Length > 0) m_data.selector.SelectedIndex = 0;
 
     // ROW
     m_imgAdd = resource.get(CResource.ICON.ROW_ADD);
@@ -322,8 +322,12 @@ public class CDbManager
     else if (sender == m_data.cancel)
     {
       // Cancel reloads the whole list from disk, so unsaved changes to every list are dropped, not
-      // only those in the current edit.
+      // only those in the current edit; the selector is refilled with the reloaded lists.
       m_entries = m_db.load();
+      index     = m_data.selector.SelectedIndex;
+      m_data.selector.Items.Clear();
+      m_data.selector.Items.AddRange(m_entries);
+      m_data.selector.SelectedIndex = Math.Min(index, m_entries.Length - 1);
       m_mode    = MODE.UNKNOWN;
       setMode(MODE.READ_ONLY);
     }
@@ -336,8 +340,8 @@ public class CDbManager
         xml = new CXml(fileName);
         xml.NodeEnter += onNodeEnter;
         xml.NodeLeave += onNodeLeave;
-        parse(xml);
-        xml.Close();
+        try { parse(xml); }
+        finally { xml.Close(); }
       }
     }
     else if (sender == m_data.back)
@@ -362,6 +366,7 @@ public class CDbManager
         m_entries = entries;
         m_data.selector.Items.Clear();
         m_data.selector.Items.AddRange(m_entries);
+        if (m_entries.Length > 0) m_data.selector.SelectedIndex = 0;
         raise_DatabaseUpdate(m_entries);
       }
     }

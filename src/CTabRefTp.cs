@@ -292,7 +292,10 @@ public class CTabRefTp
 		{
 			this.m_data.sat_entry.Items.Add(entries[i].Description);
 		}
-		this.m_data.sat_entry.SelectedIndex = 0;
+		if (entries.Length > 0)
+		{
+			this.m_data.sat_entry.SelectedIndex = 0;
+		}
 	}
 	private void onDatabaseEdited()
 	{

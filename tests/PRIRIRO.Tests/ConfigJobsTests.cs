@@ -22,6 +22,20 @@ public class OtherEntry : DB_Ref_Entry
 // Configuration jobs: a dropped file, UB remapping, the gain dialog, the transponder database.
 public class ConfigJobsTests
 {
+    // The static editor's database editor, on the shown main window.
+    static CDbManager Editor(Form1 form, out CDbManager.Data data)
+    {
+        form.Show();
+        CDbManager db = Field<CDbManager>(Field<CTabRefTp>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_refTp"), "m_db");
+        data = Field<CDbManager.Data>(db, "m_data");
+        return db;
+    }
+
+    // Answers the open-file dialog raised by the action with the file given.
+    static void Open(string file, Action action)
+    {
+        Modal.Answer(action, dialog => dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file);
+    }
 
     [Fact]
     public void FileDroppedOnTheStartViewOpensForEditing()
@@ -179,5 +193,48 @@ public class ConfigJobsTests
         File.Delete(file);
         Assert.Null(entries);
         Assert.False(OtherEntry.Built);
+    }
+
+    [Fact]
+    public void ListsReloadedByCancelOrImportedFromAFileAreTheSelectorsAndOneIsShown()
+    {
+        using (Form1 form = new Form1(new CWorker(new CIPC())))
+        {
+            CDbManager.Data data;
+            CDbManager db = Editor(form, out data);
+            // A list added and applied, then a second add cancelled: the lists come back from disk.
+            Call(db, "onClick", data.add, EventArgs.Empty);
+            Call(db, "onClick", data.apply, EventArgs.Empty);
+            Call(db, "onClick", data.add, EventArgs.Empty);
+            Call(db, "onClick", data.cancel, EventArgs.Empty);
+            Assert.Equal(db.Entries, data.selector.Items.Cast<DB_Ref_Entry>());
+            Assert.Contains(Field<DB_Ref_Entry>(db, "m_entry"), db.Entries);
+
+            string file = Path.Combine(Path.GetTempPath(), "backup.db");
+            new CLocalDb(file).save(new[] { new DB_Ref_Entry("Sat 13E") });
+            Open(file, () => Call(db, "onClick", data.db_import, EventArgs.Empty));
+            File.Delete(file);
+            Assert.Same(db.Entries[0], data.selector.SelectedItem);
+            Assert.Same(db.Entries[0], Field<DB_Ref_Entry>(db, "m_entry"));
+        }
+    }
+
+    [Fact]
+    public void EmptyTransponderDatabaseOpensTheStaticEditorWithNoList()
+    {
+        string cwd = Environment.CurrentDirectory, dir = Path.Combine(Path.GetTempPath(), "emptydb");
+        Directory.CreateDirectory(dir);
+        new CLocalDb(Path.Combine(dir, "transponders.db")).save(new DB_Ref_Entry[0]);
+        Environment.CurrentDirectory = dir;
+        try
+        {
+            using (Form1 form = new Form1(new CWorker(new CIPC())))
+                Assert.Empty(Field<CTabRefTp.Data>(Field<CTabRefTp>(Field<CTabDevConfig>(form, "m_tabDevCfg"), "m_refTp"), "m_data").sat_entry.Items);
+        }
+        finally
+        {
+            Environment.CurrentDirectory = cwd;
+            Directory.Delete(dir, true);
+        }
     }
 }
