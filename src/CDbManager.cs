@@ -59,6 +59,7 @@ public class CDbManager
   private CXml.NODE                  m_node;
   private int                        m_row_header;
   private DB_Ref_Transponder         m_tp;
+  private Stack<KeyValuePair<int, DB_Ref_Transponder>> m_tables;
   private Image                      m_imgAdd;
   private Image                      m_imgDel;
 
@@ -494,6 +495,7 @@ public class CDbManager
     // Page structure is tracked by onNodeEnter and onNodeLeave, which update m_node and m_tp while
     // Read runs.
     m_node     = CXml.NODE.NONE;
+    m_tables   = new Stack<KeyValuePair<int, DB_Ref_Transponder>>();
     while (xml.Read())
     {
       node = m_node;
@@ -612,6 +614,8 @@ public class CDbManager
     m_node = node.Node;
     if (m_node == CXml.NODE.TABLE)
     {
+      // The header and row of a table that holds this one are kept until this one closes.
+      m_tables.Push(new KeyValuePair<int, DB_Ref_Transponder>(m_row_header, m_tp));
       m_row_header = 0;
       m_tp         = null;
     }
@@ -640,6 +644,10 @@ public class CDbManager
       }
       m_tp = null;
     }
-    if (node.Node == CXml.NODE.TABLE) m_row_header = 0;
+    if (node.Node == CXml.NODE.TABLE)
+    {
+      m_row_header = m_tables.Peek().Key;
+      m_tp         = m_tables.Pop().Value;
+    }
   }
 }

@@ -20,6 +20,9 @@ public class CXml
     public CXml.NODE Node;
     public string    Tag;
     public XmlNode   Parent;
+    // A table node keeps the row and column of the table it sits in, given back when it closes.
+    public int       Row;
+    public int       Column;
 
     public XmlNode(string tag)
     {
@@ -184,7 +187,7 @@ public class CXml
     // Tags are compared in lower case, so "<TD>" and "<td>" push the same node type.
     tag = Tag.ToLower();
     if (tag == "!doctype") m_nodeType = XmlNodeType.DocumentType;
-    else if (tag == "!--")       m_nodeType = XmlNodeType.Comment;
+    else if (tag.StartsWith("!--")) m_nodeType = XmlNodeType.Comment;
     else if (tag == "meta")      m_nodeType = XmlNodeType.Metadata;
     else if (tag == "script")    m_nodeType = XmlNodeType.Script;
 
@@ -214,6 +217,8 @@ public class CXml
     else if (tag == "table")
     { 
       node.Node = NODE.TABLE;
+      node.Row    = m_row;
+      node.Column = m_column;
       m_row     = 0;
       m_column  = 0;
     }
@@ -253,10 +258,10 @@ public class CXml
             raise_NodeLeave(m_node, m_row, m_column);
             if (m_node.Node == NODE.TABLE)
             {
-              // Row and column counting restarts after a table closes, so a nested or following
-              // table numbers its rows from 1 again.
-              m_row    = 0;
-              m_column = 0;
+              // A closed table gives back the row and column of the table it sits in; a following
+              // table numbers its rows from 1 again, as opening a table restarts the counting.
+              m_row    = m_node.Row;
+              m_column = m_node.Column;
             }
           }
           m_node = m_node.Parent;

@@ -237,4 +237,24 @@ public class ConfigJobsTests
             Directory.Delete(dir, true);
         }
     }
+
+    [Fact]
+    public void PageWithATableNestedInACellImportsTheRowsAroundIt()
+    {
+        using (Form1 form = new Form1(new CWorker(new CIPC())))
+        {
+            CDbManager.Data data;
+            CDbManager db = Editor(form, out data);
+            string html = Path.Combine(Path.GetTempPath(), "nested.html");
+            File.WriteAllText(html, "<html><body><table>"
+                + "<tr><td>Frequency</td><td>Provider Name</td><td>SR-FEC</td></tr>"
+                + "<tr><td>11778 V<table><tr><td>tp 45</td></tr></table>Germany</td><td>ARD</td><td>27500-3/4</td></tr>"
+                + "<tr><td>12111 H<br>France</td><td>TF1</td><td>22000-5/6</td></tr></table></body></html>");
+            Call(db, "onClick", data.add, EventArgs.Empty);
+            Open(html, () => Call(db, "onClick", data.import, EventArgs.Empty));
+            File.Delete(html);
+            Assert.Equal(new[] { "11778 VERTICAL 27500 Germany ARD", "12111 HORIZONTAL 22000 France TF1" },
+                Field<DB_Ref_Entry>(db, "m_entry").Transponders.Select(t => t.Frequency + " " + t.Polarization + " " + t.SymbolRate + " " + t.Country + " " + t.Provider));
+        }
+    }
 }
