@@ -622,15 +622,14 @@ public class CDBLornerex: CDevice.IDatabase
 	/// <param name="filename">output BINARY file</param>
 	public virtual void ToBinFile( CDevice device, string filename)
 	{
-		BinaryWriter writer = null;
 		// make sure the configurtion is up to date
 		prepare( device);
-		// create writer
-		writer = new BinaryWriter( File.Open( filename, FileMode.Create));
-		// save to file
-		writer.Write( m_db.serialize ());
-		// close file
-		writer.Close();
+		// create writer, closed when done or on an error
+		using( BinaryWriter writer = new BinaryWriter( File.Open( filename, FileMode.Create)))
+		{
+			// save to file
+			writer.Write( m_db.serialize ());
+		}
 	}
 
 	/// <summary>save the current configuration to DSQ file</summary>
@@ -658,18 +657,18 @@ public class CDBLornerex: CDevice.IDatabase
 		{
 			// get chain
 			filter = request.Filter;
-			// open file
-			file = new StreamWriter( filename);
-			// while there is command
-			while( filter != null)
+			// open file, closed when done or on an error
+			using( file = new StreamWriter( filename))
 			{
-				// record buffer
-				file.WriteLine( filter.SendBuffer);
-				// goto next
-				filter = filter.Next;
+				// while there is command
+				while( filter != null)
+				{
+					// record buffer
+					file.WriteLine( filter.SendBuffer);
+					// goto next
+					filter = filter.Next;
+				}
 			}
-			// close file
-			file.Close();
 		}
 	}
 

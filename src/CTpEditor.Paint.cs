@@ -28,6 +28,8 @@ internal partial class CTpEditor
 				this.paint_ub(g, ref area, (i == this.m_channelizer) ? Color.Red : Color.Blue, this.m_cfg[i], i == this.m_channelizer);
 			}
 		}
+		vertical.Dispose();
+		other.Dispose();
 		if (this.m_pt != null)
 		{
 			base.paint_coordinates(this[((PointF)this.m_pt).X] + " MHz");

@@ -168,7 +168,10 @@ internal partial class CTpEditor : CPlot
 			// Masking clears the top alpha bit, which roughly halves the opacity (alpha 255
 			// becomes 127), so the transponders stay visible under the fill.
 			Color color2 = Color.FromArgb(color.ToArgb() & 2147483647);
-			g.FillRectangle(new SolidBrush(color2), area2);
+			using (Brush brush = new SolidBrush(color2))
+			{
+				g.FillRectangle(brush, area2);
+			}
 		}
 		g.DrawLine(this.m_pen, x, num, x2, num);
 		this.m_pen.Width = 1f;
@@ -177,7 +180,10 @@ internal partial class CTpEditor : CPlot
 		g.DrawLine(this.m_pen, x2, num, x2, trapezoid[0].Y);
 		// m_pen is shared with other drawing, so its dash style must be reset to solid here.
 		this.m_pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
-		g.DrawString(cfg.Channelizer.ToString(), this.m_bold, new SolidBrush(color), (x + x2) / 2f, y, this.m_format);
+		using (Brush brush = new SolidBrush(color))
+		{
+			g.DrawString(cfg.Channelizer.ToString(), this.m_bold, brush, (x + x2) / 2f, y, this.m_format);
+		}
 	}
 	private void editor_MouseDown(object sender, MouseEventArgs e)
 	{

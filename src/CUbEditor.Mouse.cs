@@ -15,10 +15,12 @@ public partial class CUbEditor
         for(int i=0;i<m_config.Length;i++)
         {
             if(i!=Channelizer)
-                paint_ub(g,ref area,UbBrush(m_config[i]),m_config[i],Color.Black);
+                using(Brush brush=UbBrush(m_config[i]))
+                    paint_ub(g,ref area,brush,m_config[i],Color.Black);
         }
         if(Channelizer>=0 && Channelizer<m_config.Length)
-            paint_ub(g,ref area,UbBrush(m_config[Channelizer]),m_config[Channelizer],Color.Red);
+            using(Brush brush=UbBrush(m_config[Channelizer]))
+                paint_ub(g,ref area,brush,m_config[Channelizer],Color.Red);
         if(m_pt!=null)
             paint_coordinates(this[((PointF)m_pt).X]+" MHz");
     }

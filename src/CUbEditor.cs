@@ -126,7 +126,7 @@ public partial class CUbEditor:CPlot
 
     /// <summary>
     /// Colour by standard first, then polarization, with purple when neither is known. A new brush
-    /// is made on every call.
+    /// is made on every call; the caller disposes of it.
     /// </summary>
     private Brush UbBrush(DB_DEV_Config cfg)
     {
@@ -230,15 +230,21 @@ public partial class CUbEditor:CPlot
         // reusing the standard colours; otherwise two lines with the transponder.
         if(m_mode==CDevChannel.MODE.DYNAMIC)
         {
-            g.DrawString(cfg.Channelizer,m_bold,new SolidBrush(color),x,(Single)(trapezoid[1].Y-4.0F-2*m_font.Height),m_format);
-            g.DrawString(cfg.EN50494,m_font,UbBrush(STANDARD.DVBC),x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
-            g.DrawString(cfg.EN50607,m_font,UbBrush(STANDARD.DVBT2),x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+            using(Brush label=new SolidBrush(color),dvbc=UbBrush(STANDARD.DVBC),dvbt2=UbBrush(STANDARD.DVBT2))
+            {
+                g.DrawString(cfg.Channelizer,m_bold,label,x,(Single)(trapezoid[1].Y-4.0F-2*m_font.Height),m_format);
+                g.DrawString(cfg.EN50494,m_font,dvbc,x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
+                g.DrawString(cfg.EN50607,m_font,dvbt2,x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+            }
         }
         else
         {
-            g.DrawString(cfg.Channelizer,m_bold,new SolidBrush(color),x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
             Color c=Color.Black;
-            g.DrawString(cfg.Transponder.ToString(),m_font,new SolidBrush(c),x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+            using(Brush label=new SolidBrush(color),text=new SolidBrush(c))
+            {
+                g.DrawString(cfg.Channelizer,m_bold,label,x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
+                g.DrawString(cfg.Transponder.ToString(),m_font,text,x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+            }
         }
     }
 }
