@@ -59,6 +59,7 @@ public class CDbManager
   private CXml.NODE                  m_node;
   private int                        m_row_header;
   private DB_Ref_Transponder         m_tp;
+  private Stack<KeyValuePair<int, DB_Ref_Transponder>> m_tables;
   private Image                      m_imgAdd;
   private Image                      m_imgDel;
 
@@ -83,9 +84,9 @@ public class CDbManager
     // index into m_entries.
     m_data.selector.Items.AddRange(m_entries);
     m_data.selector.SelectedIndexChanged += onSelectedIndexChanged;
-    // Setting index 0 raises onSelectedIndexChanged, which shows the first list; this assumes the
-    // database loaded at least one entry.
-    m_data.selector.SelectedIndex     = 0;
+    // Setting index 0 raises onSelectedIndexChanged, which shows the first list; a database with
+    // no entry leaves nothing selected.
+    if (m_entries.Length > 0) m_data.selector.SelectedIndex = 0;
 
     // ROW
     m_imgAdd = resource.get(CResource.ICON.ROW_ADD);
@@ -322,8 +323,12 @@ public class CDbManager
     else if (sender == m_data.cancel)
     {
       // Cancel reloads the whole list from disk, so unsaved changes to every list are dropped, not
-      // only those in the current edit.
+      // only those in the current edit; the selector is refilled with the reloaded lists.
       m_entries = m_db.load();
+      index     = m_data.selector.SelectedIndex;
+      m_data.selector.Items.Clear();
+      m_data.selector.Items.AddRange(m_entries);
+      m_data.selector.SelectedIndex = Math.Min(index, m_entries.Length - 1);
       m_mode    = MODE.UNKNOWN;
       setMode(MODE.READ_ONLY);
     }
@@ -336,8 +341,8 @@ public class CDbManager
         xml = new CXml(fileName);
         xml.NodeEnter += onNodeEnter;
         xml.NodeLeave += onNodeLeave;
-        parse(xml);
-        xml.Close();
+        try { parse(xml); }
+        finally { xml.Close(); }
       }
     }
     else if (sender == m_data.back)
@@ -362,6 +367,7 @@ public class CDbManager
         m_entries = entries;
         m_data.selector.Items.Clear();
         m_data.selector.Items.AddRange(m_entries);
+        if (m_entries.Length > 0) m_data.selector.SelectedIndex = 0;
         raise_DatabaseUpdate(m_entries);
       }
     }
@@ -489,6 +495,7 @@ public class CDbManager
     // Page structure is tracked by onNodeEnter and onNodeLeave, which update m_node and m_tp while
     // Read runs.
     m_node     = CXml.NODE.NONE;
+    m_tables   = new Stack<KeyValuePair<int, DB_Ref_Transponder>>();
     while (xml.Read())
     {
       node = m_node;
@@ -607,6 +614,8 @@ public class CDbManager
     m_node = node.Node;
     if (m_node == CXml.NODE.TABLE)
     {
+      // The header and row of a table that holds this one are kept until this one closes.
+      m_tables.Push(new KeyValuePair<int, DB_Ref_Transponder>(m_row_header, m_tp));
       m_row_header = 0;
       m_tp         = null;
     }
@@ -635,6 +644,10 @@ public class CDbManager
       }
       m_tp = null;
     }
-    if (node.Node == CXml.NODE.TABLE) m_row_header = 0;
+    if (node.Node == CXml.NODE.TABLE)
+    {
+      m_row_header = m_tables.Peek().Key;
+      m_tp         = m_tables.Pop().Value;
+    }
   }
 }
