@@ -81,6 +81,7 @@ public class CRle
                         if (n == 0xFF)
                         {
                             bytes[j++] = (byte)n;
+                            n = 0;
                             if (j >= data.Length)
                                 return null;
                             break;

@@ -48,4 +48,12 @@ public class FrameTests
         Assert.Equal(new[] { 0x81, 0x82, 0x83, 0x84, 0x85 }, resets.Select(f => (int)bytes(f)[2]));
         Assert.All(resets, f => Assert.True(bytes(f)[0] == 0xA3 && CCrcFrame.check(bytes(f))));
     }
+
+    [Fact]
+    public void ConfigurationWrittenWithRleReadsBackWhenItsLastRunEndsAtTheCountCap()
+    {
+        // The zeros code as a pair and a count of 255, the count's cap, at the end of the data.
+        byte[] db = Enumerable.Range(1, 16).Select(i => (byte)i).Concat(new byte[257]).ToArray();
+        Assert.Equal(db, CRequestParser.Config(new CRequest(new[] { CDeviceWriter.Config(COMPRESSION.RLE, db) })));
+    }
 }
