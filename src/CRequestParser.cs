@@ -96,7 +96,7 @@ public class CRequestParser
         {
             f = req.Filter;
 
-            if (f.GetType() == typeof(CFrameDlnbCfgRequest))
+            if ((f != null) && (f.GetType() == typeof(CFrameDlnbCfgRequest)))
             {
                 f = f.Next;
 

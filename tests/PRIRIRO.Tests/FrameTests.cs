@@ -56,4 +56,11 @@ public class FrameTests
         byte[] db = Enumerable.Range(1, 16).Select(i => (byte)i).Concat(new byte[257]).ToArray();
         Assert.Equal(db, CRequestParser.Config(new CRequest(new[] { CDeviceWriter.Config(COMPRESSION.RLE, db) })));
     }
+
+    [Fact]
+    public void DlnbUpdateIsFoundAfterARequestWithoutFrames()
+    {
+        CRequest update = new CRequest(new CFilter[] { new CFrameDlnbCfgRequest { Packets = 1 }, new CFrameDlnbConfig(), new CFrameDlnbCommit() });
+        Assert.Same(update, CRequestParser.Dlnb(new CRequest(new[] { new CRequest(CRequest.TYPE.PROGRAMMER_ENTER_PROG), update })));
+    }
 }
