@@ -21,8 +21,9 @@ internal class CSelnoviaConfigHeader : CSelladorFilter
 
 		// init header
 		m_frame.send[1] = 32;
-		// Byte 2 holds the payload length divided by 31, minus one; for 62 bytes this gives 1.
-		m_frame.send[2] = (byte)(n / 31 - 1);
+		// Byte 2 holds the number of 31-byte frames the payload takes, minus one, as Frames counts
+		// them; for 40 or 62 bytes this gives 1.
+		m_frame.send[2] = (byte)((n + 30) / 31 - 1);
 		// Bytes 3 and 4 hold the payload length big-endian, so lengths above 65535 lose their high
 		// bits.
 		m_frame.send[3] = (byte)(n >> 8);

@@ -63,4 +63,15 @@ public class FrameTests
         CRequest update = new CRequest(new CFilter[] { new CFrameDlnbCfgRequest { Packets = 1 }, new CFrameDlnbConfig(), new CFrameDlnbCommit() });
         Assert.Same(update, CRequestParser.Dlnb(new CRequest(new[] { new CRequest(CRequest.TYPE.PROGRAMMER_ENTER_PROG), update })));
     }
+
+    [Fact]
+    public void ConfigHeaderAnnouncesTheFramesItsPayloadTakes()
+    {
+        // Each write frame carries 31 bytes: 20 bytes take one frame, 40 and 62 take two.
+        foreach (int length in new[] { 20, 40, 62 })
+        {
+            CSelnoviaConfigHeader header = new CSelnoviaConfigHeader(new byte[length]);
+            Assert.Equal(header.Frames - 1, bytes(header)[2]);
+        }
+    }
 }
