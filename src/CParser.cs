@@ -52,6 +52,7 @@ public class CParser
 
         process = Process.Start(startInfo);
         process.WaitForExit();
+        process.Close();
 
         m_base = tokens[tokens.Length - 1].Substring(0, tokens[tokens.Length - 1].Length - 4);
     }
@@ -90,9 +91,9 @@ public class CParser
                     fname = null;
                     break;
             }
-            // Gives only the file name; it is returned only when the file exists in the output
-            // folder.
-            return fname == null || File.Exists(Folder + fname) == false ? null : fname;
+            // Gives the input file as it was given, the others by name alone; each is returned only
+            // when it exists (the others in the output folder).
+            return fname == null || File.Exists(ext == CFileDialog.EXT.TXT ? fname : Folder + fname) == false ? null : fname;
         }
     }
 

@@ -180,6 +180,9 @@ public class DebugJobsTests
             Thread run = new Thread(() => new CVersion().generatUpdate(folder)) { IsBackground = true };
             run.Start();
             Assert.True(run.Join(120000));
+            // The parser gives back the configuration it was given by its full path.
+            string txt = Path.Combine(folder, "cfg" + devices[0].Item + ".txt");
+            Assert.Equal(txt, new CParser(txt)[CFileDialog.EXT.TXT]);
         }
         finally
         {
