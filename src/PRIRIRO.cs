@@ -635,10 +635,10 @@ int diseqcMask;
 bool legacy = this.Config.Legacy;
 diseqcMask = this.DiseqcMask;
 outputMask = this.OutputMask;
-// Older runtime firmware on this item cannot do fixed plus legacy. The request is built with
-// legacy off and both masks set to 2, and the caller's settings are restored afterwards so the
-// request does not change them.
-if( ( ( (this.Item) == ( 0x141F ) ) && ( (this.Config.Mode) == ( CDevChannel.MODE.FIXED ) ) ) && ( (this.RuntimeFw) < ( Program.ToUInt32( 0x00, 0x00, 0x00, 0x0A ) ) ) ) {
+// Older runtime firmware on this item cannot do fixed plus legacy. With legacy on, the request is
+// built with legacy off and both masks set to 2, and the caller's settings are restored afterwards
+// so the request does not change them.
+if( ( ( (this.Item) == ( 0x141F ) ) && ( (this.Config.Mode) == ( CDevChannel.MODE.FIXED ) ) ) && ( (this.Config.Legacy) && ( (this.RuntimeFw) < ( Program.ToUInt32( 0x00, 0x00, 0x00, 0x0A ) ) ) ) ) {
 CPopUp.warn( "The setup option \"Static + Legacy\" is not supported by the current firmware of your device.\nOnly the Static output will work.\nPlease contact Lornerex support for the latest firmware of your device." );
 this.Config.Legacy = false;
 this.DiseqcMask = 0x00000002;

@@ -139,4 +139,23 @@ public class ConfigJobsTests
                 entry.Transponders.Select(t => t.Frequency + " " + t.Polarization + " " + t.SymbolRate + " " + t.Country + " " + t.Provider));
         }
     }
+
+    [Fact]
+    public void StaticConfigurationWithoutLegacyIsWrittenAsSetForOlderFirmware()
+    {
+        CVersion version = new CVersion();
+        CDevice dev = version.Devices.Single(d => d.Item == 0x141F);
+        // With the second output off, Setup > Static and legacy leaves legacy off.
+        dev.OutputMask = dev.DiseqcMask = 1;
+        dev.setOutput(CDevChannel.MODE.FIXED, CDevConfig.OUTPUT.LEGACY);
+        dev.RuntimeFw = Program.ToUInt32(0, 0, 0, 8);
+        int warnings = 0;
+        CRequest write = null;
+        Modal.Answer(() => write = dev.ToDsq(null), popup => warnings++);
+        Assert.Equal(0, warnings);
+        dev.OutputMask = dev.DiseqcMask = 3;
+        version.load(CRequestParser.Config(new CRequest(new[] { write })));
+        Assert.Equal(1, dev.OutputMask);
+        Assert.False(dev.Config.Legacy);
+    }
 }
