@@ -10,8 +10,8 @@ public class CNodePopup : CNode
     {
         CNode node;
 
-        if ((param[1] == "info") || (param[1] == "warn") ||
-            (param[1] == "yes/no") || (param[1] == "ok/cancel"))
+        if ((param.Length > 1) && ((param[1] == "info") || (param[1] == "warn") ||
+            (param[1] == "yes/no") || (param[1] == "ok/cancel")))
             node = new CNodePopup(m_global, param);
         else
             node = null;
@@ -426,7 +426,7 @@ public class CNodeRandom : CNode
             range = true;
 
         }
-        else if ((param.Length >= 4) && (param[1] == "in"))
+        else if ((param.Length >= 3) && (param[1] == "in"))
         {
             node = new CNodeRandom(m_global, param);
             range = false;
