@@ -319,8 +319,12 @@ public partial class CVersion
 			tmp.put((uint)serializer.Length);
 			tmp.append(serializer);
 			writer = new System.IO.BinaryWriter(System.IO.File.Open(path+"\\"+"cfg.bin", System.IO.FileMode.Create));
-			writer.Write(tmp);
-			writer.Close();
+			try {
+				writer.Write(tmp);
+			}
+			finally {
+				writer.Close();
+			}
 		}
 		catch (Exception) {
 			CPopUp.warn("Operation failed");

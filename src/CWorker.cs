@@ -455,8 +455,14 @@ public class CWorker
         if (dump != null)
         {
             bw = new BinaryWriter(File.Open(req.Filename, FileMode.Create));
-            bw.Write(dump);
-            bw.Close();
+            try
+            {
+                bw.Write(dump);
+            }
+            finally
+            {
+                bw.Close();
+            }
         }
     }
 
