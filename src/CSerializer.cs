@@ -23,7 +23,9 @@ public class CSerializer
 	public void put(String data)
 	{
 		mData.PushBack(FIELD_STRING);
-		// Only the low byte of the length is stored, so a string of 300 characters records 44.
+		// The length takes one byte, so a string is cut to its first 255 characters.
+		if (data.Length > 0xFF)
+			data = data.Substring(0, 0xFF);
 		mData.PushBack((Byte)(data.Length & 0x00FF));
 		mData.PushBack(CSerialize.serialize(data));
 	}
