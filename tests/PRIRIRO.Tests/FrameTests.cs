@@ -48,4 +48,30 @@ public class FrameTests
         Assert.Equal(new[] { 0x81, 0x82, 0x83, 0x84, 0x85 }, resets.Select(f => (int)bytes(f)[2]));
         Assert.All(resets, f => Assert.True(bytes(f)[0] == 0xA3 && CCrcFrame.check(bytes(f))));
     }
+
+    [Fact]
+    public void ConfigurationWrittenWithRleReadsBackWhenItsLastRunEndsAtTheCountCap()
+    {
+        // The zeros code as a pair and a count of 255, the count's cap, at the end of the data.
+        byte[] db = Enumerable.Range(1, 16).Select(i => (byte)i).Concat(new byte[257]).ToArray();
+        Assert.Equal(db, CRequestParser.Config(new CRequest(new[] { CDeviceWriter.Config(COMPRESSION.RLE, db) })));
+    }
+
+    [Fact]
+    public void DlnbUpdateIsFoundAfterARequestWithoutFrames()
+    {
+        CRequest update = new CRequest(new CFilter[] { new CFrameDlnbCfgRequest { Packets = 1 }, new CFrameDlnbConfig(), new CFrameDlnbCommit() });
+        Assert.Same(update, CRequestParser.Dlnb(new CRequest(new[] { new CRequest(CRequest.TYPE.PROGRAMMER_ENTER_PROG), update })));
+    }
+
+    [Fact]
+    public void ConfigHeaderAnnouncesTheFramesItsPayloadTakes()
+    {
+        // Each write frame carries 31 bytes: 20 bytes take one frame, 40 and 62 take two.
+        foreach (int length in new[] { 20, 40, 62 })
+        {
+            CSelnoviaConfigHeader header = new CSelnoviaConfigHeader(new byte[length]);
+            Assert.Equal(header.Frames - 1, bytes(header)[2]);
+        }
+    }
 }
