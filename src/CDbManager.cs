@@ -646,8 +646,9 @@ public class CDbManager
     }
     if (node.Node == CXml.NODE.TABLE)
     {
-      m_row_header = m_tables.Peek().Key;
-      m_tp         = m_tables.Pop().Value;
+      KeyValuePair<int, DB_Ref_Transponder> outer = m_tables.Pop();
+      m_row_header = outer.Key;
+      m_tp         = outer.Value;
     }
   }
 }
