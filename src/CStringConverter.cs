@@ -50,7 +50,7 @@ public static class CStringConverter
 	}
 
 	/// <summary>Programmer voltages as the programmer tab shows them, e.g. "12.05 V, 13.1 V, 0 V".</summary>
-	public static string bsr(double[] voltages)
+	public static string ToVoltages(double[] voltages)
 	{
 		if (voltages == null)
 			return "";
@@ -61,7 +61,7 @@ public static class CStringConverter
 	}
 
 	/// <summary>Programmer timings separated by spaces, the form "pic timings" takes.</summary>
-	public static string bss(int[] timings)
+	public static string ToTimings(int[] timings)
 	{
 		return timings == null ? "" : string.Join(" ", timings);
 	}

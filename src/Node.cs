@@ -943,10 +943,10 @@ public class CNodePic : CNode
                     str = m_global.Pic.read_status().ToString();
                     break;
                 case GET.VOLTAGES:
-                    str = CStringConverter.bsr(m_global.Pic.read_voltages());
+                    str = CStringConverter.ToVoltages(m_global.Pic.read_voltages());
                     break;
                 case GET.TIMINGS:
-                    str = CStringConverter.bss(m_global.Pic.read_timings());
+                    str = CStringConverter.ToTimings(m_global.Pic.read_timings());
                     break;
                 case GET.POWER:
                     value = (m_global.Pic.DevicePowered) ? 1 : 0;
@@ -971,7 +971,7 @@ public class CNodePic : CNode
                 timings[j - 2] = this[j].value(Dict);
             }
 
-            output("NODE PROG Set Timings   " + CStringConverter.bss(timings));
+            output("NODE PROG Set Timings   " + CStringConverter.ToTimings(timings));
             m_global.Pic.send_timings(timings);
         }
 
