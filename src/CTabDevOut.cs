@@ -131,18 +131,18 @@ public class CTabDevOut
 		this.m_data.grid.DataSource = null;
 		this.m_data.grid.SuspendLayout();
 		this.m_data.channelizer.Visible = true;
-		this.m_data.standard.Visible = ((currentChannelConfig.flag & 1u) != 0u);
-		this.m_data.en50494.Visible = ((currentChannelConfig.flag & 1u) != 0u);
-		this.m_data.en50607.Visible = ((currentChannelConfig.flag & 1u) != 0u && !remap);
-		this.m_data.remap.Visible = ((currentChannelConfig.flag & 1u) != 0u && remap);
-		this.m_data.frequency.Visible = ((currentChannelConfig.flag & 2u) != 0u);
-		this.m_data.transponder.Visible = ((currentChannelConfig.flag & 16u) != 0u);
-		this.m_data.position.Visible = ((currentChannelConfig.flag & 32u) != 0u);
-		this.m_data.polarization.Visible = ((currentChannelConfig.flag & 64u) != 0u);
-		this.m_data.bandwidth.Visible = ((currentChannelConfig.flag & 4u) != 0u);
+		this.m_data.standard.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_STANDARD) != 0);
+		this.m_data.en50494.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_STANDARD) != 0);
+		this.m_data.en50607.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_STANDARD) != 0 && !remap);
+		this.m_data.remap.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_STANDARD) != 0 && remap);
+		this.m_data.frequency.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_FREQ) != 0);
+		this.m_data.transponder.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_TRANSPONDER) != 0);
+		this.m_data.position.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_POSITION) != 0);
+		this.m_data.polarization.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_POLARIZATION) != 0);
+		this.m_data.bandwidth.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_BW) != 0);
 		this.m_data.power.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_POWER) != 0);
-		this.m_data.agc.Visible = ((currentChannelConfig.flag & 256u) != 0u && range.AgcCorrection != null);
-		this.m_data.pin.Visible = ((currentChannelConfig.flag & 8u) != 0u);
+		this.m_data.agc.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_AGC) != 0 && range.AgcCorrection != null);
+		this.m_data.pin.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_PIN) != 0);
 		this.m_data.@checked.Visible = true;
 		this.m_data.agc.HeaderText = "Channelizer\u00A0AGC\u00A0Offset";
 		decimal num3 = (decimal)num;
@@ -273,7 +273,7 @@ public class CTabDevOut
 		int num2 = index - 1;
 		for (int j = num; j < this.m_cfg.Length; j++)
 		{
-			if (((byte)this.m_cfg[j]._Standard & 1) != 0)
+			if (((byte)this.m_cfg[j]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
 				if (num2 >= (int)this.m_cfg[j]._Index)
 				{
@@ -291,7 +291,7 @@ public class CTabDevOut
 		num2 = index + 1;
 		for (int k = num; k >= 0; k--)
 		{
-			if (((byte)this.m_cfg[k]._Standard & 1) != 0)
+			if (((byte)this.m_cfg[k]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
 				if (num2 <= (int)this.m_cfg[k]._Index)
 				{
@@ -312,7 +312,7 @@ public class CTabDevOut
 		uint num = 0u;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
-			if (((byte)this.m_cfg[i]._Standard & 1) != 0)
+			if (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
 				num |= 1u << (int)this.m_cfg[i]._Index;
 			}
@@ -328,12 +328,12 @@ public class CTabDevOut
 		{
 			// Names for the two standards are counted separately. A row gets a name for each
 			// standard bit it has set, so the two sequences can diverge.
-			string en = (((byte)this.m_cfg[i]._Standard & 2) != 0) ? Program.UBName(num++) : "";
+			string en = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50494) != 0) ? Program.UBName(num++) : "";
 			this.m_cfg[i].EN50494 = en;
 			// _Index is stored before num2 is incremented, so it equals the position of this row's
 			// name in the sequence. Rows without bit 1 get the next index but do not consume it.
 			this.m_cfg[i]._Index = (byte)num2;
-			string en2 = (((byte)this.m_cfg[i]._Standard & 1) != 0) ? Program.UBName(num2++) : "";
+			string en2 = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0) ? Program.UBName(num2++) : "";
 			this.m_cfg[i].EN50607 = en2;
 			this.m_cfg[i].Checked = this.m_blank;
 		}
@@ -364,7 +364,7 @@ public class CTabDevOut
 				dataTable = new System.Data.DataTable("dtRemap");
 				dataTable.Columns.Add("ID", typeof(int));
 				dataTable.Columns.Add("Name", typeof(string));
-				if (((byte)this.m_cfg[i]._Standard & 1) != 0)
+				if (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0)
 				{
 					// Rows take the set bits of mask from lowest to highest in row order, so the
 					// saved map is restored in ascending order. Clearing each bit after use hands
@@ -524,7 +524,7 @@ public class CTabDevOut
 					}
 					// For remappable rows, the remap column is written as a band name built from
 					// Index, not from the raw cell value.
-					if (k == this.m_data.remap.Index && ((byte)this.m_cfg[j].Standard & 1) != 0)
+					if (k == this.m_data.remap.Index && ((byte)this.m_cfg[j].Standard & (byte)STANDARD.EN50607) != 0)
 					{
 						text += Program.UBName((int)this.m_cfg[j].Index);
 					}
