@@ -105,27 +105,26 @@ public class CTabDevOut
 
 	public void setConfig(CDevice dev)
 	{
-		// num is always 0, so the AGC header shows the average only when DAC attenuation plus
-		// power threshold is non-zero.
-		int num = 0;
+		// The AGC header shows the average only when DAC attenuation plus power threshold is
+		// non-zero.
 		CRange range = dev.Range;
 		CDevChannel.Config currentChannelConfig = dev.CurrentChannelConfig;
 		bool remap = dev.Config.Remap;
 		this.m_cfg = new DB_DEV_Config[currentChannelConfig.cfg.Length];
 		this.m_gap = (int)dev.UbGapMin;
-		int num2 = 0;
+		int count = 0;
 		for (int i = 0; i < currentChannelConfig.cfg.Length; i++)
 		{
 			if (currentChannelConfig.cfg[i].Available && (currentChannelConfig.cfg[i].Group & this.Mask) != 0)
 			{
 				currentChannelConfig.cfg[i].Checked = this.m_blank;
-				this.m_cfg[num2] = currentChannelConfig.cfg[i];
-				num2++;
+				this.m_cfg[count] = currentChannelConfig.cfg[i];
+				count++;
 			}
 		}
 		// The array is cut to the rows that are available and in a group matching Mask. Grid row l
 		// therefore equals m_cfg[l] in the tooltip loop below.
-		Array.Resize<DB_DEV_Config>(ref this.m_cfg, num2);
+		Array.Resize<DB_DEV_Config>(ref this.m_cfg, count);
 		// Unbinding first lets column visibility and the position list change without the grid
 		// rebinding on each change.
 		this.m_data.grid.DataSource = null;
@@ -145,21 +144,20 @@ public class CTabDevOut
 		this.m_data.pin.Visible = (((int)currentChannelConfig.flag & CDevChannel.Config.FLAG_PIN) != 0);
 		this.m_data.@checked.Visible = true;
 		this.m_data.agc.HeaderText = "Channelizer\u00A0AGC\u00A0Offset";
-		decimal num3 = (decimal)num;
+		decimal average = 0;
 		if (dev.DacAttenuation != null)
 		{
 			decimal value = (decimal)dev.DacAttenuation.Data;
-			num3 += value;
+			average += value;
 		}
 		if (dev.PowerThreshold != null)
 		{
 			decimal value2 = (decimal)dev.PowerThreshold.Data;
-			num3 += value2;
+			average += value2;
 		}
-		decimal d = (decimal)num;
-		if (num3 != d)
+		if (average != 0)
 		{
-			this.m_data.agc.HeaderText = this.m_data.agc.HeaderText + "\n(average\u00A0" + num3 + "\u00A0dBm)";
+			this.m_data.agc.HeaderText = this.m_data.agc.HeaderText + "\n(average\u00A0" + average + "\u00A0dBm)";
 		}
 		// In non-dynamic mode only positions A and B are offered. Stored C or D values are folded
 		// onto A or B so the combo never holds a value missing from its list. Quattro input forces
@@ -167,10 +165,10 @@ public class CTabDevOut
 		if (currentChannelConfig.mode != CDevChannel.MODE.DYNAMIC)
 		{
 			this.m_data.position.Visible = (this.m_data.position.Visible && ((int)dev.Config.Input & CDevConfig.MASK_WIDEBAND) != 0 && dev.Type == CDevice.TYPE.SWITCH);
-			System.Array array = Array.CreateInstance(typeof(POSITION), 2);
-			array.SetValue(POSITION.A, 0);
-			array.SetValue(POSITION.B, 1);
-			this.m_data.position.DataSource = array;
+			System.Array positions = Array.CreateInstance(typeof(POSITION), 2);
+			positions.SetValue(POSITION.A, 0);
+			positions.SetValue(POSITION.B, 1);
+			this.m_data.position.DataSource = positions;
 			if (((int)dev.Config.Input & CDevConfig.MASK_QUATTRO) != 0)
 			{
 				for (int j = 0; j < this.m_cfg.Length; j++)
@@ -206,7 +204,7 @@ public class CTabDevOut
 		}
 		this.m_data.grid.ResumeLayout();
 		this.m_editor.setConfig(currentChannelConfig.mode, this.m_cfg, this.m_gap);
-		CContextMenu.Item[] array2 = new CContextMenu.Item[]
+		CContextMenu.Item[] items = new CContextMenu.Item[]
 		{
 			new CContextMenu.Item(this.m_paste, "Copy to clipboard", new EventHandler(this.onContextMenuCopy)),
 			new CContextMenu.Item(this.m_edit, "Edit configuration", new EventHandler(this.onContextMenuEdit))
@@ -215,9 +213,9 @@ public class CTabDevOut
 		// the menu item inert.
 		if (currentChannelConfig.mode == CDevChannel.MODE.DYNAMIC || this.m_cfg.Length == 0)
 		{
-			array2[1].Handler = null;
+			items[1].Handler = null;
 		}
-		this.m_data.grid.ContextMenuStrip = new CContextMenu(array2);
+		this.m_data.grid.ContextMenuStrip = new CContextMenu(items);
 		string toolTipText = Program.RangeText("Intermediate Frequency", range.OutFreqMin, range.OutFreqMax);
 		string toolTipText2 = Program.RangeText("Bandwidth", range.BandwidthMin, range.BandwidthMax);
 		string toolTipText3 = Program.RangeText("Frequency", range.TransponderMin, range.TransponderMax);
@@ -258,46 +256,46 @@ public class CTabDevOut
 
 	public void remap(DB_DEV_Config cfg, int index)
 	{
-		int num = -1;
+		int row = -1;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
 			if (this.m_cfg[i] == cfg)
 			{
 				this.m_cfg[i]._Index = index;
-				num = i;
+				row = i;
 			}
 		}
 		// Forward pass from the remapped row keeps the indices of later rows with standard bit 1
 		// strictly increasing. Any index at or below its predecessor is pushed to predecessor + 1.
 		// Example: setting row 2 to index 5 when row 4 holds 5 moves row 4 to 6.
-		int num2 = index - 1;
-		for (int j = num; j < this.m_cfg.Length; j++)
+		int last = index - 1;
+		for (int j = row; j < this.m_cfg.Length; j++)
 		{
 			if (((byte)this.m_cfg[j]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
-				if (num2 >= (int)this.m_cfg[j]._Index)
+				if (last >= this.m_cfg[j]._Index)
 				{
 					// The byte cast wraps silently past 255, so the ascending order only holds
 					// while indices stay within byte range.
-					this.m_cfg[j]._Index = (byte)(num2 + 1);
+					this.m_cfg[j]._Index = (byte)(last + 1);
 				}
-				num2 = (int)this.m_cfg[j]._Index;
+				last = this.m_cfg[j]._Index;
 			}
 		}
 		// Backward pass does the same toward the start, pulling earlier indices below their
 		// successor. This pass and the forward pass together keep the sequence strictly ascending
-		// around the edited row. If cfg is not held, num stays -1, and both loops then index the
+		// around the edited row. If cfg is not held, row stays -1, and both loops then index the
 		// array at -1.
-		num2 = index + 1;
-		for (int k = num; k >= 0; k--)
+		last = index + 1;
+		for (int k = row; k >= 0; k--)
 		{
 			if (((byte)this.m_cfg[k]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
-				if (num2 <= (int)this.m_cfg[k]._Index)
+				if (last <= this.m_cfg[k]._Index)
 				{
-					this.m_cfg[k]._Index = (byte)(num2 - 1);
+					this.m_cfg[k]._Index = (byte)(last - 1);
 				}
-				num2 = (int)this.m_cfg[k]._Index;
+				last = this.m_cfg[k]._Index;
 			}
 		}
 	}
@@ -309,31 +307,31 @@ public class CTabDevOut
 	/// </summary>
 	public uint map()
 	{
-		uint num = 0u;
+		uint mask = 0u;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
 			if (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0)
 			{
-				num |= 1u << (int)this.m_cfg[i]._Index;
+				mask |= 1u << this.m_cfg[i]._Index;
 			}
 		}
-		return num;
+		return mask;
 	}
 
 	public void updateUserband()
 	{
-		int num = 0;
-		int num2 = 0;
+		int count50494 = 0;
+		int count50607 = 0;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
 			// Names for the two standards are counted separately. A row gets a name for each
 			// standard bit it has set, so the two sequences can diverge.
-			string en = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50494) != 0) ? Program.UBName(num++) : "";
+			string en = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50494) != 0) ? Program.UBName(count50494++) : "";
 			this.m_cfg[i].EN50494 = en;
-			// _Index is stored before num2 is incremented, so it equals the position of this row's
+			// _Index is stored before count50607 is incremented, so it equals the position of this row's
 			// name in the sequence. Rows without bit 1 get the next index but do not consume it.
-			this.m_cfg[i]._Index = (byte)num2;
-			string en2 = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0) ? Program.UBName(num2++) : "";
+			this.m_cfg[i]._Index = (byte)count50607;
+			string en2 = (((byte)this.m_cfg[i]._Standard & (byte)STANDARD.EN50607) != 0) ? Program.UBName(count50607++) : "";
 			this.m_cfg[i].EN50607 = en2;
 			this.m_cfg[i].Checked = this.m_blank;
 		}
@@ -348,12 +346,12 @@ public class CTabDevOut
 		System.Data.DataTable dataTable = null;
 		DataRow dataRow = null;
 		DataRow dataRow2 = null;
-		// num is the number of user bands set in mask. Each remappable row is offered 33 - num
+		// count is the number of user bands set in mask. Each remappable row is offered 33 - count
 		// consecutive choices starting at its ordinal. That leaves room for every later row to
 		// still get a distinct, higher band. Example: with 4 bits set, row 0 gets bands 0..29 and
 		// row 1 gets 1..30.
-		int num = Program.CountBits(mask);
-		int num2 = 0;
+		int count = Program.CountBits(mask);
+		int ordinal = 0;
 		for (int i = 0; i < this.m_cfg.Length; i++)
 		{
 			dataGridViewCell = this.m_data.grid[this.m_data.remap.Index, i];
@@ -369,17 +367,17 @@ public class CTabDevOut
 					// Rows take the set bits of mask from lowest to highest in row order, so the
 					// saved map is restored in ascending order. Clearing each bit after use hands
 					// the next row the next bit.
-					int num3 = Program.FirstBit(mask);
-					this.m_cfg[i]._Index = (byte)num3;
-					mask &= ~(1u << num3);
-					for (int j = 0; j <= 32 - num; j++)
+					int bit = Program.FirstBit(mask);
+					this.m_cfg[i]._Index = (byte)bit;
+					mask &= ~(1u << bit);
+					for (int j = 0; j <= 32 - count; j++)
 					{
 						dataRow = dataTable.NewRow();
-						dataRow["ID"] = num2 + j;
-						dataRow["Name"] = Program.UBName(num2 + j);
+						dataRow["ID"] = ordinal + j;
+						dataRow["Name"] = Program.UBName(ordinal + j);
 						dataTable.Rows.Add(dataRow);
 					}
-					num2++;
+					ordinal++;
 				}
 				else
 				{
@@ -526,7 +524,7 @@ public class CTabDevOut
 					// Index, not from the raw cell value.
 					if (k == this.m_data.remap.Index && ((byte)this.m_cfg[j].Standard & (byte)STANDARD.EN50607) != 0)
 					{
-						text += Program.UBName((int)this.m_cfg[j].Index);
+						text += Program.UBName(this.m_cfg[j].Index);
 					}
 					else if (k == this.m_data.channelizer.Index)
 					{
@@ -554,11 +552,11 @@ public class CTabDevOut
 					}
 					else if (k == this.m_data.position.Index)
 					{
-						text += ((POSITION)this.m_cfg[j].Position).ToString();
+						text += this.m_cfg[j].Position.ToString();
 					}
 					else if (k == this.m_data.polarization.Index)
 					{
-						text += ((POLARIZATION)this.m_cfg[j].Polarization).ToString();
+						text += this.m_cfg[j].Polarization.ToString();
 					}
 					else if (k == this.m_data.bandwidth.Index)
 					{
