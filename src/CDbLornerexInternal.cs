@@ -19,11 +19,8 @@ public class CDbLornerexInternal
     /// </summary>
     public static implicit operator int[](CDbLornerexInternal dbi)
     {
-        int[] ret = null;
-
-        ret = new int[dbi.m_db.Length];
-        if (ret != null)
-            q.Copy(dbi.m_db, ret, 0);
+        int[] ret = new int[dbi.m_db.Length];
+        q.Copy(dbi.m_db, ret, 0);
         return ret;
     }
     /// <summary>
@@ -46,12 +43,11 @@ public class CDbLornerexInternal
         {
             // Word 0 holds the ID; the cast keeps the raw 32 bits, so a negative int reads back as
             // a large unsigned value.
-            UInt32 odu_ver = ((UInt32)(m_db[0]));
-            return ((UInt32)(odu_ver));
+            return (UInt32)m_db[0];
         }
         set
         {
-            m_db[(int)(0)] = ((int)(((Int32)(value))));
+            m_db[0] = (int)value;
         }
     }
     //15.	8056.100.405  ID04-ODU model name (Read/Write)
@@ -65,10 +61,10 @@ public class CDbLornerexInternal
             SByte[] odu_name = new SByte[ODU_NAME_SIZE];
             for (n = 0; n < ODU_NAME_SIZE / 4; n++)
             {
-                odu_name[(int)((n * 4))] = (SByte)(m_db[n + 1] >> 0);
-                odu_name[(int)((n * 4 + 1))] = (SByte)(m_db[n + 1] >> 8);
-                odu_name[(int)((n * 4 + 2))] = (SByte)(m_db[n + 1] >> 16);
-                odu_name[(int)((n * 4 + 3))] = (SByte)(m_db[n + 1] >> 24);
+                odu_name[n * 4] = (SByte)(m_db[n + 1] >> 0);
+                odu_name[n * 4 + 1] = (SByte)(m_db[n + 1] >> 8);
+                odu_name[n * 4 + 2] = (SByte)(m_db[n + 1] >> 16);
+                odu_name[n * 4 + 3] = (SByte)(m_db[n + 1] >> 24);
             }
             return odu_name;
         }
@@ -80,9 +76,8 @@ public class CDbLornerexInternal
                 m_db[n + 1] = 0;
                 for (int i = 0; i < 4; i++)
                 {
-                    int v1 = ((n * 4 + i) < value.Length) ? ((int)(byte)value[n * 4 + i]) : 0;
-                    int v2 = v1 << (8 * i);
-                    m_db[n + 1] |= v2;
+                    int v = ((n * 4 + i) < value.Length) ? (byte)value[n * 4 + i] : 0;
+                    m_db[n + 1] |= v << (8 * i);
                 }
             }
         }
@@ -92,8 +87,7 @@ public class CDbLornerexInternal
     {
         get
         {
-            LO lo = new LO_LORNEREX((UInt32)(m_db[4]));
-            return lo;
+            return new LO_LORNEREX((UInt32)m_db[4]);
         }
         set
         {
@@ -109,8 +103,7 @@ public class CDbLornerexInternal
         int n = 0;
         if (pos == POSITION.B || pos == POSITION.D)
             n = 1;
-        LO lo = new LO_LORNEREX((UInt32)(m_db[n + 5]));
-        return lo;
+        return new LO_LORNEREX((UInt32)m_db[n + 5]);
     }
     /// <summary>
     /// Positions B and D both write word 6, as the getter reads them; every other position writes
@@ -222,13 +215,12 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = ((m_db[7] & 0xF0) >> 4);
-            return ret;
+            return (m_db[7] & 0xF0) >> 4;
         }
         set
         {
             m_db[7] &= ~0xF0;
-            m_db[7] |= (int)(value << 4) & 0xF0;
+            m_db[7] |= (value << 4) & 0xF0;
         }
     }
     /// <summary>
@@ -238,13 +230,12 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = ((m_db[7] & 0xF00) >> 8);
-            return ret;
+            return (m_db[7] & 0xF00) >> 8;
         }
         set
         {
             m_db[7] &= ~0xF00;
-            m_db[7] |= (int)(value << 8) & 0xF00;
+            m_db[7] |= (value << 8) & 0xF00;
         }
     }
     public bool odu_boot_hsamp_input
@@ -346,13 +337,12 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = ((m_db[7] & 0x1F0000) >> 16);
-            return ret;
+            return (m_db[7] & 0x1F0000) >> 16;
         }
         set
         {
             m_db[7] &= ~0x1F0000;
-            m_db[7] |= (int)(value << 16) & 0x1F0000;
+            m_db[7] |= (value << 16) & 0x1F0000;
         }
     }
     public bool odu_boot_bs_not_cs
@@ -454,13 +444,12 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = ((m_db[7] & 0x6000000) >> 25);
-            return ret;
+            return (m_db[7] & 0x6000000) >> 25;
         }
         set
         {
             m_db[7] &= ~0x6000000;
-            m_db[7] |= (int)(value << 25) & 0x6000000;
+            m_db[7] |= (value << 25) & 0x6000000;
         }
     }
     public bool odu_boot_sat_single_band
@@ -519,12 +508,11 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = (m_db[9]);
-            return ret;
+            return m_db[9];
         }
         set
         {
-            m_db[9] = (int)value;
+            m_db[9] = value;
         }
     }
     /// <summary>
@@ -541,12 +529,11 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = (m_db[10]);
-            return ret;
+            return m_db[10];
         }
         set
         {
-            m_db[10] = (int)value;
+            m_db[10] = value;
         }
     }
     public void set_odu_css_50494(int index, [MarshalAs(UnmanagedType.U1)] bool value) { m_db[10] = _set_ub_on(m_db[10], index, value); }
@@ -560,12 +547,11 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = (m_db[11]);
-            return ret;
+            return m_db[11];
         }
         set
         {
-            m_db[11] = (int)value;
+            m_db[11] = value;
         }
     }
     public void set_odu_css_50607(int index, [MarshalAs(UnmanagedType.U1)] bool value) { m_db[11] = _set_ub_on(m_db[11], index, value); }
@@ -579,12 +565,11 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = (m_db[13]);
-            return ret;
+            return m_db[13];
         }
         set
         {
-            m_db[13] = (int)value;
+            m_db[13] = value;
         }
     }
     public void set_odu_css_mask(int index, [MarshalAs(UnmanagedType.U1)] bool value) { m_db[13] = _set_ub_on(m_db[13], index, value); }
@@ -595,8 +580,7 @@ public class CDbLornerexInternal
         // Arithmetic shift, so a set top bit gives a negative result.
         get
         {
-            int ret = (m_db[12] >> 16);
-            return ret;
+            return m_db[12] >> 16;
         }
     }
     /// <summary>
@@ -607,14 +591,13 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = ((m_db[12] & 0xFFFF) << 4);
-            return ret;
+            return (m_db[12] & 0xFFFF) << 4;
         }
         set
         {
             value = value >> 4;
             m_db[12] &= ~0xFFFF;
-            m_db[12] |= (int)value & 0xFFFF;
+            m_db[12] |= value & 0xFFFF;
         }
     }
     //24.	8056.100.497  ID64..79 UB 0..15: select frequency (Read/Write)
@@ -630,15 +613,13 @@ public class CDbLornerexInternal
     {
         get
         {
-            int ret = unchecked((int)0xFF000000); 
-            return ret; }
+            return unchecked((int)0xFF000000); }
     }
     public int odu_ubx_group_mask
     {
         get
         {
-            int ret = 0xF00000 ;
-            return ret;
+            return 0xF00000;
         }
     }
     /// <summary>
@@ -647,25 +628,23 @@ public class CDbLornerexInternal
     /// </summary>
     public int get_odu_ubx_pin(int index)
     {
-        int pin = (m_db[index + 16] >> 24) & 0xFF;
-        return pin;
+        return (m_db[index + 16] >> 24) & 0xFF;
     }
     /// <summary>
     /// pin is shifted without masking, so values above 0xFF lose their upper bits.
     /// </summary>
     public void set_odu_ubx_pin(int index, int pin)
     {
-        m_db[index + 16] = (int)((m_db[index + 16] & 0xFFFFFF) | (pin << 24));
+        m_db[index + 16] = (m_db[index + 16] & 0xFFFFFF) | (pin << 24);
     }
     public int get_odu_ubx_group(int index)
     {
-        int group = (m_db[index + 16] >> 20) & 0xF;
-        return group;
+        return (m_db[index + 16] >> 20) & 0xF;
     }
     public void set_odu_ubx_group(int index, int group)
     {
-        m_db[index + 16] &= unchecked((int)~0xF00000);
-        m_db[index + 16] |= (int)((group & 0xF) << 20);
+        m_db[index + 16] &= ~0xF00000;
+        m_db[index + 16] |= (group & 0xF) << 20;
     }
     /// <summary>
     /// When bit 3 of the DiSEqC mask is clear, group bit 3 is reported as bandwidth bit 6 (0x40),
@@ -696,8 +675,7 @@ public class CDbLornerexInternal
     }
     public int get_odu_ubx_freq(int index)
     {
-        int freq = _get_odu_freq(m_db[index + 16]);
-        return freq;
+        return _get_odu_freq(m_db[index + 16]);
     }
     public void set_odu_ubx_freq(int index, int value)
     {
@@ -717,8 +695,7 @@ public class CDbLornerexInternal
     /// </summary>
     public Int32 get_odu_align_agc_value(Int32 index)
     {
-        Int32 value = (m_db[index + 48] >> 21) & 0x7FF;
-        return value;
+        return (m_db[index + 48] >> 21) & 0x7FF;
     }
     public void set_odu_align_agc_value(Int32 index, Int32 value)
     {
@@ -746,17 +723,15 @@ public class CDbLornerexInternal
     }
     public Int32 get_odu_align_bandwidth(int index)
     {
-        Int32 bandwidth = (Int32)(_get_odu_bandwidth(m_db[index + 48]));
-        return (bandwidth);
+        return _get_odu_bandwidth(m_db[index + 48]);
     }
     public void set_odu_align_bandwidth(int index, Int32 value)
     {
-        m_db[index + 48] = (Int32)_set_odu_bandwidth(m_db[index + 48], value);
+        m_db[index + 48] = _set_odu_bandwidth(m_db[index + 48], value);
     }
     public Int32 get_odu_align_freq(int index)
     {
-        Int32 freq = _get_odu_freq(m_db[index + 48]);
-        return freq;
+        return _get_odu_freq(m_db[index + 48]);
     }
     public void set_odu_align_freq(int index, Int32 value)
     {
@@ -823,9 +798,7 @@ public class CDbLornerexInternal
     {
         get
         {
-            int freq;
-            freq = _get_odu_freq(m_db[index + 80]) + get_odu_inlo(get_odu_freqx_pos(index))[get_odu_freqx_band(index)];
-            return freq;
+            return _get_odu_freq(m_db[index + 80]) + get_odu_inlo(get_odu_freqx_pos(index))[get_odu_freqx_band(index)];
         }
     }
     // 28.	8056.100.817 ID112..127 Factory alignment parameters for transponders (Read only)
@@ -835,9 +808,7 @@ public class CDbLornerexInternal
         // Computed over the current words each time, not read from the stored checksum words.
         get
         {
-            UInt32 crc;
-            crc = CCrc32.compute(CSerialize.serialize(m_db));
-            return crc;
+            return CCrc32.compute(CSerialize.serialize(m_db));
         }
     }
 
@@ -847,9 +818,7 @@ public class CDbLornerexInternal
     /// <returns>object to serialized</returns>
     public byte[] serialize()
     {
-        byte[] buffer;
-        buffer = CSerialize.serialize(m_db);
-        return buffer;
+        return CSerialize.serialize(m_db);
     }
 
     //  internal atomic manipulations
@@ -864,9 +833,9 @@ public class CDbLornerexInternal
     private Int32 _set_ub_on(Int32 value, Int32 ub, [MarshalAs(UnmanagedType.U1)] bool on)
     {
         if (on)
-            return (Int32)(value |= (1 << ub));
+            return value | (1 << ub);
         else
-            return (Int32)(value &= ~(1 << ub));
+            return value & ~(1 << ub);
     }
     /// <summary>
     /// Frequency is stored in eighths above 300; code 0x0A0 gives 160/8 + 300 = 320. Integer
@@ -874,8 +843,7 @@ public class CDbLornerexInternal
     /// </summary>
     private int _get_odu_freq(Int32 value)
     {
-        Int32 freq = ((value & 0x3FFF) / 8) + 300;
-        return freq;
+        return ((value & 0x3FFF) / 8) + 300;
     }
     /// <summary>
     /// Frequencies below 300 leave the field at zero, which reads back as 300; values above 300 +
@@ -886,15 +854,14 @@ public class CDbLornerexInternal
         value &= ~0x3FFF;
         if (freq >= 300)
             value |= (freq - 300) * 8;
-        return (Int32)(value);
+        return value;
     }
     /// <summary>
     /// Stored code is one less than the bandwidth, so code 0 reads as 1.
     /// </summary>
     private Int32 _get_odu_bandwidth(Int32 value)
     {
-        Int32 bandwidth = (((value & 0xFC000) >> 14) + 1);
-        return bandwidth;
+        return ((value & 0xFC000) >> 14) + 1;
     }
     /// <summary>
     /// The code is masked to the six-bit field after the subtraction, so bandwidth 64 is stored as
@@ -903,7 +870,7 @@ public class CDbLornerexInternal
     private Int32 _set_odu_bandwidth(Int32 value, Int32 bandwidth)
     {
         value &= ~0xFC000;
-        value |= (Int32)(((bandwidth - 1) & 63) << 14);
+        value |= ((bandwidth - 1) & 63) << 14;
         return value;
     }
 
