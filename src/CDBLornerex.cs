@@ -26,8 +26,7 @@ public class CDBLornerex: CDevice.IDatabase
 	{
 		get 
 		{
-			int size = CDbLornerexInternal.SIZE;
-			return size;
+			return CDbLornerexInternal.SIZE;
 		}
 	}
 	/// <summary>name of the section</summary>
@@ -68,7 +67,7 @@ public class CDBLornerex: CDevice.IDatabase
 			sbyte[] db = null;
 			// ____________________
 			if(( value == null)
-			|| ( value.Length > 12)
+			|| ( value.Length > CDbLornerexInternal.ODU_NAME_SIZE)
 			)
 			{
 				// error
@@ -77,7 +76,7 @@ public class CDBLornerex: CDevice.IDatabase
 			{
 				// A fresh 12-byte buffer is zero-filled, so a shorter name is padded with zeros;
 				// names longer than 12 characters or null are ignored and the stored name is kept.
-				db = new sbyte[12];
+				db = new sbyte[CDbLornerexInternal.ODU_NAME_SIZE];
 				for( i = 0; i < value.Length; i++)
 				{
 					// Each character is cast to sbyte, so only its low 8 bits are stored;
@@ -339,19 +338,10 @@ public class CDBLornerex: CDevice.IDatabase
 		// setup power threshold
 		if( dev.PowerThreshold != null)
 		{
-			byte enabled;
 			int threshold = m_db.power_threshold;
 			dev.PowerThreshold.set( threshold);
 			// A zero threshold is treated as disabled; any other value enables it.
-			if( threshold != 0)
-			{
-				enabled = 1;
-			}
-			else
-			{
-				enabled = 0;
-			}
-			dev.PowerThreshold.Enabled = (enabled != 0);
+			dev.PowerThreshold.Enabled = (threshold != 0);
 		}
 		// ____________________
 		// setup generic bands
@@ -563,7 +553,7 @@ public class CDBLornerex: CDevice.IDatabase
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_UB_CSS]                ; provide the list of user bands for fixed stacking, 50494, 50607 stacking mode");
 		// Only user bands with a non-zero entry are listed, numbered from 1 (UB1 to UB32).
-		for( int i = 0; i < 32; i++)
+		for( int i = 0; i < CDbLornerexInternal.UB_MAX; i++)
 		{
 			if( m_db.get_odu_ubx (i) != 0)
 			{
@@ -591,7 +581,7 @@ public class CDBLornerex: CDevice.IDatabase
 		}
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_UB_ALIGN]              ; provide the list of user bands for alignment");
-		for( int i = 0; i < 32; i++)
+		for( int i = 0; i < CDbLornerexInternal.UB_MAX; i++)
 		{
 			// Same 21-bit test as configure uses for align availability.
 			if( (m_db.get_odu_align (i) & 0x001FFFFF) != 0)
@@ -601,7 +591,7 @@ public class CDBLornerex: CDevice.IDatabase
 		}
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_FIXED_FREQ]");
-		for( int i = 0; i < 32; i++)
+		for( int i = 0; i < CDbLornerexInternal.UB_MAX; i++)
 		{
 			// A fixed frequency entry is listed when it is flagged as default or holds a non-zero
 			// value.
