@@ -62,10 +62,7 @@ internal class CLocalDb
         Stream stream = null;
         
         DB_Ref_Entry[] a = null;
-        a = null;
         
-        FileNotFoundException e_f = null;
-        SerializationException e_s = null;
         IFormatter formatter = null;
         
         if (filename == null)
@@ -75,19 +72,16 @@ internal class CLocalDb
         
         formatter = new BinaryFormatter();
         formatter.Binder = new CBinder();
-        stream = null;
         
         try { 
             stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
             a = (DB_Ref_Entry[])formatter.Deserialize(stream);
         }
         catch (FileNotFoundException e) {
-            e_f = e;
-            Console.WriteLine("FileNotFoundException " + e_f);
+            Console.WriteLine("FileNotFoundException " + e);
         }
         catch (SerializationException e) {
-            e_s = e;
-            Console.WriteLine("SerializationException " + e_s);
+            Console.WriteLine("SerializationException " + e);
         }
         finally {
              if (stream != null)
@@ -107,12 +101,10 @@ internal class CLocalDb
     public void save(String filename, DB_Ref_Entry[] entries)
     {
         Stream stream = null;
-        SerializationException e_s = null;
         
         IFormatter formatter = null;
         
         formatter = new BinaryFormatter();
-        stream = null;
         
         try{
             stream = 
@@ -120,8 +112,7 @@ internal class CLocalDb
             formatter.Serialize(stream, entries);
         }
         catch (SerializationException e) {
-            e_s = e;
-            Console.WriteLine("SerializationException " + e_s);
+            Console.WriteLine("SerializationException " + e);
         }
         finally {
             if (stream != null)

@@ -22,9 +22,6 @@ class CSortTransponder : IComparer
 	int IComparer.Compare(object x, object y)
 	{
 		DB_Ref_Transponder Xtp = null, Ytp=null;
-		Xtp = null;
-		Ytp = null;
-		Xtp = null;
 
 		int result = 0;
 
@@ -49,7 +46,7 @@ class CSortTransponder : IComparer
 				case MODE.COUNTRY: result = Xtp.Country.CompareTo(Ytp.Country); break;
 				case MODE.PROVIDER: result = Xtp.Provider.CompareTo(Ytp.Provider); break;
 				// Compares as the enum, so vertical (0) sorts before horizontal (2).
-				case MODE.POLARIZATION: result = ((POLARIZATION)Xtp.Polarization).CompareTo(Ytp.Polarization); break;
+				case MODE.POLARIZATION: result = Xtp.Polarization.CompareTo(Ytp.Polarization); break;
 				case MODE.ROLL_OFF: result = Xtp.RollOff.CompareTo(Ytp.RollOff); break;
 				case MODE.SYMBOL_RATE: result = Xtp.SymbolRate.CompareTo(Ytp.SymbolRate); break;
 			}

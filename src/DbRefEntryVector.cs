@@ -16,9 +16,7 @@ public Int32 Length
 {
 get
 {
-Int32 temp;
-temp = m_data.Length;
-return temp;
+return m_data.Length;
 }
 }
 
@@ -30,9 +28,7 @@ return temp;
 /// </summary>
 public static implicit operator DB_Ref_Entry[](DbRefEntryVector data)
 {
-DB_Ref_Entry[] temp;
-temp = data.m_data;
-return temp;
+return data.m_data;
 }
 
 public Int32 RemoveElementAt(Int32 index)
@@ -60,19 +56,16 @@ return index;
 }
 
 public Int32 RemoveElement(DB_Ref_Entry obj) {
-Int32 temp;
 // An object not in the list gives Find -1, so nothing is removed and -1 comes back.
-temp = RemoveElementAt(Find(obj));
-return temp;
+return RemoveElementAt(Find(obj));
 }
 
 public Int32 PushBack(DB_Ref_Entry obj)
 {
-Int32 temp = 0;
-temp = m_data.Length;
-System.Array.Resize<DB_Ref_Entry>(ref m_data, temp + 1);
-m_data[temp] = obj;
-return temp;
+Int32 index = m_data.Length;
+System.Array.Resize<DB_Ref_Entry>(ref m_data, index + 1);
+m_data[index] = obj;
+return index;
 }
 
 public Int32 Find(DB_Ref_Entry obj)

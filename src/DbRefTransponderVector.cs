@@ -16,9 +16,7 @@ public Int32 Length
 {
 get
 {
-Int32 temp;
-temp = m_data.Length;
-return temp;
+return m_data.Length;
 }
 }
 
@@ -26,9 +24,7 @@ return temp;
 
 public static implicit operator DB_Ref_Transponder[](DbRefTransponderVector data)
 {
-DB_Ref_Transponder[] temp;
-temp = data.m_data;
-return temp;
+return data.m_data;
 }
 
 public Int32 RemoveElementAt(Int32 index)
@@ -57,18 +53,16 @@ return index;
 
 public Int32 RemoveElement(DB_Ref_Transponder obj)
 {
-Int32 temp;
 // Removes only the first reference match; a missing object returns -1.
-temp = RemoveElementAt(Find(obj));return temp;
+return RemoveElementAt(Find(obj));
 }
 
 public Int32 PushBack(DB_Ref_Transponder obj)
 {
-Int32 temp = 0;
-temp = m_data.Length;
-System.Array.Resize<DB_Ref_Transponder>(ref m_data, temp + 1);
-m_data[temp] = obj;
-return temp;
+Int32 index = m_data.Length;
+System.Array.Resize<DB_Ref_Transponder>(ref m_data, index + 1);
+m_data[index] = obj;
+return index;
 }
 
 /// <summary>
