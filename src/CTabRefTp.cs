@@ -48,12 +48,12 @@ public class CTabRefTp
 	private CTpEditor m_tpEditor;
 	private CUbEditor m_ubEditor;
 	public event HelpTopicEventHandler Help;
-	protected void raise_Help(TOPIC value0)
+	protected void raise_Help(TOPIC topic)
 	{
 		HelpTopicEventHandler help = this.Help;
 		if (help != null)
 		{
-			help(value0);
+			help(topic);
 		}
 	}
 	public CTabRefTp(CResource resource, CTabRefTp.Data data)
@@ -136,21 +136,20 @@ public class CTabRefTp
 		this.m_cfg = config;
 		this.m_data.sat_input.Enabled = position;
 		this.m_data.group_sat.Enabled = position;
-		CRange cRange;
+		CRange range;
 		if (this.m_cfg.Length != 0)
 		{
-			cRange = this.m_cfg[0].Range;
+			range = this.m_cfg[0].Range;
 		}
 		else
 		{
-			cRange = new CRange(CBand.Ku(), LO.LO_9750_10600());
+			range = new CRange(CBand.Ku(), LO.LO_9750_10600());
 		}
-		CRange cRange2 = cRange;
 		if (this.m_cfg.Length != 0)
 		{
-			Program.InitRange(this.m_data.transponder, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMin, (decimal)cRange2.TransponderMax);
-			Program.InitRange(this.m_data.frequency, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMin, (decimal)cRange2.OutFreqMax);
-			Program.InitRange(this.m_data.bandwidth, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMin, (decimal)cRange2.BandwidthMax);
+			Program.InitRange(this.m_data.transponder, range.TransponderMin, range.TransponderMin, range.TransponderMax);
+			Program.InitRange(this.m_data.frequency, range.OutFreqMin, range.OutFreqMin, range.OutFreqMax);
+			Program.InitRange(this.m_data.bandwidth, range.BandwidthMin, range.BandwidthMin, range.BandwidthMax);
 		}
 		this.m_data.channelizer.Items.Clear();
 		for (int i = 0; i < this.m_cfg.Length; i++)
@@ -241,49 +240,13 @@ public class CTabRefTp
 	/// </summary>
 	private void updateInfo(DB_DEV_Config cfg)
 	{
-		byte b;
-		if (cfg.Polarization == POLARIZATION.VERTICAL)
-		{
-			b = 1;
-		}
-		else
-		{
-			b = 0;
-		}
-		this.m_data.vertical.Checked = (b != 0);
-		byte b2;
-		if (cfg.Polarization == POLARIZATION.HORIZONTAL)
-		{
-			b2 = 1;
-		}
-		else
-		{
-			b2 = 0;
-		}
-		this.m_data.horizontal.Checked = (b2 != 0);
-		byte b3;
-		if (cfg.Position == POSITION.A)
-		{
-			b3 = 1;
-		}
-		else
-		{
-			b3 = 0;
-		}
-		this.m_data.sat_A.Checked = (b3 != 0);
-		byte b4;
-		if (cfg.Position == POSITION.B)
-		{
-			b4 = 1;
-		}
-		else
-		{
-			b4 = 0;
-		}
-		this.m_data.sat_B.Checked = (b4 != 0);
-		Program.SetValue(this.m_data.transponder, (decimal)cfg.Transponder);
-		Program.SetValue(this.m_data.frequency, (decimal)cfg.Frequency);
-		Program.SetValue(this.m_data.bandwidth, (decimal)cfg.Bandwidth);
+		this.m_data.vertical.Checked = (cfg.Polarization == POLARIZATION.VERTICAL);
+		this.m_data.horizontal.Checked = (cfg.Polarization == POLARIZATION.HORIZONTAL);
+		this.m_data.sat_A.Checked = (cfg.Position == POSITION.A);
+		this.m_data.sat_B.Checked = (cfg.Position == POSITION.B);
+		Program.SetValue(this.m_data.transponder, cfg.Transponder);
+		Program.SetValue(this.m_data.frequency, cfg.Frequency);
+		Program.SetValue(this.m_data.bandwidth, cfg.Bandwidth);
 	}
 	private void onDatabaseUpdate(DB_Ref_Entry[] entries)
 	{
@@ -367,21 +330,18 @@ public class CTabRefTp
 			{
 				// The stored value is pushed back into the control so that the control shows
 				// whatever the config actually kept.
-				int num = decimal.ToInt32(this.m_data.transponder.Value);
-				this.m_cfg[selectedIndex].Transponder = num;
-				Program.SetValue(this.m_data.transponder, (decimal)this.m_cfg[selectedIndex].Transponder);
+				this.m_cfg[selectedIndex].Transponder = decimal.ToInt32(this.m_data.transponder.Value);
+				Program.SetValue(this.m_data.transponder, this.m_cfg[selectedIndex].Transponder);
 			}
 			else if (sender == this.m_data.frequency)
 			{
-				int num2 = decimal.ToInt32(this.m_data.frequency.Value);
-				this.m_cfg[selectedIndex].Frequency = num2;
-				Program.SetValue(this.m_data.frequency, (decimal)this.m_cfg[selectedIndex].Frequency);
+				this.m_cfg[selectedIndex].Frequency = decimal.ToInt32(this.m_data.frequency.Value);
+				Program.SetValue(this.m_data.frequency, this.m_cfg[selectedIndex].Frequency);
 			}
 			else if (sender == this.m_data.bandwidth)
 			{
-				int num3 = decimal.ToInt32(this.m_data.bandwidth.Value);
-				this.m_cfg[selectedIndex].Bandwidth = num3;
-				Program.SetValue(this.m_data.bandwidth, (decimal)this.m_cfg[selectedIndex].Bandwidth);
+				this.m_cfg[selectedIndex].Bandwidth = decimal.ToInt32(this.m_data.bandwidth.Value);
+				Program.SetValue(this.m_data.bandwidth, this.m_cfg[selectedIndex].Bandwidth);
 			}
 			// The editors are redrawn after every user edit so the plotted user band follows the
 			// change.

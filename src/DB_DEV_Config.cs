@@ -254,21 +254,15 @@ public class DB_DEV_Config
 	{
 		get
 		{
-			int int32_1 = 0;
-			int int32_2 = 1024;
-			int int32_3 = 4;
 			if (_AGC == 0)
-				return Convert.ToDecimal(int32_1);
+				return 0;
 			else
-				return Convert.ToDecimal(_AGC - int32_2) / Convert.ToDecimal(int32_3);
+				return Convert.ToDecimal(_AGC - 1024) / 4;
 		}
 		// Tilt is clamped only when a correction table exists, then encoded as 1024 + 4 * tilt,
 		// e.g. -2.5 gives 1014; tilt 0 is stored as raw 0 rather than 1024.
 		set
 		{
-			int int32_1 = 0;
-			int num = 1024;
-			int int32_2 = 4;
 			if (Range.AgcCorrection != null)
 			{
 				Decimal negativeTilt = Range.AgcCorrection.getNegativeTilt();
@@ -278,7 +272,7 @@ public class DB_DEV_Config
 				if (value > positiveTilt)
 					value = positiveTilt;
 			}
-			_AGC = !(value == Convert.ToDecimal(int32_1)) ? Decimal.ToInt32((Convert.ToDecimal(num) + value * Convert.ToDecimal(int32_2))) : 0;
+			_AGC = value != 0 ? Decimal.ToInt32(1024 + value * 4) : 0;
 		}
 	}
 
