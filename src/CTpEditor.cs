@@ -114,28 +114,26 @@ internal partial class CTpEditor : CPlot
 	}
 	private void paint_tp(Graphics g, ref RectangleF area, PointF[] trapezoid, Brush brush)
 	{
-		float num;
-		Color black = Color.Black;
-		this.m_pen.Color = black;
+		float offset;
+		this.m_pen.Color = Color.Black;
 		this.m_pen.Width = 1f;
 		g.FillPolygon(brush, trapezoid);
 		g.DrawLines(this.m_pen, trapezoid);
-		Color lightGray = Color.LightGray;
-		this.m_pen.Color = lightGray;
+		this.m_pen.Color = Color.LightGray;
 		this.m_pen.Width = 3f;
 		// The marker sits at the middle of the trapezoid's top edge, between points 1 and 2.
-		float num2 = (trapezoid[2].X + trapezoid[1].X) / 2f;
+		float middle = (trapezoid[2].X + trapezoid[1].X) / 2f;
 		// The marker starts 4 px past the top edge, on the side away from point 0, so it clears
 		// the outline.
 		if (trapezoid[0].Y > trapezoid[1].Y)
 		{
-			num = -4f;
+			offset = -4f;
 		}
 		else
 		{
-			num = 4f;
+			offset = 4f;
 		}
-		g.DrawLine(this.m_pen, num2, trapezoid[1].Y + num, num2, trapezoid[0].Y);
+		g.DrawLine(this.m_pen, middle, trapezoid[1].Y + offset, middle, trapezoid[0].Y);
 	}
 	private void paint_ub(Graphics g, ref RectangleF area, Color color, DB_DEV_Config cfg, bool fill)
 	{
@@ -144,40 +142,39 @@ internal partial class CTpEditor : CPlot
 		PointF[] trapezoid = base.Trapezoid(cfg.Transponder, cfg.Bandwidth, cfg.Bandwidth, cfg.Polarization == POLARIZATION.VERTICAL);
 		this.m_pen.Color = color;
 		this.m_pen.Width = 2f;
-		RectangleF area2 = default(RectangleF);
+		RectangleF band = default(RectangleF);
 		float x = trapezoid[0].X;
 		float x2 = trapezoid[3].X;
-		float num;
+		float bar;
 		float y;
 		// Vertical bands get their bar 10 px above the top edge and the label just above it.
 		// Horizontal bands get the bar 10 px below and the label 14 px further down.
 		if (cfg.Polarization == POLARIZATION.VERTICAL)
 		{
-			num = trapezoid[1].Y - 10f;
-			y = num - 2f;
-			area2 = new RectangleF(x, num, x2 - x, trapezoid[0].Y - num);
+			bar = trapezoid[1].Y - 10f;
+			y = bar - 2f;
+			band = new RectangleF(x, bar, x2 - x, trapezoid[0].Y - bar);
 		}
 		else
 		{
-			num = trapezoid[1].Y + 10f;
-			y = num + 14f;
-			area2 = new RectangleF(x, trapezoid[0].Y, x2 - x, num - trapezoid[0].Y);
+			bar = trapezoid[1].Y + 10f;
+			y = bar + 14f;
+			band = new RectangleF(x, trapezoid[0].Y, x2 - x, bar - trapezoid[0].Y);
 		}
 		if (fill)
 		{
 			// Masking clears the top alpha bit, which roughly halves the opacity (alpha 255
 			// becomes 127), so the transponders stay visible under the fill.
-			Color color2 = Color.FromArgb(color.ToArgb() & 2147483647);
-			using (Brush brush = new SolidBrush(color2))
+			using (Brush brush = new SolidBrush(Color.FromArgb(color.ToArgb() & 0x7FFFFFFF)))
 			{
-				g.FillRectangle(brush, area2);
+				g.FillRectangle(brush, band);
 			}
 		}
-		g.DrawLine(this.m_pen, x, num, x2, num);
+		g.DrawLine(this.m_pen, x, bar, x2, bar);
 		this.m_pen.Width = 1f;
 		this.m_pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-		g.DrawLine(this.m_pen, x, num, x, trapezoid[0].Y);
-		g.DrawLine(this.m_pen, x2, num, x2, trapezoid[0].Y);
+		g.DrawLine(this.m_pen, x, bar, x, trapezoid[0].Y);
+		g.DrawLine(this.m_pen, x2, bar, x2, trapezoid[0].Y);
 		// m_pen is shared with other drawing, so its dash style must be reset to solid here.
 		this.m_pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 		using (Brush brush = new SolidBrush(color))

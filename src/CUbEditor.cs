@@ -232,18 +232,17 @@ public partial class CUbEditor:CPlot
         {
             using(Brush label=new SolidBrush(color),dvbc=UbBrush(STANDARD.DVBC),dvbt2=UbBrush(STANDARD.DVBT2))
             {
-                g.DrawString(cfg.Channelizer,m_bold,label,x,(Single)(trapezoid[1].Y-4.0F-2*m_font.Height),m_format);
-                g.DrawString(cfg.EN50494,m_font,dvbc,x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
-                g.DrawString(cfg.EN50607,m_font,dvbt2,x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+                g.DrawString(cfg.Channelizer,m_bold,label,x,trapezoid[1].Y-4.0F-2*m_font.Height,m_format);
+                g.DrawString(cfg.EN50494,m_font,dvbc,x,trapezoid[1].Y-4.0F-1*m_font.Height,m_format);
+                g.DrawString(cfg.EN50607,m_font,dvbt2,x,trapezoid[1].Y-4.0F-0*m_font.Height,m_format);
             }
         }
         else
         {
-            Color c=Color.Black;
-            using(Brush label=new SolidBrush(color),text=new SolidBrush(c))
+            using(Brush label=new SolidBrush(color),text=new SolidBrush(Color.Black))
             {
-                g.DrawString(cfg.Channelizer,m_bold,label,x,(Single)(trapezoid[1].Y-4.0F-1*m_font.Height),m_format);
-                g.DrawString(cfg.Transponder.ToString(),m_font,text,x,(Single)(trapezoid[1].Y-4.0F-0*m_font.Height),m_format);
+                g.DrawString(cfg.Channelizer,m_bold,label,x,trapezoid[1].Y-4.0F-1*m_font.Height,m_format);
+                g.DrawString(cfg.Transponder.ToString(),m_font,text,x,trapezoid[1].Y-4.0F-0*m_font.Height,m_format);
             }
         }
     }
