@@ -8,20 +8,18 @@ public class CBinaryFile : CLocalFile
         if (m_fs == null) return;
         // Without an open stream the reader stays null, so read must not be called on a file that
         // failed to open.
-        m_br = new BinaryReader((Stream)m_fs);
+        m_br = new BinaryReader(m_fs);
     }
 
     public byte[] read(int length)
     {
         // An empty file gives null rather than an empty array; callers must check for null.
-        byte[] data = ((Length == 0) ? null : m_br.ReadBytes(length));
-        return data;
+        return (Length == 0) ? null : m_br.ReadBytes(length);
     }
 
     public override byte[] read()
     {
-        // Reads the whole file in one call; the cast assumes Length fits in an int.
-        byte[] data = read((int)Length);
-        return data;
+        // Reads the whole file in one call.
+        return read(Length);
     }
 }

@@ -7,8 +7,7 @@ partial class CConfigFile : CLocalFile
     /// </summary>
     public CConfigFile(string fileName) : base(null)
     {
-        int[] option = null;
-        option = read(fileName);
+        int[] option = read(fileName);
         if (option == null) return;
         m_arr = CSerialize.serialize(option);
     }
@@ -17,8 +16,7 @@ partial class CConfigFile : CLocalFile
     {
         get
         {
-            int length = ((m_arr != null) ? m_arr.Length : 0);
-            return length;
+            return (m_arr != null) ? m_arr.Length : 0;
         }
     }
 

@@ -7,7 +7,7 @@ public class CDiseqcFile : CLocalFile
     public CDiseqcFile(string fileName) : base(fileName)
     {
         if (m_fs == null) return;
-        m_sr = new StreamReader((Stream)m_fs);
+        m_sr = new StreamReader(m_fs);
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class CDiseqcFile : CLocalFile
         for (int i = 0; i < 2; i++)
         {
             char c = str[i];
-            if (('0' <= c) && (c <= '9')) val = (byte)((val << 4) | (byte)(c - '0' + 0));
+            if (('0' <= c) && (c <= '9')) val = (byte)((val << 4) | (byte)(c - '0'));
             else if (('A' <= c) && (c <= 'F')) val = (byte)((val << 4) | (byte)(c - 'A' + 10));
             else if (('a' <= c) && (c <= 'f')) val = (byte)((val << 4) | (byte)(c - 'a' + 10));
             else
@@ -55,7 +55,6 @@ public class CDiseqcFile : CLocalFile
     /// </summary>
     public override byte[] readLine()
     {
-        byte[] data = ((m_sr == null) ? null : parse(CStringConverter.splitSpace(m_sr.ReadLine()), 0));
-        return data;
+        return (m_sr == null) ? null : parse(CStringConverter.splitSpace(m_sr.ReadLine()), 0);
     }
 }

@@ -11,7 +11,7 @@ public class CIniFile : CLocalFile
     public CIniFile(string fileName) : base(fileName)
     {
         m_section = new Dictionary<string, Dictionary<string, string>>();
-        if (m_fs != null) m_sr = new StreamReader((Stream)m_fs);
+        if (m_fs != null) m_sr = new StreamReader(m_fs);
         string[] split = null;
         string section = null;
         // Reads line by line; a line that cannot be split stops parsing and keeps the sections
@@ -20,7 +20,7 @@ public class CIniFile : CLocalFile
         {
             split = CStringConverter.splitAssign(m_sr.ReadLine());
             if (split == null) return;
-            for (int i = 0; i < split.Length; i++) split[i] = split[i].Trim(); // trim
+            for (int i = 0; i < split.Length; i++) split[i] = split[i].Trim();
             // A section header is a single token with brackets at both ends; the brackets stay
             // part of the key, so look up sections as "[name]".
             if ((split.Length == 1) && (split[0][0] == '[') && (split[0][split[0].Length - 1] == ']'))
@@ -48,8 +48,7 @@ public class CIniFile : CLocalFile
     {
         get
         {
-            Dictionary<string, string> dic = (m_section.ContainsKey(section) ? m_section[section] : null);
-            return dic;
+            return m_section.ContainsKey(section) ? m_section[section] : null;
         }
     }
 }

@@ -11,7 +11,6 @@ public class CLocalFile : IFile, IDisposable
     {
         m_fs = null;
         //construimos el filestream
-        Exception exception = null;
         if (fileName == null)
         {
             // A null name leaves no stream, as if already closed.
@@ -25,8 +24,7 @@ public class CLocalFile : IFile, IDisposable
         catch (System.Exception ex)
         {
             // An open failure is only printed; the constructor still completes with m_fs null.
-            exception = ex;
-            System.Console.WriteLine("Exception: ({0})", exception);
+            System.Console.WriteLine("Exception: ({0})", ex);
         }
 
     }
@@ -93,16 +91,12 @@ public class CLocalFile : IFile, IDisposable
 
     public virtual byte[] read()
     {
-        byte[] request = null;
-
-        return request;
+        return null;
     }
 
     public virtual byte[] readLine()
     {
-        byte[] request = null;
-
-        return request;
+        return null;
     }
 
     public virtual void close()
