@@ -15,11 +15,11 @@ public event CheckedChangedEventHandler CheckedChanged;
 /// Copies the delegate first so a handler unsubscribing between the null test and the call cannot
 /// cause a null call.
 /// </summary>
-protected void raise_CheckedChanged(bool value0)
+protected void raise_CheckedChanged(bool value)
 {
 CheckedChangedEventHandler ev = CheckedChanged;
 if ((ev != null))
-ev(value0);
+ev(value);
 }
 
 
@@ -60,20 +60,20 @@ state = System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal;
 Size size = CheckBoxRenderer.GetGlyphSize(graphics, state);
 
 Int32 Xmargin, Ymargin;
-Int32 tmp = (cellBounds.Width - size.Width);
-Int32 tmp2 = (cellBounds.Height - size.Height);
+Int32 spareWidth = (cellBounds.Width - size.Width);
+Int32 spareHeight = (cellBounds.Height - size.Height);
 
 // A cell smaller than the glyph gets a zero margin, so the glyph starts at the top-left corner and
 // is clipped rather than drawn outside.
-if (tmp2 < 0)
+if (spareHeight < 0)
 Ymargin = 0;
 else
-Ymargin = (tmp2 / 2);
+Ymargin = (spareHeight / 2);
 
-if (tmp < 0)
+if (spareWidth < 0)
 Xmargin = 0;
 else
-Xmargin = (tmp / 2);
+Xmargin = (spareWidth / 2);
 
 // Example: a 40x20 cell with a 13x13 glyph gives margins 13 and 3.
 Point p = new Point(cellBounds.X + Xmargin, cellBounds.Y + Ymargin);
@@ -83,13 +83,8 @@ CheckBoxRenderer.DrawCheckBox(graphics, p, state);
 
 protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
 {
-byte txt;
-if (!Checked)
-txt = 1;
-else
-txt = 0;
 // Toggles the state; the event fires after the base click handling, carrying the new value.
-Checked = txt == 1;
+Checked = !Checked;
 base.OnMouseClick(e);
 raise_CheckedChanged(Checked);
 }
