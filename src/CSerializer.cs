@@ -7,36 +7,34 @@ public class CSerializer
 {
 	static byte FIELD_UNSIGNED_INT = 0x00;
 	static byte FIELD_STRING = 0x01;
-	CContainer mData;
+	CContainer m_data;
 
 	public CSerializer()
 	{
-		mData = new CContainer(0);
+		m_data = new CContainer(0);
 	}
 	public static implicit operator Byte[](CSerializer data)
 	{
-		Byte[] temp;
-		temp = (Byte[])data.mData;
-		return temp;
+		return (Byte[])data.m_data;
 	}
 
 	public void put(String data)
 	{
-		mData.PushBack(FIELD_STRING);
+		m_data.PushBack(FIELD_STRING);
 		// The length takes one byte, so a string is cut to its first 255 characters.
 		if (data.Length > 0xFF)
 			data = data.Substring(0, 0xFF);
-		mData.PushBack((Byte)(data.Length & 0x00FF));
-		mData.PushBack(CSerialize.serialize(data));
+		m_data.PushBack((Byte)(data.Length & 0x00FF));
+		m_data.PushBack(CSerialize.serialize(data));
 	}
 	public void put(UInt32 data)
 	{
-		mData.PushBack(FIELD_UNSIGNED_INT);
-		mData.PushBack((Byte)4);
-		mData.PushBack(CSerialize.serialize(data));
+		m_data.PushBack(FIELD_UNSIGNED_INT);
+		m_data.PushBack((Byte)4);
+		m_data.PushBack(CSerialize.serialize(data));
 	}
 	public void append(Byte[] data)
 	{
-		mData.PushBack(data);
+		m_data.PushBack(data);
 	}
 }
