@@ -98,9 +98,8 @@ public class CDevChannel
             }
             if (showAgc)
             {
-                decimal agc = cfg[i].AGC;
                 str += (" = " + cfg[i].Frequency +
-                        ", " + agc +
+                        ", " + cfg[i].AGC +
                         ", " + cfg[i].Bandwidth);
             }
             if (showDiseqc)

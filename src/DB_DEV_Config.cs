@@ -27,10 +27,10 @@ public class DB_DEV_Config
 	
 	protected void raise_MapChanged(DB_DEV_Config sender, int index)
 	{
-		MapChangedEventHandler tmp = MapChanged;
-		if (tmp != null)
+		MapChangedEventHandler handler = MapChanged;
+		if (handler != null)
 		{
-			tmp(sender, index);
+			handler(sender, index);
 		}
 	}
 
@@ -38,10 +38,10 @@ public class DB_DEV_Config
 	
 	protected void raise_StandardChanged(DB_DEV_Config sender, STANDARD standard)
 	{
-		StandardChangedEventHandler tmp = StandardChanged;
-		if (tmp != null)
+		StandardChangedEventHandler handler = StandardChanged;
+		if (handler != null)
 		{
-			tmp(sender, standard);
+			handler(sender, standard);
 		}
 	}
 
@@ -49,10 +49,10 @@ public class DB_DEV_Config
 	
 	protected void raise_ConfigChanged(DB_DEV_Config sender)
 	{
-		ConfigChangedEventHandler tmp = ConfigChanged;
-		if (tmp != null)
+		ConfigChangedEventHandler handler = ConfigChanged;
+		if (handler != null)
 		{
-			tmp(sender);
+			handler(sender);
 		}
 	}
 

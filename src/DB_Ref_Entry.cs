@@ -28,9 +28,7 @@ public class DB_Ref_Entry
     public override string ToString()
     {
         // A null description shows as an empty string so list controls never display a null.
-        string str = ((Description != null) ? Description : "");
-
-        return str;
+        return (Description != null) ? Description : "";
     }
 
     /// <summary>

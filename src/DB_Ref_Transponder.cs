@@ -137,14 +137,13 @@ public class DB_Ref_Transponder
 
 	public override string ToString()
 	{
-		string rollOff = null;
-		rollOff = "";
+		string rollOff = "";
 
 		// The roll-off is shown only when nonzero, as a fraction with two decimals, e.g. 35 gives
 		// "0.35".
 		if (RollOff != 0)
 		{
-			rollOff = ", Roll Off: " + Convert.ToSingle( ( (float)RollOff ) / 100 ).ToString( "F2" );
+			rollOff = ", Roll Off: " + ( (float)RollOff / 100 ).ToString( "F2" );
 		}
 
 		return "Frequency: " + Frequency +

@@ -61,11 +61,11 @@ public class DB_UB_Config
 
 	public event PolarizationChangedEventHandler PolarizationChanged;
 	
-	protected void raise_PolarizationChanged(DB_UB_Config sender, POLARIZATION position)
+	protected void raise_PolarizationChanged(DB_UB_Config sender, POLARIZATION polarization)
 	{
 		if (PolarizationChanged != null)
 		{
-			PolarizationChanged(sender, position);
+			PolarizationChanged(sender, polarization);
 		}
 	}
 
@@ -210,6 +210,6 @@ public class DB_UB_Config
 	public delegate void FrequencyChangedEventHandler(DB_UB_Config sender, int frequency);
 	public delegate void TransponderChangedEventHandler(DB_UB_Config sender, int transponder);
 	public delegate void PositionChangedEventHandler(DB_UB_Config sender, POSITION position);
-	public delegate void PolarizationChangedEventHandler(DB_UB_Config sender, POLARIZATION position);
+	public delegate void PolarizationChangedEventHandler(DB_UB_Config sender, POLARIZATION polarization);
 	public delegate void PinChangedEventHandler(DB_UB_Config sender, int pin);
 }
