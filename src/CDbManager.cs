@@ -169,10 +169,10 @@ public class CDbManager
     if (handler != null) handler();
   }
 
-  public DB_Ref_Entry[]                Entries  { get { DB_Ref_Entry[] entries = m_entries;     return entries; } }
+  public DB_Ref_Entry[]                Entries  { get { return m_entries; } }
   public bool    Visible                         
   { 
-    get { bool visible = m_data.panel.Visible; return visible; } 
+    get { return m_data.panel.Visible; } 
     set { m_data.panel.BringToFront(); m_data.panel.Visible = value; }
   }
 
@@ -272,21 +272,20 @@ public class CDbManager
   {
     CXml          xml;
     int           index;
-    CFileDialog.File o;
+    CFileDialog.File file;
     CFileDialog.EXT[] extRaw;
     DB_Ref_Entry[]    entries;
     string           fileName;
     DbRefEntryVector               repo = null;
-    CFileDialog       dialog, dialogImport;
+    CFileDialog       dialog;
     CFileDialog       dialogExport = null;
 
     fileName = null;
     xml  = null;
-    dialogImport    = null;
     entries = null;
     dialog = null;
     extRaw = null;
-    o = null;
+    file = null;
 
     if (sender == m_data.add)
     {
@@ -375,8 +374,8 @@ public class CDbManager
     {
       dialogExport = new CFileDialog();
       extRaw = new CFileDialog.EXT[] { CFileDialog.EXT.DB };
-      o = dialogExport.save("export database", extRaw);
-      if (o != null) m_db.save(o.name, m_entries);
+      file = dialogExport.save("export database", extRaw);
+      if (file != null) m_db.save(file.name, m_entries);
     }
   }
 
@@ -430,9 +429,6 @@ public class CDbManager
     DbRefTransponderVector                  repo = null;
     bool[]               flags = null;
     int                  index;
-
-    indexes = null; 
-    row     = null;
 
     repo  = new DbRefTransponderVector(m_entry.Transponders);
     indexes = m_data.grid.SelectedCells;

@@ -82,11 +82,11 @@ public class CXml
   }
 
   //-----
-  public CXml.XmlNodeType NodeType { get { CXml.XmlNodeType e = m_nodeType; return e; } }
-  public string Tag    { get { string s = new string(m_tag.ToArray());  return s; } }
-  public string Value  { get { string s = new string(m_data.ToArray()); return s; } }
-  public int    Row    { get { int    row    = m_row;    return row;    } }
-  public int    Column { get { int    column = m_column; return column; } }
+  public CXml.XmlNodeType NodeType { get { return m_nodeType; } }
+  public string Tag    { get { return new string(m_tag.ToArray()); } }
+  public string Value  { get { return new string(m_data.ToArray()); } }
+  public int    Row    { get { return m_row; } }
+  public int    Column { get { return m_column; } }
   
   //-----
   public bool Read()
@@ -206,8 +206,7 @@ public class CXml
   //-----
   private void add(string tag)
   {
-    XmlNode node = null;
-    node        = new XmlNode(tag);
+    XmlNode node = new XmlNode(tag);
     node.Parent = m_node;
     m_node      = node;
     if (tag == "html") node.Node         = NODE.HTML;
@@ -245,8 +244,7 @@ public class CXml
   //-----
   private void del(string tag)
   {
-    XmlNode node = null;
-    node = m_node;
+    XmlNode node = m_node;
     while (node != null)
     {
       if (node.Tag == tag)
