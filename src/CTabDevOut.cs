@@ -81,17 +81,17 @@ public class CTabDevOut
 		this.m_data.standard.DataSource = dataTable;
 		this.m_data.standard.DisplayMember = "Name";
 		this.m_data.standard.ValueMember = "ID";
-		System.Data.DataTable dataTable2 = new System.Data.DataTable("dtPin");
-		dataTable2.Columns.Add("ID", typeof(int));
-		dataTable2.Columns.Add("Name", typeof(string));
+		System.Data.DataTable pinTable = new System.Data.DataTable("dtPin");
+		pinTable.Columns.Add("ID", typeof(int));
+		pinTable.Columns.Add("Name", typeof(string));
 		for (int i = 0; i <= 255; i++)
 		{
-			DataRow dataRow2 = dataTable2.NewRow();
-			dataRow2["ID"] = i;
-			dataRow2["Name"] = i.ToString();
-			dataTable2.Rows.Add(dataRow2);
+			DataRow pinRow = pinTable.NewRow();
+			pinRow["ID"] = i;
+			pinRow["Name"] = i.ToString();
+			pinTable.Rows.Add(pinRow);
 		}
-		this.m_data.pin.DataSource = dataTable2;
+		this.m_data.pin.DataSource = pinTable;
 		this.m_data.pin.DisplayMember = "Name";
 		this.m_data.pin.ValueMember = "ID";
 		this.m_blank = resource.get(CResource.ICON.BLANK);
@@ -216,26 +216,26 @@ public class CTabDevOut
 			items[1].Handler = null;
 		}
 		this.m_data.grid.ContextMenuStrip = new CContextMenu(items);
-		string toolTipText = Program.RangeText("Intermediate Frequency", range.OutFreqMin, range.OutFreqMax);
-		string toolTipText2 = Program.RangeText("Bandwidth", range.BandwidthMin, range.BandwidthMax);
-		string toolTipText3 = Program.RangeText("Frequency", range.TransponderMin, range.TransponderMax);
-		string toolTipText4 = null;
+		string frequencyTip = Program.RangeText("Intermediate Frequency", range.OutFreqMin, range.OutFreqMax);
+		string bandwidthTip = Program.RangeText("Bandwidth", range.BandwidthMin, range.BandwidthMax);
+		string transponderTip = Program.RangeText("Frequency", range.TransponderMin, range.TransponderMax);
+		string agcTip = null;
 		if (range.AgcCorrection != null)
 		{
 			decimal negativeTilt = range.AgcCorrection.getNegativeTilt();
 			decimal positiveTilt = range.AgcCorrection.getPositiveTilt();
-			toolTipText4 = "AGC Boost (from " + negativeTilt + "dBm to " + positiveTilt + "dBm)";
+			agcTip = "AGC Boost (from " + negativeTilt + "dBm to " + positiveTilt + "dBm)";
 		}
 		for (int l = 0; l < this.m_data.grid.RowCount; l++)
 		{
-			this.m_data.grid[this.m_data.frequency.Index, l].ToolTipText = toolTipText;
-			this.m_data.grid[this.m_data.bandwidth.Index, l].ToolTipText = toolTipText2;
-			this.m_data.grid[this.m_data.transponder.Index, l].ToolTipText = toolTipText3;
-			this.m_data.grid[this.m_data.agc.Index, l].ToolTipText = toolTipText4;
+			this.m_data.grid[this.m_data.frequency.Index, l].ToolTipText = frequencyTip;
+			this.m_data.grid[this.m_data.bandwidth.Index, l].ToolTipText = bandwidthTip;
+			this.m_data.grid[this.m_data.transponder.Index, l].ToolTipText = transponderTip;
+			this.m_data.grid[this.m_data.agc.Index, l].ToolTipText = agcTip;
 			// Reads AGC and assigns it back. This routes the value through the property setter
 			// once per row.
-			decimal aGC = this.m_cfg[l].AGC;
-			this.m_cfg[l].AGC = aGC;
+			decimal agc = this.m_cfg[l].AGC;
+			this.m_cfg[l].AGC = agc;
 		}
 	}
 
@@ -568,8 +568,7 @@ public class CTabDevOut
 					}
 					else if (k == this.m_data.agc.Index)
 					{
-						decimal aGC = this.m_cfg[j].AGC;
-						text += aGC;
+						text += this.m_cfg[j].AGC;
 					}
 					else if (k == this.m_data.pin.Index)
 					{
