@@ -231,7 +231,6 @@ public class CDBLornerex: CDevice.IDatabase
 	{
 		DB_DEV_Config cfg = null;
 		int index;
-		int index3;
 		// ________________________________________
 		// for ALIGN bands
 		for( index = 0; index < channel.Align.cfg.Length; index++)
@@ -256,13 +255,13 @@ public class CDBLornerex: CDevice.IDatabase
 		// ________________________________________
 		// for dynamic stacking bands
 		channel.Dynamic.map = (uint)m_db.odu_css_mask;
-		for( index3 = 0; index3 < channel.Dynamic.cfg.Length; index3++)
+		for( index = 0; index < channel.Dynamic.cfg.Length; index++)
 		{
-			cfg = channel.Dynamic.cfg[index3];
+			cfg = channel.Dynamic.cfg[index];
 			cfg.Range = range;
 			{
-				bool standard50494 = m_db.get_odu_css_50494 (index3);
-				bool standard50607 = m_db.get_odu_css_50607 (index3);
+				bool standard50494 = m_db.get_odu_css_50494 (index);
+				bool standard50607 = m_db.get_odu_css_50607 (index);
 				// Both standards set maps to EN50XXX; when neither is set, _Standard falls through
 				// to EN50607 but Available is false.
 				cfg.Available = (standard50494 || standard50607);
@@ -279,13 +278,13 @@ public class CDBLornerex: CDevice.IDatabase
 					cfg._Standard = STANDARD.EN50607;					
 				}
 			}
-	        cfg.Frequency = m_db.get_odu_ubx_freq( index3);
-		    cfg.Group = m_db.get_odu_ubx_group( index3);
-      	    cfg.Bandwidth = m_db.get_odu_ubx_bandwidth( index3);
-		    cfg.Pin = m_db.get_odu_ubx_pin( index3);
+	        cfg.Frequency = m_db.get_odu_ubx_freq( index);
+		    cfg.Group = m_db.get_odu_ubx_group( index);
+      	    cfg.Bandwidth = m_db.get_odu_ubx_bandwidth( index);
+		    cfg.Pin = m_db.get_odu_ubx_pin( index);
 		    // AGC for dynamic and fixed bands is read from the align AGC slot of the same index,
 		    // so all three modes share one AGC value per index.
-		    cfg._AGC = m_db.get_odu_align_agc_value( index3);
+		    cfg._AGC = m_db.get_odu_align_agc_value( index);
 		}
 		// ________________________________________
 		// for CSS bands
