@@ -44,10 +44,10 @@ internal class CLocalDb
     
     public DB_Ref_Entry[] load()
     {
-        DB_Ref_Entry[] s = load(m_filename);
+        DB_Ref_Entry[] saved = load(m_filename);
         
-        if (s != null)
-            return s;
+        if (saved != null)
+            return saved;
         
         DB_Ref_Entry[] values = { 
             DB_Ref_Entry.Empty(), 
@@ -61,12 +61,12 @@ internal class CLocalDb
     {
         Stream stream = null;
         
-        DB_Ref_Entry[] a = null;
+        DB_Ref_Entry[] entries = null;
         
         IFormatter formatter = null;
         
         if (filename == null)
-            return a;
+            return entries;
         
         // open
         
@@ -75,7 +75,7 @@ internal class CLocalDb
         
         try { 
             stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
-            a = (DB_Ref_Entry[])formatter.Deserialize(stream);
+            entries = (DB_Ref_Entry[])formatter.Deserialize(stream);
         }
         catch (FileNotFoundException e) {
             Console.WriteLine("FileNotFoundException " + e);
@@ -90,7 +90,7 @@ internal class CLocalDb
         
         // reply
         
-        return a;
+        return entries;
     }
     
     public void save(DB_Ref_Entry[] entries)
