@@ -309,7 +309,7 @@ public class CMenu
 		menu_toolStripMenuItem_help = new ToolStripMenuItem();
 		menu_toolStripMenuItem_help_help = new ToolStripMenuItem();
 		menu_toolStripMenuItem_help_about = new ToolStripMenuItem();
-		ToolStripItem[] obj = new ToolStripItem[9]
+		ToolStripItem[] taskItems = new ToolStripItem[9]
 		{
 			menu_toolStripMenuItem_task_create,
 			menu_toolStripMenuItem_task_edit,
@@ -319,49 +319,45 @@ public class CMenu
 			menu_toolStripMenuItem_task_update,
 			menu_toolStripMenuItem_task_dlnb,
 			new ToolStripSeparator(),
-			null
+			menu_toolStripMenuItem_task_reset_PRIRIRO
 		};
-		ToolStripMenuItem toolStripMenuItem = menu_toolStripMenuItem_task_reset_PRIRIRO;
-		obj[8] = toolStripMenuItem;
-		menu_toolStripMenuItem_task.DropDownItems.AddRange(obj);
-		ToolStripItem[] items = new ToolStripItem[3]
+		menu_toolStripMenuItem_task.DropDownItems.AddRange(taskItems);
+		ToolStripItem[] editItems = new ToolStripItem[3]
 		{
 			menu_toolStripMenuItem_task_edit_file,
 			menu_toolStripMenuItem_task_edit_device,
 			menu_toolStripMenuItem_task_edit_eeprom
 		};
-		menu_toolStripMenuItem_task_edit.DropDownItems.AddRange(items);
-		ToolStripItem[] items2 = new ToolStripItem[3]
+		menu_toolStripMenuItem_task_edit.DropDownItems.AddRange(editItems);
+		ToolStripItem[] testItems = new ToolStripItem[3]
 		{
 			menu_toolStripMenuItem_task_test_comm,
 			menu_toolStripMenuItem_task_test_ub,
 			menu_toolStripMenuItem_task_test_status
 		};
-		menu_toolStripMenuItem_task_test.DropDownItems.AddRange(items2);
+		menu_toolStripMenuItem_task_test.DropDownItems.AddRange(testItems);
 		// Setup stays hidden until a device is known; onDeviceChanged shows it when it receives a
 		// non-null device.
 		menu_toolStripMenuItem_setup.Visible = false;
 		// The constructor fills the input submenus once. onDeviceChanged rebuilds them on every
 		// device change, so this initial content only matters until the first device is reported.
-		ToolStripItem[] obj2 = new ToolStripItem[6]
+		ToolStripItem[] quattroItems = new ToolStripItem[6]
 		{
 			menu_toolStripMenuItem_setup_input_quattro_ABCD,
 			new ToolStripSeparator(),
 			menu_toolStripMenuItem_setup_input_quattro_A,
 			menu_toolStripMenuItem_setup_input_quattro_B,
 			menu_toolStripMenuItem_setup_input_quattro_C,
-			null
+			menu_toolStripMenuItem_setup_input_quattro_D
 		};
-		toolStripMenuItem = menu_toolStripMenuItem_setup_input_quattro_D;
-		obj2[5] = toolStripMenuItem;
-		menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(obj2);
-		ToolStripItem[] items3 = new ToolStripItem[2]
+		menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(quattroItems);
+		ToolStripItem[] widebandItems = new ToolStripItem[2]
 		{
 			menu_toolStripMenuItem_setup_input_wideband_AB,
 			menu_toolStripMenuItem_setup_input_wideband_CD
 		};
-		menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(items3);
-		ToolStripItem[] obj3 = new ToolStripItem[17]
+		menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(widebandItems);
+		ToolStripItem[] setupItems = new ToolStripItem[17]
 		{
 			menu_toolStripMenuItem_setup_mode_unicable,
 			menu_toolStripMenuItem_setup_mode_unicable_independent,
@@ -379,12 +375,10 @@ public class CMenu
 			menu_toolStripMenuItem_setup_remap,
 			menu_toolStripMenuItem_setup_dlnb,
 			menu_toolStripSeparator_setup_gain,
-			null
+			menu_toolStripMenuItem_setup_gain
 		};
-		toolStripMenuItem = menu_toolStripMenuItem_setup_gain;
-		obj3[16] = toolStripMenuItem;
-		menu_toolStripMenuItem_setup.DropDownItems.AddRange(obj3);
-		ToolStripItem[] items4 = new ToolStripItem[9]
+		menu_toolStripMenuItem_setup.DropDownItems.AddRange(setupItems);
+		ToolStripItem[] debugItems = new ToolStripItem[9]
 		{
 			menu_toolStripMenuItem_debug_console,
 			menu_toolStripMenuItem_debug_programmer,
@@ -396,9 +390,9 @@ public class CMenu
 			menu_toolStripMenuItem_debug_dump_cfg,
 			menu_toolStripMenuItem_debug_update_folder
 		};
-		menu_toolStripMenuItem_debug.DropDownItems.AddRange(items4);
-		ToolStripItem[] items5 = new ToolStripItem[2] { menu_toolStripMenuItem_help_help, menu_toolStripMenuItem_help_about };
-		menu_toolStripMenuItem_help.DropDownItems.AddRange(items5);
+		menu_toolStripMenuItem_debug.DropDownItems.AddRange(debugItems);
+		ToolStripItem[] helpItems = new ToolStripItem[2] { menu_toolStripMenuItem_help_help, menu_toolStripMenuItem_help_about };
+		menu_toolStripMenuItem_help.DropDownItems.AddRange(helpItems);
 		menu_toolStripMenuItem_task.Text = m_resource.get(CResource.STRING.MENU_TASK);
 		menu_toolStripMenuItem_task_create.Text = m_resource.get(CResource.STRING.MENU_TASK_CREATE);
 		menu_toolStripMenuItem_task_edit.Text = m_resource.get(CResource.STRING.MENU_TASK_EDIT);
@@ -549,8 +543,8 @@ public class CMenu
 		// Layout is suspended while the four top-level menus are added, then run once, so the
 		// strip is not laid out again for each item.
 		menu.SuspendLayout();
-		ToolStripItem[] items6 = new ToolStripItem[4] { menu_toolStripMenuItem_task, menu_toolStripMenuItem_setup, menu_toolStripMenuItem_debug, menu_toolStripMenuItem_help };
-		menu.Items.AddRange(items6);
+		ToolStripItem[] menus = new ToolStripItem[4] { menu_toolStripMenuItem_task, menu_toolStripMenuItem_setup, menu_toolStripMenuItem_debug, menu_toolStripMenuItem_help };
+		menu.Items.AddRange(menus);
 		menu.ResumeLayout(performLayout: false);
 		menu.PerformLayout();
 	}
@@ -657,7 +651,7 @@ public class CMenu
 			// A new separator is built on each refill because the one added earlier is discarded
 			// by the Clear above. The child items themselves are reused, so the Checked states set
 			// above carry into the rebuilt submenu.
-			ToolStripItem[] obj5 = new ToolStripItem[6]
+			ToolStripItem[] quattroItems = new ToolStripItem[6]
 			{
 				menu_toolStripMenuItem_setup_input_quattro_ABCD,
 				new ToolStripSeparator(),
@@ -666,13 +660,13 @@ public class CMenu
 				menu_toolStripMenuItem_setup_input_quattro_C,
 				menu_toolStripMenuItem_setup_input_quattro_D
 			};
-			menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(obj5);
-			ToolStripItem[] items = new ToolStripItem[2]
+			menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(quattroItems);
+			ToolStripItem[] widebandItems = new ToolStripItem[2]
 			{
 				menu_toolStripMenuItem_setup_input_wideband_AB,
 				menu_toolStripMenuItem_setup_input_wideband_CD
 			};
-			menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(items);
+			menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(widebandItems);
 		}
 	}
 
