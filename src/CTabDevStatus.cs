@@ -15,10 +15,10 @@ public class CTabDevStatus
     {
         m_data = data;
 
-        m_data.label[0, 0].Text = "Model:";
-        m_data.label[0, 1].Text = "Firmware Version:";
-        m_data.label[0, 2].Text = "Configuration Version:";
-        m_data.label[0, 3].Text = "Temperature:";
+        m_data.label[0, Data.LABEL_MODEL].Text = "Model:";
+        m_data.label[0, Data.LABEL_FIRMWARE].Text = "Firmware Version:";
+        m_data.label[0, Data.LABEL_CONFIG].Text = "Configuration Version:";
+        m_data.label[0, Data.LABEL_TEMPERATURE].Text = "Temperature:";
         m_blank = resource.get(CResource.ICON.BLANK);
         m_tick = resource.get(CResource.ICON.TICK);
         m_cross = resource.get(CResource.ICON.CROSS);
@@ -63,7 +63,7 @@ public class CTabDevStatus
 
         public Panel panel;
         public DataGridView grid;
-        public Label[,] label = new Label[2, 4];
+        public Label[,] label = new Label[2, LABEL_LAST];
         public CheckBox agcControl;
         public DataGridViewTextBoxColumn ub;
         public DataGridViewImageColumn available;
@@ -75,14 +75,14 @@ public class CTabDevStatus
 
     public event RequestEventHandler Request;
 
-    protected void raise_Request(object value0, CRequest value1)
+    protected void raise_Request(object sender, CRequest req)
     {
         RequestEventHandler handler = null;
 
         handler = Request;
         if (handler != null)
         {
-            handler(value0, value1);
+            handler(sender, req);
         }
     }
 
@@ -230,19 +230,19 @@ public class CTabDevStatus
 
     private void onAnswer(object sender, byte[] answer)
     {
-        if (sender == (object)m_frame_temperature)
+        if (sender == m_frame_temperature)
         {
             onTemperature(m_frame_temperature.Temperature);
         }
-        else if (sender == (object)m_frame_ub_available)
+        else if (sender == m_frame_ub_available)
         {
             onMaskAvailable(m_frame_ub_available.Mask);
         }
-        else if (sender == (object)m_frame_ub_used)
+        else if (sender == m_frame_ub_used)
         {
             onMaskUsed(m_frame_ub_used.Mask);
         }
-        else if (sender == (object)m_frame_ub_protected)
+        else if (sender == m_frame_ub_protected)
         {
             onMaskProtected(m_frame_ub_protected.Mask);
         }
@@ -250,7 +250,7 @@ public class CTabDevStatus
 
     private void onMaskAvailable(uint mask)
     {
-        Image ti;
+        Image icon;
         int ub;
 
         m_available = mask;
@@ -258,34 +258,34 @@ public class CTabDevStatus
         {
             // Bit n of the mask belongs to channel n. A set bit shows the tick image and a clear
             // bit shows the cross.
-            ti = (mask & (1 << ub)) != 0 ? m_tick : m_cross;
-            m_ub[ub].Available = ti;
+            icon = (mask & (1 << ub)) != 0 ? m_tick : m_cross;
+            m_ub[ub].Available = icon;
         }
         refreshDataGridView(new RefreshGrid(m_data.available.Index));
     }
 
     private void onMaskUsed(uint mask)
     {
-        Image ti;
+        Image icon;
         int ub;
 
         for (ub = 0; ub < m_ub.Length; ub++)
         {
-            ti = (mask & (1 << ub)) != 0 ? m_tick : m_cross;
-            m_ub[ub].Used = ti;
+            icon = (mask & (1 << ub)) != 0 ? m_tick : m_cross;
+            m_ub[ub].Used = icon;
         }
         refreshDataGridView(new RefreshGrid(m_data.used.Index));
     }
 
     private void onMaskProtected(uint mask)
     {
-        Image ti;
+        Image icon;
         int ub;
 
         for (ub = 0; ub < m_ub.Length; ub++)
         {
-            ti = (mask & (1 << ub)) != 0 ? m_lock : m_unlock;
-            m_ub[ub].Protected = ti;
+            icon = (mask & (1 << ub)) != 0 ? m_lock : m_unlock;
+            m_ub[ub].Protected = icon;
         }
         refreshDataGridView(new RefreshGrid(m_data.locked.Index));
     }
@@ -324,7 +324,7 @@ public class CTabDevStatus
         else
         {
             pf = "?";
-            m_data.label[1, 0].Text = pf;
+            m_data.label[1, Data.LABEL_MODEL].Text = pf;
             if (probe.Firmware != 0)
             {
                 cf = CStringConverter.firmware(probe.Firmware, '.');
@@ -333,7 +333,7 @@ public class CTabDevStatus
             {
                 cf = pf;
             }
-            m_data.label[1, 1].Text = cf;
+            m_data.label[1, Data.LABEL_FIRMWARE].Text = cf;
             if (probe.Configuration != 0)
             {
                 pf = CStringConverter.firmware(probe.Configuration, '.');
@@ -342,14 +342,14 @@ public class CTabDevStatus
             {
                 pf = "?";
             }
-            m_data.label[1, 2].Text = pf;
+            m_data.label[1, Data.LABEL_CONFIG].Text = pf;
             // When exactly one device is reported, its model and runtime versions replace the
             // values from the probe.
             if ((probe.Devices != null) && (probe.Devices.Length == 1))
             {
-                m_data.label[1, 0].Text = probe.Devices[0].ToString();
-                m_data.label[1, 1].Text = CStringConverter.firmware(probe.Devices[0].RuntimeFw, '.');
-                m_data.label[1, 2].Text = CStringConverter.firmware(probe.Devices[0].RuntimeCfg, '.');
+                m_data.label[1, Data.LABEL_MODEL].Text = probe.Devices[0].ToString();
+                m_data.label[1, Data.LABEL_FIRMWARE].Text = CStringConverter.firmware(probe.Devices[0].RuntimeFw, '.');
+                m_data.label[1, Data.LABEL_CONFIG].Text = CStringConverter.firmware(probe.Devices[0].RuntimeCfg, '.');
             }
         }
     }
@@ -360,20 +360,20 @@ public class CTabDevStatus
         Action<int> d = null;
 
         c = null;
-        if (m_data.label[1, 3].InvokeRequired)
+        if (m_data.label[1, Data.LABEL_TEMPERATURE].InvokeRequired)
         {
             d = onTemperature;
-            m_data.label[1, 3].Invoke(d, new object[] { temperature });
+            m_data.label[1, Data.LABEL_TEMPERATURE].Invoke(d, new object[] { temperature });
         }
         else
         {
             c = "?";
             // A value of 256 means no temperature reading and is shown as "?".
-            if (temperature != 256)
+            if (temperature != CFrameGetTemperature.INVALID_TEMPERATURE)
             {
                 c = temperature.ToString() + "°C";
             }
-            m_data.label[1, 3].Text = c;
+            m_data.label[1, Data.LABEL_TEMPERATURE].Text = c;
         }
     }
 

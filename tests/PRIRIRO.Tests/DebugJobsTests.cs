@@ -54,8 +54,8 @@ public class DebugJobsTests
             CTabDevStatus tab = Field<CTabDevStatus>(w.Form, "m_tabDevStatus");
             CTabDevStatus.Data data = Field<CTabDevStatus.Data>(tab, "m_data");
             DB_UB_Status[] ub = Field<DB_UB_Status[]>(tab, "m_ub");
-            Assert.Equal(w.Worker.Version.Devices[0].ToString(), data.label[1, 0].Text);
-            Assert.EndsWith("°C", data.label[1, 3].Text);
+            Assert.Equal(w.Worker.Version.Devices[0].ToString(), data.label[1, CTabDevStatus.Data.LABEL_MODEL].Text);
+            Assert.EndsWith("°C", data.label[1, CTabDevStatus.Data.LABEL_TEMPERATURE].Text);
             Assert.Same(Field<Image>(tab, "m_tick"), ub[0].Available);
             Assert.True(ub[0].Frequency > 950);
             // A band the device does not offer shows no frequency.
