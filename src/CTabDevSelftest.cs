@@ -239,34 +239,21 @@ public partial class CTabDevSelftest : CPlot
     // Sets the default ranges used when nothing has been loaded. X values are limited to
     // non-negative ints. The Y minimum and maximum are limited to -255..255, with a default range
     // of 0..1.
-    int MAX = 2147483647;
-    int ZERO = 0;
-    int ONE = 1;
+    int MAX = int.MaxValue;
     int MIN_V = -255;
     int MAX_V = 255;
-    decimal v;
 
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Xscale.origin, (decimal)ZERO, (decimal)ZERO, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Xscale.graduation, (decimal)ONE, (decimal)ONE, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Xscale.step, (decimal)ONE, (decimal)ONE, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Xscale.min, (decimal)ZERO, (decimal)ZERO, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Xscale.max, (decimal)ZERO, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Xscale.origin, 0, 0, MAX);
+    Program.InitRange(m_data.display.Xscale.graduation, 1, 1, MAX);
+    Program.InitRange(m_data.display.Xscale.step, 1, 1, MAX);
+    Program.InitRange(m_data.display.Xscale.min, 0, 0, MAX);
+    Program.InitRange(m_data.display.Xscale.max, 0, 1, MAX);
 
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Yscale.origin, (decimal)MIN_V, (decimal)ZERO, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Yscale.graduation, (decimal)ONE, (decimal)ONE, v);
-    v = (decimal)MAX;
-    Program.InitRange(m_data.display.Yscale.step, (decimal)ONE, (decimal)ONE, v);
-    v = (decimal)MAX_V;
-    Program.InitRange(m_data.display.Yscale.min, (decimal)MIN_V, (decimal)ZERO, v);
-    v = (decimal)MAX_V;
-    Program.InitRange(m_data.display.Yscale.max, (decimal)MIN_V, (decimal)ONE, v);
+    Program.InitRange(m_data.display.Yscale.origin, MIN_V, 0, MAX);
+    Program.InitRange(m_data.display.Yscale.graduation, 1, 1, MAX);
+    Program.InitRange(m_data.display.Yscale.step, 1, 1, MAX);
+    Program.InitRange(m_data.display.Yscale.min, MIN_V, 0, MAX_V);
+    Program.InitRange(m_data.display.Yscale.max, MIN_V, 1, MAX_V);
   }
 
   private void onAnswer(object sender, byte[] answer)
@@ -868,7 +855,7 @@ public partial class CTabDevSelftest : CPlot
       CBinaryFile input = new CBinaryFile(file);
       // The first 8 bytes are the header, and the remaining length is passed along with it.
       // Samples are appended only when the header is accepted.
-      if (m_burnIn.setHeader(input.read(8), input.Length - 8))
+      if (m_burnIn.setHeader(input.read(CBurnIn.HEADER_SIZE), input.Length - CBurnIn.HEADER_SIZE))
 	m_burnIn.add(input.read());
       input.close();
     }
@@ -878,7 +865,7 @@ public partial class CTabDevSelftest : CPlot
       CBinaryFile input = new CBinaryFile(file);
       // Same layout as the burn-in file: an 8-byte header followed by samples, which are added
       // only if the header is accepted. A log whose header is rejected is not shown.
-      bool accepted = ltl.setHeader(input.read(8), input.Length - 8);
+      bool accepted = ltl.setHeader(input.read(CLongTermLog.HEADER_SIZE), input.Length - CLongTermLog.HEADER_SIZE);
       if (accepted)
 	ltl.add(input.read());
       input.close();
