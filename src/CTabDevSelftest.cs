@@ -220,15 +220,13 @@ public partial class CTabDevSelftest : CPlot
     if (step < 0) { graduation /= 2; if (graduation < 1) return index; }
     else if ((step > 0) && (graduation *= 2) > ScaleInfoX.max) return index;
     ScaleInfoX.step = graduation;
-    decimal value = graduation;
-    Program.SetValue(m_data.display.Xscale.step, value);
+    Program.SetValue(m_data.display.Xscale.step, graduation);
     return index + step;
   }
 
   protected override void paint(Graphics g, RectangleF area)
   {
-    Color white = Color.White;
-    g.Clear(white);
+    g.Clear(Color.White);
     if (m_request == REQUEST.BURN_IN) paint_burnIn(g, area);
     else if (m_request == REQUEST.LTL) paint_longTermLog(g, area);
     else if (m_request == REQUEST.SPECTRUM) paint_spectrum(g, area);
@@ -272,21 +270,15 @@ public partial class CTabDevSelftest : CPlot
 	m_data.burnInStatus.set.Checked       = m_burnInStatus.Set;
 	m_data.burnInStatus.completed.Checked = m_burnInStatus.Completed;
 	m_data.burnInStatus.failed.Checked    = m_burnInStatus.Failed;
-	int reboot = m_burnInStatus.Reboot;
-	m_data.burnInStatus.reboot.Text       = reboot.ToString();
-	int time = m_burnInStatus.Time;
-	m_data.burnInStatus.samples.Text      = time.ToString();
+	m_data.burnInStatus.reboot.Text       = m_burnInStatus.Reboot.ToString();
+	m_data.burnInStatus.samples.Text      = m_burnInStatus.Time.ToString();
       }
       else if (sender == m_ltlStatus)
       {
-	int hours = m_ltlStatus.Hours;
-	m_data.ltlStatus.hours.Text = hours.ToString();
-	int reboot = m_ltlStatus.Reboot;
-	m_data.ltlStatus.reboot.Text = reboot.ToString();
-	int Tmin = m_ltlStatus.MinTemperature;
-	m_data.ltlStatus.Tmin.Text = Tmin.ToString();
-	int Tmax = m_ltlStatus.MaxTemperature;
-	m_data.ltlStatus.Tmax.Text = Tmax.ToString();
+	m_data.ltlStatus.hours.Text = m_ltlStatus.Hours.ToString();
+	m_data.ltlStatus.reboot.Text = m_ltlStatus.Reboot.ToString();
+	m_data.ltlStatus.Tmin.Text = m_ltlStatus.MinTemperature.ToString();
+	m_data.ltlStatus.Tmax.Text = m_ltlStatus.MaxTemperature.ToString();
       }
     }
   }
@@ -300,16 +292,11 @@ public partial class CTabDevSelftest : CPlot
     if (samples == null) init_display();
     else
     {
-      decimal temperature;
-      temperature = (decimal)(int)samples.MinTemperature;
-      Program.SetValue(m_data.display.Yscale.min, temperature);
-      temperature = (decimal)(int)samples.MaxTemperature;
-      Program.SetValue(m_data.display.Yscale.max, temperature);
+      Program.SetValue(m_data.display.Yscale.min, samples.MinTemperature);
+      Program.SetValue(m_data.display.Yscale.max, samples.MaxTemperature);
 
-      temperature = 0;
-      Program.SetValue(m_data.display.Xscale.min, temperature);
-      temperature = (decimal)samples.Count;
-      Program.SetValue(m_data.display.Xscale.max, temperature);
+      Program.SetValue(m_data.display.Xscale.min, 0);
+      Program.SetValue(m_data.display.Xscale.max, samples.Count);
 
       ScaleInfoX.min = 0;
       ScaleInfoX.max = samples.Count;
@@ -347,10 +334,10 @@ public partial class CTabDevSelftest : CPlot
 	  // Sample i ends at x position i + 1, so each segment spans from the previous sample's x to
 	  // this one.
 	  x1 = get_PixelX(i + 1) + TranslateX;
-	  int error = (int)samples[i];
+	  int error = samples[i];
 	  // Reboot counts are drawn as offsets above the bottom of the Y scale, so they share the
 	  // temperature axis.
-	  y1 = get_PixelY((float)ScaleInfoY.min + (float)(int)error);
+	  y1 = get_PixelY((float)ScaleInfoY.min + (float)error);
 	  r1 = get_PixelY(samples.get_Temperature(i));
 	  // Only segments whose start lies at or right of the area's left edge are drawn. The previous
 	  // point is still tracked so the next visible segment connects.
@@ -410,12 +397,11 @@ public partial class CTabDevSelftest : CPlot
       if (samples.MaxTemperature > maxT) maxT = samples.MaxTemperature;
     }
 
-    decimal temperature;
-    temperature = (decimal)minT;  Program.SetValue(m_data.display.Yscale.min, temperature);
-    temperature = (decimal)maxT;  Program.SetValue(m_data.display.Yscale.max, temperature);
+    Program.SetValue(m_data.display.Yscale.min, minT);
+    Program.SetValue(m_data.display.Yscale.max, maxT);
 
-    temperature = (decimal)min;  Program.SetValue(m_data.display.Xscale.min, temperature);
-    temperature = (decimal)max;  Program.SetValue(m_data.display.Xscale.max, temperature);
+    Program.SetValue(m_data.display.Xscale.min, min);
+    Program.SetValue(m_data.display.Xscale.max, max);
 
     ScaleInfoX.min = min;
     ScaleInfoX.max = max;
@@ -475,12 +461,11 @@ public partial class CTabDevSelftest : CPlot
     if (samples == null) init_display();
     else
     {
-      decimal frequency;
-      frequency = (decimal)samples.Min;  Program.SetValue(m_data.display.Yscale.min, frequency);
-      frequency = (decimal)samples.Max;  Program.SetValue(m_data.display.Yscale.max, frequency);
+      Program.SetValue(m_data.display.Yscale.min, samples.Min);
+      Program.SetValue(m_data.display.Yscale.max, samples.Max);
 
-      frequency = (decimal)samples.Start;  Program.SetValue(m_data.display.Xscale.min, frequency);
-      frequency = (decimal)samples.Stop;   Program.SetValue(m_data.display.Xscale.max, frequency);
+      Program.SetValue(m_data.display.Xscale.min, samples.Start);
+      Program.SetValue(m_data.display.Xscale.max, samples.Stop);
 
       ScaleInfoX.min = samples.Start;
       ScaleInfoX.max = samples.Stop;
@@ -502,8 +487,7 @@ public partial class CTabDevSelftest : CPlot
       draw_vertical(g, area, start);
       draw_vertical(g, area, stop);
 
-      Color color = Color.Cyan;
-      m_pen.Color = color;
+      m_pen.Color = Color.Cyan;
 
       for (int i = 0; i < samples.Count; i ++)
       {
@@ -569,11 +553,9 @@ public partial class CTabDevSelftest : CPlot
       if (m_data.burnInRun.pattern_all.Checked) burnInRun.Pattern = CNvramBurnInRun.PATTERN.COUNTINUOUSLY;
       else if (m_data.burnInRun.pattern_seq.Checked) burnInRun.Pattern = CNvramBurnInRun.PATTERN.SEQUENCE;
 
-      int errors = decimal.ToInt32(m_data.burnInRun.errors.Value);
-      burnInRun.Error = errors;
+      burnInRun.Error = decimal.ToInt32(m_data.burnInRun.errors.Value);
 
-      int duration = decimal.ToInt32(m_data.burnInRun.duration.Value);
-      burnInRun.Duration = duration;
+      burnInRun.Duration = decimal.ToInt32(m_data.burnInRun.duration.Value);
 
       raiseRequest(new CRequest(burnInRun));
     }
@@ -598,12 +580,9 @@ public partial class CTabDevSelftest : CPlot
 
       m_capture.Band = m_data.spectrumRun.high.Checked ? BAND.HIGH : BAND.LOW;
 
-      decimal frequency;
-      frequency = m_data.spectrumRun.freq_start.Value;
-      m_capture.Start = decimal.ToInt32(frequency);
+      m_capture.Start = decimal.ToInt32(m_data.spectrumRun.freq_start.Value);
 
-      frequency = m_data.spectrumRun.freq_stop.Value;
-      m_capture.Stop = decimal.ToInt32(frequency);
+      m_capture.Stop = decimal.ToInt32(m_data.spectrumRun.freq_stop.Value);
 
       raiseRequest(new CRequest(m_capture));
 
@@ -692,13 +671,11 @@ public partial class CTabDevSelftest : CPlot
 
   private void onSamplesValueChanged(object sender, EventArgs e)
   {
-    decimal samples = m_data.spectrumRun.samples.Value;
-    m_capture.Samples = decimal.ToInt32(samples);
+    m_capture.Samples = decimal.ToInt32(m_data.spectrumRun.samples.Value);
 
     // Writes back the value the capture holds after assignment, so the control shows what will
     // actually be used.
-    samples = (decimal)m_capture.Samples;
-    Program.SetValue(m_data.spectrumRun.samples, samples);
+    Program.SetValue(m_data.spectrumRun.samples, m_capture.Samples);
   }
 
   private void onBurnInHeaderChanged(CBurnIn burnIn)
@@ -722,9 +699,8 @@ public partial class CTabDevSelftest : CPlot
 	m_data.burnInRun.pattern_all.Checked = command.Pattern == 0;
 	m_data.burnInRun.pattern_seq.Checked = command.Pattern == CNvramBurnInRun.PATTERN.SEQUENCE;
 
-	decimal value;
-	value = (decimal)command.Error;    Program.SetValue(m_data.burnInRun.errors, value);
-	value = (decimal)command.Duration; Program.SetValue(m_data.burnInRun.duration, value);
+	Program.SetValue(m_data.burnInRun.errors, command.Error);
+	Program.SetValue(m_data.burnInRun.duration, command.Duration);
       }
 
       status = (CBurnIn.Status)burnIn;
@@ -733,10 +709,8 @@ public partial class CTabDevSelftest : CPlot
 	m_data.burnInStatus.set.Checked       = status.Set;
 	m_data.burnInStatus.completed.Checked = status.Completed;
 	m_data.burnInStatus.failed.Checked    = status.Failed;
-	int reboot = status.Reboot;
-	m_data.burnInStatus.reboot.Text       = reboot.ToString();
-	int time = status.Time;
-	m_data.burnInStatus.samples.Text      = time.ToString();
+	m_data.burnInStatus.reboot.Text       = status.Reboot.ToString();
+	m_data.burnInStatus.samples.Text      = status.Time.ToString();
       }
 
       Invalidate();
@@ -800,12 +774,10 @@ public partial class CTabDevSelftest : CPlot
     }
     else
     {
-      decimal value;
-
       // In manual mode the origin, graduation and step controls drive the scale directly.
-      value = m_data.display.Xscale.origin     .Value;  ScaleInfoX.min         = decimal.ToInt32(value);
-      value = m_data.display.Xscale.graduation .Value;  ScaleInfoX.graduation  = decimal.ToInt32(value);
-      value = m_data.display.Xscale.step       .Value;  ScaleInfoX.step        = decimal.ToInt32(value);
+      ScaleInfoX.min         = decimal.ToInt32(m_data.display.Xscale.origin     .Value);
+      ScaleInfoX.graduation  = decimal.ToInt32(m_data.display.Xscale.graduation .Value);
+      ScaleInfoX.step        = decimal.ToInt32(m_data.display.Xscale.step       .Value);
     }
 
     // Y scale
@@ -825,11 +797,9 @@ public partial class CTabDevSelftest : CPlot
     }
     else
     {
-      decimal value;
-
-      value = m_data.display.Yscale.origin     .Value;  ScaleInfoY.min         = decimal.ToInt32(value);
-      value = m_data.display.Yscale.graduation .Value;  ScaleInfoY.graduation  = decimal.ToInt32(value);
-      value = m_data.display.Yscale.step       .Value;  ScaleInfoY.step        = decimal.ToInt32(value);
+      ScaleInfoY.min         = decimal.ToInt32(m_data.display.Yscale.origin     .Value);
+      ScaleInfoY.graduation  = decimal.ToInt32(m_data.display.Yscale.graduation .Value);
+      ScaleInfoY.step        = decimal.ToInt32(m_data.display.Yscale.step       .Value);
     }
 
     paint_grid(m_data.display.Xscale.axis.Checked, m_data.display.Yscale.axis.Checked);
@@ -838,8 +808,7 @@ public partial class CTabDevSelftest : CPlot
   private void draw_vertical(Graphics g, RectangleF area, int x)
   {
     m_pen.Width = 3;
-    Color color = Color.GreenYellow;
-    m_pen.Color = color;
+    m_pen.Color = Color.GreenYellow;
 
     float X = get_PixelX(x) + TranslateX;
     // A marker left of the plotting area is skipped.
