@@ -299,9 +299,6 @@ public class CTabUbCmd
         CFilter frame = null;
         LO lo = null;
         
-        frame = null;
-        f = null;
-        
         c = Current;
         
         lo = (e.ColumnIndex == m_data.switchOn.Index)? m_range.Lo : null;
@@ -421,8 +418,8 @@ public class CTabUbCmd
         
         if(m_data.grid.InvokeRequired)
         {
-            Action<CRequest> day = onDeviceLoaded;
-            m_data.grid.Invoke(day, req);
+            Action<CRequest> d = onDeviceLoaded;
+            m_data.grid.Invoke(d, req);
             return;
         }
         
@@ -437,7 +434,7 @@ public class CTabUbCmd
             reset(m_cfg_init_II[k]);
         }
         
-        probe = (CVersion.Probe)req.Probe;
+        probe = req.Probe;
         
         if(probe == null || probe.Devices == null || probe.Devices.Length == 0)
         {
@@ -480,14 +477,14 @@ public class CTabUbCmd
             for (i = 0; i < cfg.cfg.Length; i++) {
                 if((cfg.cfg[i].Group & probe.Group) != 0)
                 {
-                    if((((byte)(cfg.cfg[i].Standard)) & 2) != 0 && c < m_cfg_init_I.Length) {
+                    if((cfg.cfg[i].Standard & STANDARD.EN50494) != 0 && c < m_cfg_init_I.Length) {
                         dst[c] = m_cfg_init_I[c];
                         dst[c].Frequency = cfg.cfg[i].Frequency;
                         dst[c].Pin = cfg.cfg[i].Pin;
                         c++;
                     }
                     
-                    if((((byte)(cfg.cfg[i].Standard)) & 1) != 0) {
+                    if((cfg.cfg[i].Standard & STANDARD.EN50607) != 0) {
                         k = Program.FirstBit((uint)map);
                         
                         if(k >= 0 && k < m_cfg_init_II.Length) {
