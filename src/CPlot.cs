@@ -79,7 +79,7 @@ public class CPlot : System.IDisposable
 
     protected event PaintEventHandler Paint;
 
-    private GRID layout;
+    private GRID m_layout;
 
     protected Pen m_pen;
     protected Font m_font;
@@ -177,8 +177,7 @@ public class CPlot : System.IDisposable
         m_width = -1;
         m_height = -1;
 
-        Color color = Color.Black;
-        m_pen = new Pen(color);
+        m_pen = new Pen(Color.Black);
         m_font = new Font("arial", 8f, FontStyle.Regular);
         m_bold = new Font("arial", 8f, FontStyle.Bold);
         m_format = new StringFormat();
@@ -258,8 +257,8 @@ public class CPlot : System.IDisposable
      */
     protected GRID Layout
     {
-        get { return layout; }
-        set { layout = value; }
+        get { return m_layout; }
+        set { m_layout = value; }
     }
 
     /**
@@ -396,8 +395,8 @@ public class CPlot : System.IDisposable
     protected void paint_pixel(float x, float y)
     {
         // A 7-pixel cross centred on the point, drawn with whatever pen state is current.
-        m_bufGfx.Graphics.DrawLine(m_pen, (float)(x - 3), y, (float)(x + 3), y);
-        m_bufGfx.Graphics.DrawLine(m_pen, x, (float)(y - 3), x, (float)(y + 3));
+        m_bufGfx.Graphics.DrawLine(m_pen, x - 3, y, x + 3, y);
+        m_bufGfx.Graphics.DrawLine(m_pen, x, y - 3, x, y + 3);
     }
 
     /**
@@ -425,16 +424,15 @@ public class CPlot : System.IDisposable
 
         PointF origin = GridOrigin;
 
-        Color color = Color.Black;
-        m_pen.Color = color;
+        m_pen.Color = Color.Black;
 
         // m_pen is shared. This method leaves it black at width 1, and paint_legend may leave it
         // coloured at width 3, so later drawing must set the pen itself.
-        m_pen.Width = (float)3;
+        m_pen.Width = 3;
         m_bufGfx.Graphics.DrawLine(m_pen, m_rect.Left, origin.Y, m_rect.Right, origin.Y);
         m_bufGfx.Graphics.DrawLine(m_pen, m_rect.Left, m_rect.Top, m_rect.Left, m_rect.Bottom);
 
-        m_pen.Width = (float)1.0;
+        m_pen.Width = 1;
 
         if (m_scaleInfo_x.graduation != 0)
         {
@@ -444,16 +442,16 @@ public class CPlot : System.IDisposable
             for (graduation = m_scaleInfo_x.min;
                                  graduation < m_scaleInfo_x.max + m_scaleInfo_x.step; graduation += m_scaleInfo_x.step)
             {
-                x = (float)(get_PixelX(graduation) + m_translateX);
+                x = get_PixelX(graduation) + m_translateX;
                 if (x < m_rect.Left)
                     continue;
 
                 /* paint the mark */
-                m_bufGfx.Graphics.DrawLine(m_pen, x, origin.Y, x, (float)(origin.Y + 4));
+                m_bufGfx.Graphics.DrawLine(m_pen, x, origin.Y, x, origin.Y + 4);
 
                 /* paint the value */
                 text = graduation.ToString();
-                m_bufGfx.Graphics.DrawString(text, m_font, Brushes.Gray, x, (float)(origin.Y + 4), m_format);
+                m_bufGfx.Graphics.DrawString(text, m_font, Brushes.Gray, x, origin.Y + 4, m_format);
 
                 if (axisX)
                 {
@@ -470,7 +468,7 @@ public class CPlot : System.IDisposable
                 y >= m_rect.Top; y -= (float)m_scaleInfo_y.graduation)
             {
                 /* paint the mark */
-                m_bufGfx.Graphics.DrawLine(m_pen, (float)(m_rect.Left - 4), y, m_rect.Left, y);
+                m_bufGfx.Graphics.DrawLine(m_pen, m_rect.Left - 4, y, m_rect.Left, y);
 
                 /* paint the value */
                 value = (float)(m_scaleInfo_y.min + ((double)m_rect.Bottom - y) * m_scaleInfo_y.step / m_scaleInfo_y.graduation);
@@ -480,7 +478,7 @@ public class CPlot : System.IDisposable
                 if (text.IndexOf('.') < 0)
                 {
                     m_bufGfx.Graphics.DrawString(text, m_font, Brushes.Gray,
-                               (float)(m_rect.Left - 4), y, m_format);
+                               m_rect.Left - 4, y, m_format);
 
                     if (axisY)
                     {
@@ -500,27 +498,26 @@ public class CPlot : System.IDisposable
         int i;
         // The legend row starts 22 pixels below the plot bottom. Each entry is a 20x10 swatch
         // followed by its name, then 20 pixels of gap.
-        PointF origin = new PointF(m_rect.X, (float)(m_rect.Bottom + 22));
+        PointF origin = new PointF(m_rect.X, m_rect.Bottom + 22);
 
         m_format.Alignment = StringAlignment.Near;
         m_format.LineAlignment = StringAlignment.Center;
 
         for (i = 0; i < legend.Length; ++i)
         {
-            RectangleF area = new RectangleF(origin.X, (float)(origin.Y - 5), 20, 10);
+            RectangleF area = new RectangleF(origin.X, origin.Y - 5, 20, 10);
 
             if (legend[i].shape == Legend.Shape.Rectangle)
             {
                 m_pen.Width = 1;
-                Color color = Color.Black;
-                m_pen.Color = color;
+                m_pen.Color = Color.Black;
                 using (Brush brush = new SolidBrush(legend[i].color))
                     m_bufGfx.Graphics.FillRectangle(brush, area);
                 m_bufGfx.Graphics.DrawRectangle(m_pen, area.X, area.Y, area.Width, area.Height);
             }
             else if (legend[i].shape == Legend.Shape.Line)
             {
-                m_pen.Width = (float)3.0;
+                m_pen.Width = 3;
                 m_pen.Color = legend[i].color;
                 m_bufGfx.Graphics.DrawLine(m_pen, area.Left, (float)(area.Top + area.Height / 2.0), area.Right, (float)(area.Top + area.Height / 2.0));
             }
@@ -586,10 +583,10 @@ public class CPlot : System.IDisposable
         // The points run bottom-left, top-left, top-right and bottom-right, so they form one
         // closed polygon. Widths are in X logic units, and TranslateX keeps the shape aligned with
         // the scrolled grid.
-        point[0] = new PointF((float)(this.get_PixelX((float)(center - ((float)bottom / 2))) + TranslateX), origin.Y);
-        point[1] = new PointF((float)(this.get_PixelX((float)(center - ((float)top / 2))) + TranslateX), y);
-        point[2] = new PointF((float)(this.get_PixelX((float)(center + ((float)top / 2))) + TranslateX), y);
-        point[3] = new PointF((float)(this.get_PixelX((float)(center + ((float)bottom / 2))) + TranslateX), origin.Y);
+        point[0] = new PointF(this.get_PixelX(center - (float)bottom / 2) + TranslateX, origin.Y);
+        point[1] = new PointF(this.get_PixelX(center - (float)top / 2) + TranslateX, y);
+        point[2] = new PointF(this.get_PixelX(center + (float)top / 2) + TranslateX, y);
+        point[3] = new PointF(this.get_PixelX(center + (float)bottom / 2) + TranslateX, origin.Y);
 
         return point;
     }
