@@ -26,7 +26,7 @@ public class CBurnIn
         {
             setStatus(header[offset]);
             // Bit 7 of the status byte set means not started; clear means started.
-            m_started = (header[offset] & 0x80) != 0 ? false : true;
+            m_started = (header[offset] & 0x80) == 0;
         }
 
         public bool Started { get { return m_started; } }
@@ -71,8 +71,8 @@ public class CBurnIn
                     return false;
                 }
                 sbyte T = get_Temperature(i);
-                if (T > m_Tmax) m_Tmax = (sbyte)T;
-                if (T < m_Tmin) m_Tmin = (sbyte)T;
+                if (T > m_Tmax) m_Tmax = T;
+                if (T < m_Tmin) m_Tmin = T;
             }
             m_size = size;
             return true;

@@ -49,8 +49,8 @@ public class CLongTermLog
                     return false;
                 }
                 sbyte T = get_Temperature(i);
-                if (T > m_Tmax) m_Tmax = (sbyte)T;
-                if (T < m_Tmin) m_Tmin = (sbyte)T;
+                if (T > m_Tmax) m_Tmax = T;
+                if (T < m_Tmin) m_Tmin = T;
             }
             m_size = size;
             return true;
@@ -94,7 +94,7 @@ public class CLongTermLog
     /// <summary>
     /// int.MaxValue stands for hours when no header has been read yet.
     /// </summary>
-    public int Hours { get { return m_header == null ? (int)int.MaxValue : m_header.Hours; } }
+    public int Hours { get { return m_header == null ? int.MaxValue : m_header.Hours; } }
 
     /// <summary>
     /// Unlike CBurnIn, a header that is rejected leaves the existing header and samples in place.
@@ -109,9 +109,7 @@ public class CLongTermLog
 
     public bool add(byte[] samples)
     {
-        bool ok = m_samples.add(samples);
-        
-        return ok;
+        return m_samples.add(samples);
     }
 
     public static implicit operator Header(CLongTermLog ltl) { return ltl.m_header; }

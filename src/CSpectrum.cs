@@ -92,7 +92,7 @@ public class CSpectrum
 
         public string Position { get { return "SAT " + m_position.ToString(); } }
         public string Polarization { get { return m_polarization.ToString(); } }
-        public string Wideband { get { return ((bool)(m_wideband)).ToString(); } }
+        public string Wideband { get { return m_wideband.ToString(); } }
         public string Band { get { return m_band.ToString(); } }
     }
 
@@ -157,9 +157,7 @@ public class CSpectrum
 
         raise_SamplesRetrieved(this);
 
-        int count = m_samples.Count;
-
-        return count;
+        return m_samples.Count;
     }
     public void clear(OS os) { m_samples.clear(os); }
 
