@@ -65,9 +65,7 @@ public class CFileDialog
     ///<summary>Open a file dialog</summary>
     public string open(string title, EXT ext)
     {
-        EXT[] exts = null;
-        exts = new EXT[] { ext };
-        return open(title, filter(exts));
+        return open(title, filter(new EXT[] { ext }));
     }
 
     ///<summary>Open a file dialog</summary>
@@ -97,9 +95,8 @@ public class CFileDialog
         using (FolderBrowserDialog fdlg = new FolderBrowserDialog())
         {
             fdlg.Description = description;
-            DialogResult res1 = fdlg.ShowDialog();
             // Cancel or an empty selection gives null.
-            if ((res1 != DialogResult.OK) || (fdlg.SelectedPath == "")) return null;
+            if ((fdlg.ShowDialog() != DialogResult.OK) || (fdlg.SelectedPath == "")) return null;
             return fdlg.SelectedPath;
         }
     }
@@ -125,8 +122,7 @@ public class CFileDialog
                 if (fdlg.FileName == "") return null;
                 // The chosen filter decides the extension stored, so ext must be in the same order
                 // as the filter string.
-                File file = new File(fdlg.FileName, ext[fdlg.FilterIndex - 1]);
-                return file;
+                return new File(fdlg.FileName, ext[fdlg.FilterIndex - 1]);
             }
         }
     }

@@ -53,10 +53,8 @@ namespace PRIRIRO
 				nud.Maximum = (min<max)?max:min;
 				// Value is set after the range so it is checked against the new bounds, not the
 				// designer defaults.
-				decimal data = dr.Data;
-				nud.Value = data;
-				decimal increment = dr.Increment;
-				nud.Increment = increment;
+				nud.Value = dr.Data;
+				nud.Increment = dr.Increment;
 				nud.DecimalPlaces = dr.DecimalPlaces;
 			}
 
@@ -69,8 +67,7 @@ namespace PRIRIRO
 			// gain shows "13 dBm", unchecked shows "10 dBm".
 			if(m_power_enable.Checked)
 			{
-				decimal one = m_power.Value;
-				sum += one;
+				sum += m_power.Value;
 			}
 			m_sum.Text = sum.ToString() + " dBm";
 		}
@@ -83,8 +80,7 @@ namespace PRIRIRO
 			atten = m_dev.DacAttenuation;
 			if(atten != null)
 			{
-				decimal value = m_atten.Value;
-				atten.Data = value;
+				atten.Data = m_atten.Value;
 			}
 
 			power = m_dev.PowerThreshold;
@@ -93,8 +89,7 @@ namespace PRIRIRO
 				// Enabled is written even when unchecked, so the gain value is stored but marked
 				// off.
 				power.Enabled = m_power_enable.Checked;
-				decimal value = m_power.Value;
-				power.Data = value;
+				power.Data = m_power.Value;
 			}
 
 			Close();
