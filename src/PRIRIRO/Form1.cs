@@ -432,7 +432,6 @@ namespace PRIRIRO
 				null,
 				new CRequest(CRequest.TYPE.PROGRAMMER_LEAVE_PROG)
 			};
-			CRequest[] request = null;
 			CMemory layout = null;
 			filename = m_dialog.open("Select DSQ File", CFileDialog.EXT.DSQ);
 			if(filename == null)
@@ -443,8 +442,7 @@ namespace PRIRIRO
 			// even if loading fails.
 			m_dialog.Previous.name = filename;
 			updates[1] = CProbeFilter.load(filename);
-			request = updates;
-			if(request[1] == null)
+			if(updates[1] == null)
 			{
 				return;
 			}
@@ -453,14 +451,14 @@ namespace PRIRIRO
 			if(checkLayout)
 			{
 				layout = CMemory.get_Layout(os);
-				if(!layout.accept(request[1]))
+				if(!layout.accept(updates[1]))
 				{
 					CPopUp.warn("This update is not compatible with your device");
 					return;
 				}
 			}
-			request[2].Done = new Action<CRequest>(onDsqFileSent);
-			onRequest(this, new CRequest(request));
+			updates[2].Done = new Action<CRequest>(onDsqFileSent);
+			onRequest(this, new CRequest(updates));
 		}
 
 		private void onDsqFileSent(CRequest req)
@@ -486,8 +484,7 @@ namespace PRIRIRO
 
 		private void onUpdateDevice()
 		{
-			CRequest req = null;
-			req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
+			CRequest req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
 			req.Done = new Action<CRequest>(onRequestPerformed);
 			onRequest(this, req);
 		}
@@ -621,8 +618,7 @@ namespace PRIRIRO
 		
 		private void onTestCommunication()
 		{
-			CRequest req = null;
-			req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
+			CRequest req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
 			req.Done = new Action<CRequest>(onTestCommunicationPerformed);
 			onRequest(this, req);
 		}
