@@ -25,7 +25,7 @@ public class CTabDevStatus
         m_lock = resource.get(CResource.ICON.LOCK);
         m_unlock = resource.get(CResource.ICON.UNLOCK);
         // There are 32 rows, matching the bits of the uint masks used by the onMask handlers.
-        m_ub = new DB_UB_Status[32];
+        m_ub = new DB_UB_Status[CUnicableII.USERBAND];
         for (int index = 0; index < m_ub.Length; index++)
         {
             m_ub[index] = new DB_UB_Status();

@@ -153,12 +153,12 @@ public class CTabUbCmd
         
         // === dataset
         
-        m_cfg_init_I = new DB_UB_Config[8];
+        m_cfg_init_I = new DB_UB_Config[CUnicableI.USERBAND];
         for (i = 0; i < m_cfg_init_I.Length; i++) {
             m_cfg_init_I[i] = init( new DB_UB_Config(), i, STANDARD.EN50494 );
         }
         
-        m_cfg_init_II = new DB_UB_Config[32];
+        m_cfg_init_II = new DB_UB_Config[CUnicableII.USERBAND];
         for (i = 0; i < m_cfg_init_II.Length; i++) {
             m_cfg_init_II[i] = init( new DB_UB_Config(), i, STANDARD.EN50607 );
         }

@@ -23,8 +23,8 @@ public class Global
 		Timestamp          = false;
 		Probe              = null;
 		// Slot counts for the two database tables filled by "db load".
-		EN50494            = new DB_DEV_Config [8];
-		EN50607            = new DB_DEV_Config [32];
+		EN50494            = new DB_DEV_Config [CUnicableI.USERBAND];
+		EN50607            = new DB_DEV_Config [CUnicableII.USERBAND];
 		Exit               = false; 
 	}
 	
