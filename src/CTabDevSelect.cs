@@ -133,8 +133,7 @@ public class CTabDevSelect
 	
 	private void onDeviceChanged(Object sender, EventArgs e)
 	{
-		CDevice dev = null;
-		dev = this.getSelectedDevice();
+		CDevice dev = this.getSelectedDevice();
 		if (dev != null) {
 			m_data.ok.Enabled = true;
 			m_data.picture.Image = dev.Preview;
@@ -146,8 +145,7 @@ public class CTabDevSelect
 	
 	private void onDoubleClick(Object sender, EventArgs e)
 	{
-		CDevice dev = null;
-		dev = this.getSelectedDevice();
+		CDevice dev = this.getSelectedDevice();
 		if (dev != null) {
 			raise_DeviceSelected(dev);
 		}

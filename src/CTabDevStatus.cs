@@ -77,9 +77,7 @@ public class CTabDevStatus
 
     protected void raise_Request(object sender, CRequest req)
     {
-        RequestEventHandler handler = null;
-
-        handler = Request;
+        RequestEventHandler handler = Request;
         if (handler != null)
         {
             handler(sender, req);
@@ -123,9 +121,7 @@ public class CTabDevStatus
 
     private CRequest prepare_req_probe()
     {
-        CRequest req = null;
-
-        req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
+        CRequest req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
         req.Probe = null;
         req.Done = onRequestPerformed;
 
@@ -305,11 +301,10 @@ public class CTabDevStatus
 
     private void onRequestPerformed(CRequest req)
     {
-        CVersion.Probe probe = null;
         string cf;
         string pf;
 
-        probe = req.Probe;
+        CVersion.Probe probe = req.Probe;
         // A null probe leaves the labels unchanged. The check happens before marshalling to the UI
         // thread.
         if (probe == null)
@@ -359,7 +354,6 @@ public class CTabDevStatus
         string c;
         Action<int> d = null;
 
-        c = null;
         if (m_data.label[1, Data.LABEL_TEMPERATURE].InvokeRequired)
         {
             d = onTemperature;

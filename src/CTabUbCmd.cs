@@ -262,9 +262,7 @@ public class CTabUbCmd
     
     private void onCurrentCellDirtyStateChanged(Object sender, EventArgs e)
     {
-        DataGridViewCell cell = null;
-        
-        cell = m_data.grid.CurrentCell;
+        DataGridViewCell cell = m_data.grid.CurrentCell;
         
         if(cell != null && m_data.grid.IsCurrentCellDirty && 
           (cell.GetType() == typeof(DataGridViewComboBoxCell)))
