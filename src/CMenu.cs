@@ -181,9 +181,9 @@ public class CMenu
 
 	private ToolStripMenuItem menu_toolStripMenuItem_debug_dsq;
 
-	private ToolStripMenuItem menu_toolStripMenuItem_debug_script;
+	private ToolStripMenuItem menu_toolStripMenuItem_debug_generate_script;
 
-	private ToolStripMenuItem menu_toolStripMenuItem_debug_test;
+	private ToolStripMenuItem menu_toolStripMenuItem_debug_run_script;
 
 	private ToolStripMenuItem menu_toolStripMenuItem_debug_frames;
 
@@ -300,8 +300,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_programmer = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_dsq = new ToolStripMenuItem();
-		menu_toolStripMenuItem_debug_script = new ToolStripMenuItem();
-		menu_toolStripMenuItem_debug_test = new ToolStripMenuItem();
+		menu_toolStripMenuItem_debug_generate_script = new ToolStripMenuItem();
+		menu_toolStripMenuItem_debug_run_script = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_frames = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_selftest = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_dump_cfg = new ToolStripMenuItem();
@@ -383,8 +383,8 @@ public class CMenu
 			menu_toolStripMenuItem_debug_console,
 			menu_toolStripMenuItem_debug_programmer,
 			menu_toolStripMenuItem_debug_dsq,
-			menu_toolStripMenuItem_debug_script,
-			menu_toolStripMenuItem_debug_test,
+			menu_toolStripMenuItem_debug_generate_script,
+			menu_toolStripMenuItem_debug_run_script,
 			menu_toolStripMenuItem_debug_frames,
 			menu_toolStripMenuItem_debug_selftest,
 			menu_toolStripMenuItem_debug_dump_cfg,
@@ -433,8 +433,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console.Text = m_resource.get(CResource.STRING.MENU_DEBUG_CONSOLE);
 		menu_toolStripMenuItem_debug_programmer.Text = m_resource.get(CResource.STRING.MENU_DEBUG_PROGRAMMER);
 		menu_toolStripMenuItem_debug_dsq.Text = m_resource.get(CResource.STRING.MENU_DEBUG_SEND_DSQ);
-		menu_toolStripMenuItem_debug_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_SCRIPT);
-		menu_toolStripMenuItem_debug_test.Text = m_resource.get(CResource.STRING.MENU_DEBUG_RUN_SCRIPT);
+		menu_toolStripMenuItem_debug_generate_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_SCRIPT);
+		menu_toolStripMenuItem_debug_run_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_RUN_SCRIPT);
 		menu_toolStripMenuItem_debug_frames.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_FRAME);
 		menu_toolStripMenuItem_debug_selftest.Text = m_resource.get(CResource.STRING.MENU_DEBUG_SELF_TEST);
 		menu_toolStripMenuItem_debug_dump_cfg.Text = m_resource.get(CResource.STRING.MENU_DEBUG_DUMP_CFG);
@@ -484,8 +484,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_programmer.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_dsq.Click += onDebugClick;
-		menu_toolStripMenuItem_debug_script.Click += onDebugClick;
-		menu_toolStripMenuItem_debug_test.Click += onDebugClick;
+		menu_toolStripMenuItem_debug_generate_script.Click += onDebugClick;
+		menu_toolStripMenuItem_debug_run_script.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_frames.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_selftest.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_dump_cfg.Click += onDebugClick;
@@ -506,8 +506,8 @@ public class CMenu
 		Program.SetToolTip(menu_toolStripMenuItem_debug_console, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_CONSOLE));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_programmer, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_PROGRAMMER));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_dsq, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SEND_DSQ));
-		Program.SetToolTip(menu_toolStripMenuItem_debug_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
-		Program.SetToolTip(menu_toolStripMenuItem_debug_test, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_generate_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_run_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_frames, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_FRAME));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_selftest, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SELF_TEST));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_dump_cfg, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_DUMP_CFG));
@@ -538,7 +538,7 @@ public class CMenu
 		menu_toolStripMenuItem_task_dlnb.Visible = false;
 		// The whole Debug menu, and the run-script item separately, follow Program.FULL_VERSION.
 		menu_toolStripMenuItem_debug.Visible = Program.FULL_VERSION;
-		menu_toolStripMenuItem_debug_test.Visible = Program.FULL_VERSION;
+		menu_toolStripMenuItem_debug_run_script.Visible = Program.FULL_VERSION;
 		menu_toolStripMenuItem_help_help.Image = m_resource.get(CResource.ICON.HELP);
 		// Layout is suspended while the four top-level menus are added, then run once, so the
 		// strip is not laid out again for each item.
@@ -867,11 +867,11 @@ public class CMenu
 		{
 			raise_DebugItemClicked(DEBUG.DSQ_FILE);
 		}
-		else if (sender == menu_toolStripMenuItem_debug_script)
+		else if (sender == menu_toolStripMenuItem_debug_generate_script)
 		{
 			raise_DebugItemClicked(DEBUG.SCRIPT_SUMMARY);
 		}
-		else if (sender == menu_toolStripMenuItem_debug_test)
+		else if (sender == menu_toolStripMenuItem_debug_run_script)
 		{
 			raise_DebugItemClicked(DEBUG.SCRIPT_FILE);
 		}
