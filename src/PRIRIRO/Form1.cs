@@ -551,8 +551,8 @@ namespace PRIRIRO
 			}
 			// The dialog edits the device in place for the outputs given by mask; reselecting it
 			// afterwards rebuilds the config tab from the edited device.
-			Output updater = new Output(m_resource, device, mask);
-			updater.ShowDialog();
+			Output output = new Output(m_resource, device, mask);
+			output.ShowDialog();
 			onDeviceSelected(device);
 		}
 		
