@@ -456,8 +456,8 @@ internal static class Program
         atom.Text = "Block " + (index + 1) + "/" + count;
         // Splits the atom's count evenly across the blocks, offset by 6. With Count 100, index 1
         // and count 4, this gives 31 to 56.
-        atom.setBoundaries((uint)((int)atom.Count * index) / (uint)count + 6u,
-            (uint)((int)atom.Count * (index + 1)) / (uint)count + 6u);
+        atom.setBoundaries((uint)(atom.Count * index) / (uint)count + 6u,
+            (uint)(atom.Count * (index + 1)) / (uint)count + 6u);
         return atom;
     }
 }
