@@ -620,7 +620,7 @@ public class CMenu
 			string text;
 			// This hard-coded label replaces the resource text set in the constructor. UB devices
 			// get the Quattro LNB wording, and every other type gets Satellite Position.
-			if (!(device.Type == CDevice.TYPE.LNB))
+			if (device.Type != CDevice.TYPE.LNB)
 			{
 				text = "Satellite Position";
 			}
