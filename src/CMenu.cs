@@ -181,9 +181,9 @@ public class CMenu
 
 	private ToolStripMenuItem menu_toolStripMenuItem_debug_dsq;
 
-	private ToolStripMenuItem menu_toolStripMenuItem_debug_script;
+	private ToolStripMenuItem menu_toolStripMenuItem_debug_generate_script;
 
-	private ToolStripMenuItem menu_toolStripMenuItem_debug_test;
+	private ToolStripMenuItem menu_toolStripMenuItem_debug_run_script;
 
 	private ToolStripMenuItem menu_toolStripMenuItem_debug_frames;
 
@@ -300,8 +300,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_programmer = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_dsq = new ToolStripMenuItem();
-		menu_toolStripMenuItem_debug_script = new ToolStripMenuItem();
-		menu_toolStripMenuItem_debug_test = new ToolStripMenuItem();
+		menu_toolStripMenuItem_debug_generate_script = new ToolStripMenuItem();
+		menu_toolStripMenuItem_debug_run_script = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_frames = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_selftest = new ToolStripMenuItem();
 		menu_toolStripMenuItem_debug_dump_cfg = new ToolStripMenuItem();
@@ -309,7 +309,7 @@ public class CMenu
 		menu_toolStripMenuItem_help = new ToolStripMenuItem();
 		menu_toolStripMenuItem_help_help = new ToolStripMenuItem();
 		menu_toolStripMenuItem_help_about = new ToolStripMenuItem();
-		ToolStripItem[] obj = new ToolStripItem[9]
+		ToolStripItem[] taskItems = new ToolStripItem[9]
 		{
 			menu_toolStripMenuItem_task_create,
 			menu_toolStripMenuItem_task_edit,
@@ -319,49 +319,45 @@ public class CMenu
 			menu_toolStripMenuItem_task_update,
 			menu_toolStripMenuItem_task_dlnb,
 			new ToolStripSeparator(),
-			null
+			menu_toolStripMenuItem_task_reset_PRIRIRO
 		};
-		ToolStripMenuItem toolStripMenuItem = menu_toolStripMenuItem_task_reset_PRIRIRO;
-		obj[8] = toolStripMenuItem;
-		menu_toolStripMenuItem_task.DropDownItems.AddRange(obj);
-		ToolStripItem[] items = new ToolStripItem[3]
+		menu_toolStripMenuItem_task.DropDownItems.AddRange(taskItems);
+		ToolStripItem[] editItems = new ToolStripItem[3]
 		{
 			menu_toolStripMenuItem_task_edit_file,
 			menu_toolStripMenuItem_task_edit_device,
 			menu_toolStripMenuItem_task_edit_eeprom
 		};
-		menu_toolStripMenuItem_task_edit.DropDownItems.AddRange(items);
-		ToolStripItem[] items2 = new ToolStripItem[3]
+		menu_toolStripMenuItem_task_edit.DropDownItems.AddRange(editItems);
+		ToolStripItem[] testItems = new ToolStripItem[3]
 		{
 			menu_toolStripMenuItem_task_test_comm,
 			menu_toolStripMenuItem_task_test_ub,
 			menu_toolStripMenuItem_task_test_status
 		};
-		menu_toolStripMenuItem_task_test.DropDownItems.AddRange(items2);
+		menu_toolStripMenuItem_task_test.DropDownItems.AddRange(testItems);
 		// Setup stays hidden until a device is known; onDeviceChanged shows it when it receives a
 		// non-null device.
 		menu_toolStripMenuItem_setup.Visible = false;
 		// The constructor fills the input submenus once. onDeviceChanged rebuilds them on every
 		// device change, so this initial content only matters until the first device is reported.
-		ToolStripItem[] obj2 = new ToolStripItem[6]
+		ToolStripItem[] quattroItems = new ToolStripItem[6]
 		{
 			menu_toolStripMenuItem_setup_input_quattro_ABCD,
 			new ToolStripSeparator(),
 			menu_toolStripMenuItem_setup_input_quattro_A,
 			menu_toolStripMenuItem_setup_input_quattro_B,
 			menu_toolStripMenuItem_setup_input_quattro_C,
-			null
+			menu_toolStripMenuItem_setup_input_quattro_D
 		};
-		toolStripMenuItem = menu_toolStripMenuItem_setup_input_quattro_D;
-		obj2[5] = toolStripMenuItem;
-		menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(obj2);
-		ToolStripItem[] items3 = new ToolStripItem[2]
+		menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(quattroItems);
+		ToolStripItem[] widebandItems = new ToolStripItem[2]
 		{
 			menu_toolStripMenuItem_setup_input_wideband_AB,
 			menu_toolStripMenuItem_setup_input_wideband_CD
 		};
-		menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(items3);
-		ToolStripItem[] obj3 = new ToolStripItem[17]
+		menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(widebandItems);
+		ToolStripItem[] setupItems = new ToolStripItem[17]
 		{
 			menu_toolStripMenuItem_setup_mode_unicable,
 			menu_toolStripMenuItem_setup_mode_unicable_independent,
@@ -379,26 +375,24 @@ public class CMenu
 			menu_toolStripMenuItem_setup_remap,
 			menu_toolStripMenuItem_setup_dlnb,
 			menu_toolStripSeparator_setup_gain,
-			null
+			menu_toolStripMenuItem_setup_gain
 		};
-		toolStripMenuItem = menu_toolStripMenuItem_setup_gain;
-		obj3[16] = toolStripMenuItem;
-		menu_toolStripMenuItem_setup.DropDownItems.AddRange(obj3);
-		ToolStripItem[] items4 = new ToolStripItem[9]
+		menu_toolStripMenuItem_setup.DropDownItems.AddRange(setupItems);
+		ToolStripItem[] debugItems = new ToolStripItem[9]
 		{
 			menu_toolStripMenuItem_debug_console,
 			menu_toolStripMenuItem_debug_programmer,
 			menu_toolStripMenuItem_debug_dsq,
-			menu_toolStripMenuItem_debug_script,
-			menu_toolStripMenuItem_debug_test,
+			menu_toolStripMenuItem_debug_generate_script,
+			menu_toolStripMenuItem_debug_run_script,
 			menu_toolStripMenuItem_debug_frames,
 			menu_toolStripMenuItem_debug_selftest,
 			menu_toolStripMenuItem_debug_dump_cfg,
 			menu_toolStripMenuItem_debug_update_folder
 		};
-		menu_toolStripMenuItem_debug.DropDownItems.AddRange(items4);
-		ToolStripItem[] items5 = new ToolStripItem[2] { menu_toolStripMenuItem_help_help, menu_toolStripMenuItem_help_about };
-		menu_toolStripMenuItem_help.DropDownItems.AddRange(items5);
+		menu_toolStripMenuItem_debug.DropDownItems.AddRange(debugItems);
+		ToolStripItem[] helpItems = new ToolStripItem[2] { menu_toolStripMenuItem_help_help, menu_toolStripMenuItem_help_about };
+		menu_toolStripMenuItem_help.DropDownItems.AddRange(helpItems);
 		menu_toolStripMenuItem_task.Text = m_resource.get(CResource.STRING.MENU_TASK);
 		menu_toolStripMenuItem_task_create.Text = m_resource.get(CResource.STRING.MENU_TASK_CREATE);
 		menu_toolStripMenuItem_task_edit.Text = m_resource.get(CResource.STRING.MENU_TASK_EDIT);
@@ -439,8 +433,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console.Text = m_resource.get(CResource.STRING.MENU_DEBUG_CONSOLE);
 		menu_toolStripMenuItem_debug_programmer.Text = m_resource.get(CResource.STRING.MENU_DEBUG_PROGRAMMER);
 		menu_toolStripMenuItem_debug_dsq.Text = m_resource.get(CResource.STRING.MENU_DEBUG_SEND_DSQ);
-		menu_toolStripMenuItem_debug_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_SCRIPT);
-		menu_toolStripMenuItem_debug_test.Text = m_resource.get(CResource.STRING.MENU_DEBUG_RUN_SCRIPT);
+		menu_toolStripMenuItem_debug_generate_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_SCRIPT);
+		menu_toolStripMenuItem_debug_run_script.Text = m_resource.get(CResource.STRING.MENU_DEBUG_RUN_SCRIPT);
 		menu_toolStripMenuItem_debug_frames.Text = m_resource.get(CResource.STRING.MENU_DEBUG_GENERATE_FRAME);
 		menu_toolStripMenuItem_debug_selftest.Text = m_resource.get(CResource.STRING.MENU_DEBUG_SELF_TEST);
 		menu_toolStripMenuItem_debug_dump_cfg.Text = m_resource.get(CResource.STRING.MENU_DEBUG_DUMP_CFG);
@@ -490,8 +484,8 @@ public class CMenu
 		menu_toolStripMenuItem_debug_console.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_programmer.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_dsq.Click += onDebugClick;
-		menu_toolStripMenuItem_debug_script.Click += onDebugClick;
-		menu_toolStripMenuItem_debug_test.Click += onDebugClick;
+		menu_toolStripMenuItem_debug_generate_script.Click += onDebugClick;
+		menu_toolStripMenuItem_debug_run_script.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_frames.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_selftest.Click += onDebugClick;
 		menu_toolStripMenuItem_debug_dump_cfg.Click += onDebugClick;
@@ -512,8 +506,8 @@ public class CMenu
 		Program.SetToolTip(menu_toolStripMenuItem_debug_console, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_CONSOLE));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_programmer, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_PROGRAMMER));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_dsq, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SEND_DSQ));
-		Program.SetToolTip(menu_toolStripMenuItem_debug_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
-		Program.SetToolTip(menu_toolStripMenuItem_debug_test, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_generate_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_SCRIPT));
+		Program.SetToolTip(menu_toolStripMenuItem_debug_run_script, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_RUN_SCRIPT));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_frames, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_GENERATE_FRAME));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_selftest, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_SELF_TEST));
 		Program.SetToolTip(menu_toolStripMenuItem_debug_dump_cfg, m_resource.get(CResource.STRING.TOOLTIP_MENU_DEBUG_DUMP_CFG));
@@ -544,13 +538,13 @@ public class CMenu
 		menu_toolStripMenuItem_task_dlnb.Visible = false;
 		// The whole Debug menu, and the run-script item separately, follow Program.FULL_VERSION.
 		menu_toolStripMenuItem_debug.Visible = Program.FULL_VERSION;
-		menu_toolStripMenuItem_debug_test.Visible = Program.FULL_VERSION;
+		menu_toolStripMenuItem_debug_run_script.Visible = Program.FULL_VERSION;
 		menu_toolStripMenuItem_help_help.Image = m_resource.get(CResource.ICON.HELP);
 		// Layout is suspended while the four top-level menus are added, then run once, so the
 		// strip is not laid out again for each item.
 		menu.SuspendLayout();
-		ToolStripItem[] items6 = new ToolStripItem[4] { menu_toolStripMenuItem_task, menu_toolStripMenuItem_setup, menu_toolStripMenuItem_debug, menu_toolStripMenuItem_help };
-		menu.Items.AddRange(items6);
+		ToolStripItem[] menus = new ToolStripItem[4] { menu_toolStripMenuItem_task, menu_toolStripMenuItem_setup, menu_toolStripMenuItem_debug, menu_toolStripMenuItem_help };
+		menu.Items.AddRange(menus);
 		menu.ResumeLayout(performLayout: false);
 		menu.PerformLayout();
 	}
@@ -626,7 +620,7 @@ public class CMenu
 			string text;
 			// This hard-coded label replaces the resource text set in the constructor. UB devices
 			// get the Quattro LNB wording, and every other type gets Satellite Position.
-			if (!(device.Type == CDevice.TYPE.LNB))
+			if (device.Type != CDevice.TYPE.LNB)
 			{
 				text = "Satellite Position";
 			}
@@ -657,7 +651,7 @@ public class CMenu
 			// A new separator is built on each refill because the one added earlier is discarded
 			// by the Clear above. The child items themselves are reused, so the Checked states set
 			// above carry into the rebuilt submenu.
-			ToolStripItem[] obj5 = new ToolStripItem[6]
+			ToolStripItem[] quattroItems = new ToolStripItem[6]
 			{
 				menu_toolStripMenuItem_setup_input_quattro_ABCD,
 				new ToolStripSeparator(),
@@ -666,13 +660,13 @@ public class CMenu
 				menu_toolStripMenuItem_setup_input_quattro_C,
 				menu_toolStripMenuItem_setup_input_quattro_D
 			};
-			menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(obj5);
-			ToolStripItem[] items = new ToolStripItem[2]
+			menu_toolStripMenuItem_setup_input_quattro.DropDownItems.AddRange(quattroItems);
+			ToolStripItem[] widebandItems = new ToolStripItem[2]
 			{
 				menu_toolStripMenuItem_setup_input_wideband_AB,
 				menu_toolStripMenuItem_setup_input_wideband_CD
 			};
-			menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(items);
+			menu_toolStripMenuItem_setup_input_wideband.DropDownItems.AddRange(widebandItems);
 		}
 	}
 
@@ -873,11 +867,11 @@ public class CMenu
 		{
 			raise_DebugItemClicked(DEBUG.DSQ_FILE);
 		}
-		else if (sender == menu_toolStripMenuItem_debug_script)
+		else if (sender == menu_toolStripMenuItem_debug_generate_script)
 		{
 			raise_DebugItemClicked(DEBUG.SCRIPT_SUMMARY);
 		}
-		else if (sender == menu_toolStripMenuItem_debug_test)
+		else if (sender == menu_toolStripMenuItem_debug_run_script)
 		{
 			raise_DebugItemClicked(DEBUG.SCRIPT_FILE);
 		}

@@ -153,12 +153,12 @@ public class CTabUbCmd
         
         // === dataset
         
-        m_cfg_init_I = new DB_UB_Config[8];
+        m_cfg_init_I = new DB_UB_Config[CUnicableI.USERBAND];
         for (i = 0; i < m_cfg_init_I.Length; i++) {
             m_cfg_init_I[i] = init( new DB_UB_Config(), i, STANDARD.EN50494 );
         }
         
-        m_cfg_init_II = new DB_UB_Config[32];
+        m_cfg_init_II = new DB_UB_Config[CUnicableII.USERBAND];
         for (i = 0; i < m_cfg_init_II.Length; i++) {
             m_cfg_init_II[i] = init( new DB_UB_Config(), i, STANDARD.EN50607 );
         }
@@ -262,9 +262,7 @@ public class CTabUbCmd
     
     private void onCurrentCellDirtyStateChanged(Object sender, EventArgs e)
     {
-        DataGridViewCell cell = null;
-        
-        cell = m_data.grid.CurrentCell;
+        DataGridViewCell cell = m_data.grid.CurrentCell;
         
         if(cell != null && m_data.grid.IsCurrentCellDirty && 
           (cell.GetType() == typeof(DataGridViewComboBoxCell)))
@@ -298,9 +296,6 @@ public class CTabUbCmd
         
         CFilter frame = null;
         LO lo = null;
-        
-        frame = null;
-        f = null;
         
         c = Current;
         
@@ -421,8 +416,8 @@ public class CTabUbCmd
         
         if(m_data.grid.InvokeRequired)
         {
-            Action<CRequest> day = onDeviceLoaded;
-            m_data.grid.Invoke(day, req);
+            Action<CRequest> d = onDeviceLoaded;
+            m_data.grid.Invoke(d, req);
             return;
         }
         
@@ -437,7 +432,7 @@ public class CTabUbCmd
             reset(m_cfg_init_II[k]);
         }
         
-        probe = (CVersion.Probe)req.Probe;
+        probe = req.Probe;
         
         if(probe == null || probe.Devices == null || probe.Devices.Length == 0)
         {
@@ -480,14 +475,14 @@ public class CTabUbCmd
             for (i = 0; i < cfg.cfg.Length; i++) {
                 if((cfg.cfg[i].Group & probe.Group) != 0)
                 {
-                    if((((byte)(cfg.cfg[i].Standard)) & 2) != 0 && c < m_cfg_init_I.Length) {
+                    if((cfg.cfg[i].Standard & STANDARD.EN50494) != 0 && c < m_cfg_init_I.Length) {
                         dst[c] = m_cfg_init_I[c];
                         dst[c].Frequency = cfg.cfg[i].Frequency;
                         dst[c].Pin = cfg.cfg[i].Pin;
                         c++;
                     }
                     
-                    if((((byte)(cfg.cfg[i].Standard)) & 1) != 0) {
+                    if((cfg.cfg[i].Standard & STANDARD.EN50607) != 0) {
                         k = Program.FirstBit((uint)map);
                         
                         if(k >= 0 && k < m_cfg_init_II.Length) {

@@ -29,14 +29,14 @@ namespace PRIRIRO
 			CTabDevStatus.Data dataStatus = new CTabDevStatus.Data();
 			dataStatus.panel = panel1;
 			dataStatus.grid = dataGridView1;
-			dataStatus.label[0, 0] = label1;
-			dataStatus.label[1, 0] = label2;
-			dataStatus.label[0, 1] = label3;
-			dataStatus.label[1, 1] = label4;
-			dataStatus.label[0, 2] = label5;
-			dataStatus.label[1, 2] = label6;
-			dataStatus.label[0, 3] = label7;
-			dataStatus.label[1, 3] = label8;
+			dataStatus.label[0, CTabDevStatus.Data.LABEL_MODEL] = label1;
+			dataStatus.label[1, CTabDevStatus.Data.LABEL_MODEL] = label2;
+			dataStatus.label[0, CTabDevStatus.Data.LABEL_FIRMWARE] = label3;
+			dataStatus.label[1, CTabDevStatus.Data.LABEL_FIRMWARE] = label4;
+			dataStatus.label[0, CTabDevStatus.Data.LABEL_CONFIG] = label5;
+			dataStatus.label[1, CTabDevStatus.Data.LABEL_CONFIG] = label6;
+			dataStatus.label[0, CTabDevStatus.Data.LABEL_TEMPERATURE] = label7;
+			dataStatus.label[1, CTabDevStatus.Data.LABEL_TEMPERATURE] = label8;
 			dataStatus.agcControl = checkBox16;
 			dataStatus.ub = uBDataGridViewTextBoxColumn;
 			dataStatus.available = availableDataGridViewImageColumn;
@@ -432,7 +432,6 @@ namespace PRIRIRO
 				null,
 				new CRequest(CRequest.TYPE.PROGRAMMER_LEAVE_PROG)
 			};
-			CRequest[] request = null;
 			CMemory layout = null;
 			filename = m_dialog.open("Select DSQ File", CFileDialog.EXT.DSQ);
 			if(filename == null)
@@ -443,8 +442,7 @@ namespace PRIRIRO
 			// even if loading fails.
 			m_dialog.Previous.name = filename;
 			updates[1] = CProbeFilter.load(filename);
-			request = updates;
-			if(request[1] == null)
+			if(updates[1] == null)
 			{
 				return;
 			}
@@ -453,14 +451,14 @@ namespace PRIRIRO
 			if(checkLayout)
 			{
 				layout = CMemory.get_Layout(os);
-				if(!layout.accept(request[1]))
+				if(!layout.accept(updates[1]))
 				{
 					CPopUp.warn("This update is not compatible with your device");
 					return;
 				}
 			}
-			request[2].Done = new Action<CRequest>(onDsqFileSent);
-			onRequest(this, new CRequest(request));
+			updates[2].Done = new Action<CRequest>(onDsqFileSent);
+			onRequest(this, new CRequest(updates));
 		}
 
 		private void onDsqFileSent(CRequest req)
@@ -486,8 +484,7 @@ namespace PRIRIRO
 
 		private void onUpdateDevice()
 		{
-			CRequest req = null;
-			req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
+			CRequest req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
 			req.Done = new Action<CRequest>(onRequestPerformed);
 			onRequest(this, req);
 		}
@@ -554,8 +551,8 @@ namespace PRIRIRO
 			}
 			// The dialog edits the device in place for the outputs given by mask; reselecting it
 			// afterwards rebuilds the config tab from the edited device.
-			Output updater = new Output(m_resource, device, mask);
-			updater.ShowDialog();
+			Output output = new Output(m_resource, device, mask);
+			output.ShowDialog();
 			onDeviceSelected(device);
 		}
 		
@@ -621,8 +618,7 @@ namespace PRIRIRO
 		
 		private void onTestCommunication()
 		{
-			CRequest req = null;
-			req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
+			CRequest req = new CRequest(CRequest.TYPE.DEVICE_PROBE);
 			req.Done = new Action<CRequest>(onTestCommunicationPerformed);
 			onRequest(this, req);
 		}
