@@ -820,7 +820,7 @@ public class CDBLornerex: CDevice.IDatabase
 	{
 		prepare( device);
 		// compare them
-		return q.Compare( refDB, (int[])m_db);
+		return CIntArray.Compare( refDB, (int[])m_db);
 	}
 
 	/// <summary>update the database from the current device configuration</summary>

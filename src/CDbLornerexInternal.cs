@@ -23,7 +23,7 @@ public class CDbLornerexInternal
 
         ret = new int[dbi.m_db.Length];
         if (ret != null)
-            q.Copy(dbi.m_db, ret, 0);
+            CIntArray.Copy(dbi.m_db, ret, 0);
         return ret;
     }
     /// <summary>

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 /// Small int array helpers; m_data is never assigned in this class, so Length throws unless it is
 /// set.
 /// </summary>
-public class q
+public class CIntArray
 {
     private int[] m_data;
     //  for size only
@@ -21,7 +21,7 @@ public class q
             return false;
         l = @ref.Length;
         for (n = 0; n < l; n++)
-            if (@ref[n] != arr[(int)n])
+            if (@ref[n] != arr[n])
                 res = false;
         return res;
     }
