@@ -95,7 +95,7 @@ public class CBurnIn
             {
                 // 8 minus fls8 of the second byte; for example 0x20 gives 8 - 6 = 2, assuming fls8
                 // is 1-based.
-                return (byte)(8 - power.fls8(m_data[index * 2 + 1]));
+                return (byte)(8 - CBits.fls8(m_data[index * 2 + 1]));
             }
         }
     }

@@ -78,7 +78,7 @@ public class CLongTermLog
             get
             {
                 // Uses only the low nibble of byte 1, so the result lies between 0 and 4.
-                return (byte)(4 - power.fls8(m_data[index * 2 + 1] & 0x0Fu));
+                return (byte)(4 - CBits.fls8(m_data[index * 2 + 1] & 0x0Fu));
             }
         }
     }

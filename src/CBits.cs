@@ -1,5 +1,5 @@
 /// <summary>Bit helpers of the programmer logs.</summary>
-public static class power
+public static class CBits
 {
 	/// <summary>"Find last set" of the low 8 bits, 1-based: 0x20 gives 6, 0 gives 0.</summary>
 	public static int fls8(uint x)
