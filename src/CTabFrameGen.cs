@@ -93,9 +93,9 @@ public class CTabFrameGen
             new CFrameSwitchAllOnII(0),
             new CFrameChannelChangeII(0),
             new CFrameChannelPresetChangeII(0,0),
-            new CFrameConfigPinAndMisellaneousII(0,0),
+            new CFrameConfigPinAndMiscellaneousII(0,0),
             new CFrameConfigBandwidthAndLfII(0,0),
-            new CFrameMisselaneousII(0,0),
+            new CFrameMiscellaneousII(0,0),
             new CFrameConfigExtendedII(0,0),
             new CFrameUbAvail(),
             new CFrameUbPin(),
@@ -439,14 +439,14 @@ public class CTabFrameGen
         }
     }
 
-    private delegate void AnserEventHandler(byte[] answer);
+    private delegate void AnswerEventHandler(byte[] answer);
 
     private void onPropertyChanged(byte[] answer)
     {
         // Invoke blocks until the UI thread has run the refresh.
         if (m_data.propertyGrid.InvokeRequired)
         {
-            AnserEventHandler handler = new AnserEventHandler(onPropertyChanged);
+            AnswerEventHandler handler = new AnswerEventHandler(onPropertyChanged);
             m_data.propertyGrid.Invoke(handler, new object[]{answer});
             return;
         }
@@ -458,7 +458,7 @@ public class CTabFrameGen
     {
         if (m_data.receiveBuffer.InvokeRequired)
         {
-            AnserEventHandler handler = new AnserEventHandler(onRichTextChanged);
+            AnswerEventHandler handler = new AnswerEventHandler(onRichTextChanged);
             m_data.receiveBuffer.Invoke(handler, new object[]{answer});
             return;
         }
