@@ -43,9 +43,9 @@ internal class CFrameConfigII : CUbFilterII
     }
 }
 
-internal class CFrameConfigPinAndMisellaneousII : CFrameConfigII
+internal class CFrameConfigPinAndMiscellaneousII : CFrameConfigII
 {
-    public CFrameConfigPinAndMisellaneousII(int ub, int value)
+    public CFrameConfigPinAndMiscellaneousII(int ub, int value)
         : base(ub, "Config PIN and Miscellaneous", 0, value)
     { }
 }
@@ -66,18 +66,18 @@ internal class CFrameConfigExtendedII : CFrameConfigII
 
 // Group 2; the DiSEqC burst settings below are its values: bit 0 high band, bits 2..1 disabled (0),
 // even (1) or position (2).
-internal class CFrameMisselaneousII : CFrameConfigII
+internal class CFrameMiscellaneousII : CFrameConfigII
 {
-    public CFrameMisselaneousII(int ub, int value)
+    public CFrameMiscellaneousII(int ub, int value)
         : this(ub, "Miscellaneous", value)
     { }
 
-    protected CFrameMisselaneousII(int ub, String name, int value)
+    protected CFrameMiscellaneousII(int ub, String name, int value)
         : base(ub, name, 2, value)
     { }
 }
 
-internal class CFrameDiseqcBurstDisLoII : CFrameMisselaneousII
+internal class CFrameDiseqcBurstDisLoII : CFrameMiscellaneousII
 {
     public static CFrameDiseqcBurstDisLoII fromArray(byte[] data)
     {
@@ -90,7 +90,7 @@ internal class CFrameDiseqcBurstDisLoII : CFrameMisselaneousII
     { }
 }
 
-internal class CFrameDiseqcBurstDisHiII : CFrameMisselaneousII
+internal class CFrameDiseqcBurstDisHiII : CFrameMiscellaneousII
 {
     public static CFrameDiseqcBurstDisHiII fromArray(byte[] data)
     {
@@ -103,7 +103,7 @@ internal class CFrameDiseqcBurstDisHiII : CFrameMisselaneousII
     { }
 }
 
-internal class CFrameDiseqcBurstEvenLoII : CFrameMisselaneousII
+internal class CFrameDiseqcBurstEvenLoII : CFrameMiscellaneousII
 {
     public static CFrameDiseqcBurstEvenLoII fromArray(byte[] data)
     {
@@ -116,7 +116,7 @@ internal class CFrameDiseqcBurstEvenLoII : CFrameMisselaneousII
     { }
 }
 
-internal class CFrameDiseqcBurstEvenHiII : CFrameMisselaneousII
+internal class CFrameDiseqcBurstEvenHiII : CFrameMiscellaneousII
 {
     public static CFrameDiseqcBurstEvenHiII fromArray(byte[] data)
     {
@@ -129,7 +129,7 @@ internal class CFrameDiseqcBurstEvenHiII : CFrameMisselaneousII
     { }
 }
 
-internal class CFrameDiseqcBurstPosHiII : CFrameMisselaneousII
+internal class CFrameDiseqcBurstPosHiII : CFrameMiscellaneousII
 {
     public static CFrameDiseqcBurstPosHiII fromArray(byte[] data)
     {

@@ -25,8 +25,8 @@ public class FrameTests
         Assert.Equal(new byte[] { 0x77, 0x3A, 0x03 }, evenHi);
         CFrameDiseqcBurstEvenHiII parsed = Assert.IsType<CFrameDiseqcBurstEvenHiII>(CProbeFilter.find(evenHi));
         Assert.Equal(7, parsed.UB);
-        Assert.IsType<CFrameDiseqcBurstPosHiII>(CProbeFilter.find(bytes(new CFrameMisselaneousII(1, 5))));
-        Assert.Null(CProbeFilter.find(bytes(new CFrameMisselaneousII(1, 4))));
+        Assert.IsType<CFrameDiseqcBurstPosHiII>(CProbeFilter.find(bytes(new CFrameMiscellaneousII(1, 5))));
+        Assert.Null(CProbeFilter.find(bytes(new CFrameMiscellaneousII(1, 4))));
         Assert.Null(CProbeFilter.find(bytes(new CFrameConfigExtendedII(1, 3))));
     }
 
