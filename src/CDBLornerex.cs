@@ -497,7 +497,7 @@ public class CDBLornerex: CDevice.IDatabase
 		writer = new StreamWriter( filename);
 		// build string
 		writer.WriteLine( "[ODU_VER]");
-		writer.WriteLine( "version={0,-20}; {1}", CStringConverter.firmware( m_db.odu_ver, ','), CVersion.get_Description( m_db.odu_ver));
+		writer.WriteLine( "version={0,-20}; {1}", CStringConverter.firmware( m_db.odu_ver, ','), CVersion.getDescription( m_db.odu_ver));
 		writer.WriteLine( "");
 		writer.WriteLine( "[ODU_NAME]");
 		writer.WriteLine( "name={0,-23}; symbolic name, can be obtained from BF 04 5A 1D, or when accessing memory", "\"" + CStringConverter.ToName( m_db.odu_name) + "\"");

@@ -75,7 +75,7 @@ using System;
 		/// <summary>
 		/// An OS value with no case here leaves blocks null and yields an empty map.
 		/// </summary>
-		static public CMemory get_Layout(OS os)
+		static public CMemory getLayout(OS os)
         {
             CMemory memory;
 			Block[] flashII = null, flashE = null, flashP = null;

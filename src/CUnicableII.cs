@@ -118,7 +118,7 @@ internal class CFrameUbInUse : CUnicableQuery
 
 internal class CUbFilterII : CUnicableII
 {
-    protected static int get_Tword(byte[] data)
+    protected static int getTword(byte[] data)
     {
         if (data == null || data.Length < 4)
             return -1;
@@ -310,7 +310,7 @@ internal class CFramePowerOffII : CUbFilterII
 
         // Tuning words 0 to 3 on command 0x70 are special commands; only 0 is power off, so real
         // channel changes are not matched here.
-        if (get_Tword(data) != 0)
+        if (getTword(data) != 0)
             return null;
         frame = new CFramePowerOffII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -330,7 +330,7 @@ internal class CFrameSwitchOnCwCenterII : CUbFilterII
     {
         CFrameSwitchOnCwCenterII frame = null;
 
-        if (get_Tword(data) != 1)
+        if (getTword(data) != 1)
             return null;
         frame = new CFrameSwitchOnCwCenterII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -349,7 +349,7 @@ internal class CFrameSwitchOnCwCenter20MHZII : CUbFilterII
     {
         CFrameSwitchOnCwCenter20MHZII frame = null;
 
-        if (get_Tword(data) != 2)
+        if (getTword(data) != 2)
             return null;
         frame = new CFrameSwitchOnCwCenter20MHZII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -368,7 +368,7 @@ internal class CFrameSwitchAllOnII : CUbFilterII
     {
         CFrameSwitchAllOnII frame = null;
 
-        if (get_Tword(data) != 3)
+        if (getTword(data) != 3)
             return null;
         frame = new CFrameSwitchAllOnII(0);
         return frame.probe(data, 1, 1) ? frame : null;

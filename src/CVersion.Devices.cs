@@ -66,7 +66,7 @@ public partial class CVersion
 	}
 
 	/// <summary>Text written after the version in the .txt export: the product it belongs to.</summary>
-	public static string get_Description(uint version)
+	public static string getDescription(uint version)
 	{
 		return Program.ProductName(Program.ModuleId(version));
 	}

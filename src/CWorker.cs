@@ -484,7 +484,7 @@ public class CWorker
         {
             return;
         }
-        layout = CMemory.get_Layout(probe.Os)[Block.TYPE.BURNIN];
+        layout = CMemory.getLayout(probe.Os)[Block.TYPE.BURNIN];
         param = new CDeviceReader.Params();
         param.BurnIn = req.BurnIn;
 
@@ -521,7 +521,7 @@ public class CWorker
         {
             return;
         }
-        layout = CMemory.get_Layout(probe.Os)[Block.TYPE.LTL];
+        layout = CMemory.getLayout(probe.Os)[Block.TYPE.LTL];
         param = new CDeviceReader.Params();
         param.LongTermLog = req.LongTermLog;
         param.LTL = new CLongTermLog[layout.Length];

@@ -312,7 +312,7 @@ public class CStubLnb
 
   private int sector(Block.TYPE type)
   {
-    Block[] b=CMemory.get_Layout(m_os)[type];
+    Block[] b=CMemory.getLayout(m_os)[type];
     return (b==null||b.Length==0)?-1:(int)b[0].Begin;
   }
 

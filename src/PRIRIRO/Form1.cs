@@ -452,7 +452,7 @@ namespace PRIRIRO
 			// probed OS before anything is sent to the device.
 			if(checkLayout)
 			{
-				layout = CMemory.get_Layout(os);
+				layout = CMemory.getLayout(os);
 				if(!layout.accept(request[1]))
 				{
 					CPopUp.warn("This update is not compatible with your device");

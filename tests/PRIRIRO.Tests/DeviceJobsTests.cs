@@ -57,10 +57,10 @@ public class DeviceJobsTests : IDisposable
         new CDBLornerex(new byte[CDBLornerex.Size]).ToDsqFile(dev, file);
         // One sector of the firmware block alone would leave the device's program broken.
         File.WriteAllLines(partial, new[] { "7F 02 00 20 00" }.Concat(File.ReadAllLines(file)));
-        Assert.False(CMemory.get_Layout(probe.Os).accept(CProbeFilter.load(partial)));
+        Assert.False(CMemory.getLayout(probe.Os).accept(CProbeFilter.load(partial)));
 
         CRequest update = CProbeFilter.load(file);
-        Assert.True(CMemory.get_Layout(probe.Os).accept(update));
+        Assert.True(CMemory.getLayout(probe.Os).accept(update));
         Send(update);
         File.Delete(file);
         File.Delete(partial);
