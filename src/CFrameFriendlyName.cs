@@ -22,8 +22,7 @@ public class CFrameFriendlyName : CCrcFrame
 	[DisplayName("Name")]
 	public string Ascii {
 		get {
-			string s = CStringConverter.ToAscii(m_name);
-			return s;
+			return CStringConverter.ToAscii(m_name);
 		}
 	}
 

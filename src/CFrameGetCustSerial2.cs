@@ -22,8 +22,7 @@ public class CFrameGetCustSerial2 : CCrcFrame
     [DisplayName("Data")]
     public string Hex {
         get {
-            string s = CStringConverter.ToHex(m_data);
-            return s;
+            return CStringConverter.ToHex(m_data);
         }
     }
 

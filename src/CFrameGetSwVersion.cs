@@ -51,8 +51,7 @@ public class CFrameGetSwVersion : CCrcFrame
 	[DisplayName("Version")]
 	public string Dec {
 		get {
-			string v = CStringConverter.firmware(m_version, '.');
-			return v;
+			return CStringConverter.firmware(m_version, '.');
 		}
 	}
 

@@ -22,8 +22,7 @@ public class CFrameSetCustSerial1 : CCrcFrame
 	public byte[] Data {
 		get {
 			// Data reads back the payload part of the send buffer, as last set.
-			byte[] data = getDataBuffer(m_frame.send);
-			return data;
+			return getDataBuffer(m_frame.send);
 		}
 		set {
 			// The payload length accepted here is handled by setDataBuffer.

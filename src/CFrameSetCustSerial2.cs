@@ -23,8 +23,7 @@ public class CFrameSetCustSerial2 : CCrcFrame
 		get {
 			// Reads back the payload held in the send buffer, so it shows what will be
 			// transmitted.
-			byte[] data = getDataBuffer(m_frame.send);
-			return data;
+			return getDataBuffer(m_frame.send);
 		}
 		set {
 			setDataBuffer(value);

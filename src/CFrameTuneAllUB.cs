@@ -23,8 +23,7 @@ public class CFrameTuneAllUB : CCrcFrame
 	[Description("Value stored on 16 bits")]
 	public int Frequency {
 		get {
-			int f = (m_frame.send[2] << 8 | m_frame.send[3]);
-			return f;
+			return (m_frame.send[2] << 8 | m_frame.send[3]);
 		}
 		set{
 			byte[] data = null;

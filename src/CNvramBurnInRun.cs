@@ -42,9 +42,8 @@ public class CNvramBurnInRun : CCrcFrame
 		get {
 			// Byte 3 bit layout: bit 0 Run, bit 1 Delay, bit 2 Halt, bits 3-4 Pattern, bits 5-7
 			// Error.
-			bool r = ((m_frame.send[3] & 0x01) != 0) ? true : false;
+			return (m_frame.send[3] & 0x01) != 0;
 
-			return r;
 		}
 		set {
 			if (value == true) {
@@ -64,9 +63,8 @@ public class CNvramBurnInRun : CCrcFrame
     [Description("Start Burn In on next boot")]
 	public bool Delay {
 		get {
-			bool d = ((m_frame.send[3] & 0x02) != 0) ? true : false;
+			return (m_frame.send[3] & 0x02) != 0;
 
-			return d;
 		}
 		set {
 			if (value == true) {
@@ -84,9 +82,8 @@ public class CNvramBurnInRun : CCrcFrame
     [Description("The device will not be operational on Burn In failure")]
 	public bool Halt {
 		get {
-			bool h = ((m_frame.send[3] & 0x04) != 0) ? true : false;
+			return (m_frame.send[3] & 0x04) != 0;
 
-			return h;
 		}
 		set {
 			if (value == true) {
@@ -128,9 +125,8 @@ public class CNvramBurnInRun : CCrcFrame
     [Description("Set the tolerated number of reboot (Value stored on 3 bits)")]
 	public int Error {
 		get {
-			int e = m_frame.send[3] >> 5;
+			return m_frame.send[3] >> 5;
 
-			return e;
 		}
 		set {
 			if (value < 0) {
@@ -152,9 +148,8 @@ public class CNvramBurnInRun : CCrcFrame
     [Description("Duration in Minutes (Value stored on 16 bits)")]
 	public int Duration {
 		get {
-			int d = (m_frame.send[4] << 8 | m_frame.send[5]);
+			return (m_frame.send[4] << 8 | m_frame.send[5]);
 
-			return d;
 		}
 		set {
 			if (value < 1) {

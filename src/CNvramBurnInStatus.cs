@@ -20,40 +20,35 @@ public class CNvramBurnInStatus : CCrcFrame
 	[Category("Response")]
 	public bool Set {
 		get {
-			bool r = m_set;
-			return r;
+			return m_set;
 		}
 	}
 
 	[Category("Response")]
 	public bool Completed {
 		get {
-			bool r = m_completed;
-			return r;
+			return m_completed;
 		}
 	}
 
 	[Category("Response")]
 	public bool Failed {
 		get {
-			bool r = m_failed;
-			return r;
+			return m_failed;
 		}
 	}
 
 	[Category("Response")]
 	public int Reboot {
 		get {
-			int r = m_reboot;
-			return r;
+			return m_reboot;
 		}
 	}
 
 	[Category("Response")]
 	public int Time {
 		get {
-			int t = m_time;
-			return t;
+			return m_time;
 		}
 	}
 

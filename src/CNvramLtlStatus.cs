@@ -17,16 +17,14 @@ public class CNvramLtlStatus : CCrcFrame
 	[Category("Response")]
 	public int Reboot {
 		get {
-			int r = m_reboot;
-			return r;
+			return m_reboot;
 		}
 	}
 
 	[Category("Response")]
 	public int Hours {
 		get {
-			int h = m_hours;
-			return h;
+			return m_hours;
 		}
 	}
 
@@ -36,16 +34,14 @@ public class CNvramLtlStatus : CCrcFrame
 	[Category("Response")]
 	public int MinTemperature {
 		get {
-			int T = m_Tmin;
-			return T;
+			return m_Tmin;
 		}
 	}
 
 	[Category("Response")]
 	public int MaxTemperature {
 		get {
-			int T = m_Tmax;
-			return T;
+			return m_Tmax;
 		}
 	}
 

@@ -39,22 +39,19 @@ internal class CSelnoviaConfigHeader : CSelladorFilter
 		get {
 			// Ceiling of Length over the per-frame payload (send[1] - 1 = 31); 62 bytes gives (62
 			// + 30) / 31 = 2 frames.
-			int s = (Length + m_frame.send[1] - 2) / (m_frame.send[1] - 1);
-			return s;
+			return (Length + m_frame.send[1] - 2) / (m_frame.send[1] - 1);
 		}
 	}
 
 	public ushort Length {
 		get {
-			ushort l = (ushort)(m_frame.send[3] << 8 | m_frame.send[4]);
-			return l;
+			return (ushort)(m_frame.send[3] << 8 | m_frame.send[4]);
 		}
 	}
 
 	public ushort Checksum {
 		get {
-			ushort c = (ushort)(m_frame.send[5] << 8 | m_frame.send[6]);
-			return c;
+			return (ushort)(m_frame.send[5] << 8 | m_frame.send[6]);
 		}
 	}
 }

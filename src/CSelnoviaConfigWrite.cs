@@ -40,15 +40,13 @@ internal class CSelnoviaConfigWrite : CSelladorFilter
 	public byte this[int index] {
 		get {
 			// Index 0 maps to send[1], the first payload byte.
-			byte t = (byte)(m_frame.send[index + 1]);
-			return t;
+			return m_frame.send[index + 1];
 		}
 	}
 
 	public ushort Length {
 		get {
-			ushort l = (ushort)(m_frame.send.Length - 1);
-			return l;
+			return (ushort)(m_frame.send.Length - 1);
 		}
 	}
 }
