@@ -26,10 +26,8 @@ protected int m_db_min;
 protected int m_db_max;
 protected int m_db_value;
 public DataRange( int min, int max ) {
-int step = 1;
 this.Enabled = true;
-decimal increment = (decimal) step;
-this.m_increment = increment;
+this.m_increment = 1;
 this.m_decimal = 0;
 this.m_db_min = min;
 this.m_db_max = max;
@@ -38,36 +36,29 @@ this.set( min );
 public virtual bool Enabled {
 [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 get {
-bool result = this.m_enabled;
-return result; }
+return this.m_enabled; }
 [param: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 set {
 this.m_enabled = value; } }
 public decimal Increment {
 get {
-decimal result = this.m_increment;
-return result; } }
+return this.m_increment; } }
 public int DecimalPlaces {
 get {
-int result = this.m_decimal;
-return result; } }
+return this.m_decimal; } }
 public decimal Min {
 get {
-decimal result = this.convert_from( this.m_db_min );
-return result; } }
+return this.convert_from( this.m_db_min ); } }
 public decimal Max {
 get {
-decimal result = this.convert_from( this.m_db_max );
-return result; } }
+return this.convert_from( this.m_db_max ); } }
 public decimal Data {
 get {
-decimal result = this.convert_from( this.m_db_value );
-return result; }
+return this.convert_from( this.m_db_value ); }
 set {
 this.set( this.convert_to( value ) ); } }
 public virtual int get() {
-int result = this.m_db_value;
-return result; }
+return this.m_db_value; }
 /// <summary>
 /// Out-of-range values are clamped rather than rejected. This assumes min &lt;= max.
 /// </summary>
@@ -78,11 +69,9 @@ if( value > this.m_db_max ) {
 value = this.m_db_max; }
 this.m_db_value = value; }
 protected virtual decimal convert_from( int value ) {
-decimal result = (decimal) value;
-return result; }
+return value; }
 protected virtual int convert_to( decimal value ) {
-int result = decimal.ToInt32( value );
-return result; } }
+return decimal.ToInt32( value ); } }
 
 public class CDevice {
 public enum TYPE {
@@ -155,8 +144,7 @@ this.Channel = new CDevChannel();
 this.Config = new CDevConfig(); }
 public DevInput Quattro {
 get {
-DevInput result = this.m_quattro;
-return result; }
+return this.m_quattro; }
 set {
 // The input map of the previous Quattro input is carried over to the replacement. This assumes the
 // value being assigned is not null.
@@ -165,46 +153,38 @@ value.Map = this.m_quattro.Map; }
 this.m_quattro = value; } }
 public DevInput Wideband {
 get {
-DevInput result = this.m_wideband;
-return result; }
+return this.m_wideband; }
 set {
 this.m_wideband = value; } }
 public uint ProdFw {
 get {
-uint result = this.m_fw;
-return result; } }
+return this.m_fw; } }
 public uint ProdCfg {
 get {
-uint result = this.m_cfg;
-return result; } }
+return this.m_cfg; } }
 public virtual uint RuntimeFw {
 get {
-uint result = this.m_runtimeFw;
-return result; }
+return this.m_runtimeFw; }
 set {
 this.m_runtimeFw = value; } }
 public virtual uint RuntimeCfg {
 get {
-uint result = this.m_runtimeCfg;
-return result; }
+return this.m_runtimeCfg; }
 set {
 this.m_runtimeCfg = value; } }
 public int DiseqcMask {
 get {
-int result = this.m_diseqcMask;
-return result; }
+return this.m_diseqcMask; }
 set {
 this.m_diseqcMask = value; } }
 public int OutputMask {
 get {
-int result = this.m_outputMask;
-return result; }
+return this.m_outputMask; }
 set {
 this.m_outputMask = value; } }
 public CRange Range {
 get {
-CRange result = this.m_range;
-return result; }
+return this.m_range; }
 // The range object is stamped with this device's bandwidth, output-frequency and AGC limits.
 // Subclass constructors set those limits, so they must run before Range is assigned.
 set {
@@ -216,8 +196,7 @@ value.AgcCorrection = this.m_agcCorrection;
 this.m_range = value; } }
 public int LegacyMask {
 get {
-int result = this.m_legacyMask;
-return result; }
+return this.m_legacyMask; }
 set {
 // A nonzero legacy mask turns off the plain dynamic and fixed modes. A zero mask turns off all
 // their independent, shared and legacy variants.
@@ -329,19 +308,16 @@ index = (int) (index) + ( 0x01 ); } }
 return result; } }
 public DataRange DacAttenuation {
 get {
-DataRange result = this.m_dacAttenuation;
-return result; }
+return this.m_dacAttenuation; }
 set {
 this.m_dacAttenuation = value; } }
 public DataRange PowerThreshold {
 get {
-DataRange result = this.m_powerThreshold;
-return result; }
+return this.m_powerThreshold; }
 set {
 this.m_powerThreshold = value; } }
 public override string ToString() {
-string result = Program.ProductName( this.Item );
-return result; }
+return Program.ProductName( this.Item ); }
 public void setInput( CDevConfig.INPUT input ) {
 this.Config.Input = input; }
 public void setOutput( CDevChannel.MODE mode, CDevConfig.OUTPUT output ) {
@@ -510,8 +486,7 @@ this.checkConfig( configs, index ); }
 index = (int) (index) + ( 0x01 ); } }
 [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 public bool dfltConfig() {
-bool result = this.m_database.compare( this, this.RefDB );
-return result; }
+return this.m_database.compare( this, this.RefDB ); }
 public void ToLocalFile() {
 CFileDialog.File file;
 CFileDialog.EXT[] extensions = null;
@@ -543,12 +518,10 @@ else {
 if( (file.ext) == ( CFileDialog.EXT.LNB ) ) {
 this.m_database.ToLnbFile( this, file.name ); } } } } } }
 public virtual CRequest ToDsq( string friendlyName ) {
-CRequest result = this.m_database.ToDsq( this, friendlyName );
-return result; }
+return this.m_database.ToDsq( this, friendlyName ); }
 protected int[] RefDB {
 get {
-int[] result = this.m_refDB;
-return result; }
+return this.m_refDB; }
 set {
 this.m_refDB = value; } } }
 
@@ -591,8 +564,7 @@ this.Channel.Dynamic.cfg[ index ] = new DB_DEV_Config( index );
 index = (int) (index) + ( 0x01 ); } }
 public override uint RuntimeFw {
 get {
-uint result = base.RuntimeFw;
-return result; }
+return base.RuntimeFw; }
 set {
 uint fw;
 // The stored runtime firmware is never lower than the 0.0.0.7 value. Lower values are raised
@@ -604,8 +576,7 @@ fw = Program.ToUInt32( 0x00, 0x00, 0x00, 0x07 ); }
 base.RuntimeFw = fw; } }
 public override uint RuntimeCfg {
 get {
-uint result = base.RuntimeCfg;
-return result; }
+return base.RuntimeCfg; }
 set {
 uint runtimeCfg;
 // For one specific runtime firmware value the configuration word is byte-swapped before storing.
@@ -629,7 +600,6 @@ this.DiseqcMask = diseqcMask;
 this.OutputMask = outputMask; } } }
 public override CRequest ToDsq( string friendlyName ) {
 CRequest request = null;
-CRequest result;
 int outputMask;
 int diseqcMask;
 bool legacy = this.Config.Legacy;
@@ -647,8 +617,7 @@ request = base.ToDsq( friendlyName );
 this.Config.Legacy = legacy;
 this.DiseqcMask = diseqcMask;
 this.OutputMask = outputMask;
-result = request;
-return result; }
+return request; }
 /// <summary>
 /// The base overlap and EN50494 checks run first. Once they set an error, the stricter rules below
 /// are skipped, so only one message is reported.
