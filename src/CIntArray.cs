@@ -36,8 +36,7 @@ public class CIntArray
     public int Length
     {
         get {
-            int ret = m_data.Length;
-            return ret;
+            return m_data.Length;
         }
     }
 }

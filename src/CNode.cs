@@ -4,8 +4,7 @@ public abstract class CNode
 	{
 		get
 		{
-			CNode node = m_next;
-			return node;
+			return m_next;
 		}
 		set { m_next = value; }
 	}

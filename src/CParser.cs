@@ -61,8 +61,7 @@ public class CParser
     {
         get
         {
-            string txt = "output" + Path.DirectorySeparatorChar;
-            return txt;
+            return "output" + Path.DirectorySeparatorChar;
         }
     }
 

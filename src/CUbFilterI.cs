@@ -64,8 +64,7 @@ internal class CUbFilterI : CUnicableI
 
     public override String ToString()
     {
-        String ret = "[EN50494] " + m_name + " (UB" + UB + ")";
-        return ret;
+        return "[EN50494] " + m_name + " (UB" + UB + ")";
     }
 }
 

@@ -64,8 +64,7 @@ internal class CUnicableQuery : CUnicableII
 
     public override String ToString()
     {
-        String ret = "[EN50607] " + m_name;
-        return ret;
+        return "[EN50607] " + m_name;
     }
 }
 
@@ -170,8 +169,7 @@ internal class CUbFilterII : CUnicableII
     public override String ToString()
     {
         // The user band is shown counting from 1 while it is stored counting from 0.
-        String ret = "[EN50607] " + m_name + " (UB" + (UB + 1) + ")";
-        return ret;
+        return "[EN50607] " + m_name + " (UB" + (UB + 1) + ")";
     }
 }
 
@@ -283,8 +281,7 @@ internal class CFrameUbBandwidth : CUbFilterII
 
     public override String ToString()
     {
-        String ret = "[SKY] " + m_name + " (UB" + (UB + 1) + ")";
-        return ret;
+        return "[SKY] " + m_name + " (UB" + (UB + 1) + ")";
     }
 
     protected override Int32 check_answer(byte[] answer)
@@ -382,8 +379,7 @@ internal class CFrameSwitchAllOnII : CUbFilterII
 
     public override String ToString()
     {
-        String ret = "[EN50607] " + m_name;
-        return ret;
+        return "[EN50607] " + m_name;
     }
 }
 
@@ -493,8 +489,7 @@ internal class CFrameChannelChangeII : CUbFilterII
             // the subtraction in the setter.
             if ( bIF < 0xd5)
                 bIF += 0x07F6;
-            int transp = bIF + T_OFFSET +  m_lo[band];
-            return transp;
+            return bIF + T_OFFSET +  m_lo[band];
         }
         set
         {

@@ -24,8 +24,7 @@ public class ENTDacAttenuation : DataRange, CAgcCorrection
         new_value = old_value + (decimal)(INT_AGC_STEP);
         if (new_value > (decimal)INT_AGC_MAX)
             new_value = (decimal)INT_AGC_MAX;
-        decimal diff = new_value - old_value;
-        return diff;
+        return new_value - old_value;
     }
     /// <summary>
     /// Returns the change that lowers the level by 4 dB, floored at -30 dB; at -28 dB the result is
@@ -40,8 +39,7 @@ public class ENTDacAttenuation : DataRange, CAgcCorrection
         new_value = old_value - (decimal)(INT_AGC_STEP);
         if (new_value < (decimal)INT_AGC_MIN)
             new_value = (decimal)INT_AGC_MIN;
-        decimal diff = new_value - old_value;
-        return diff;
+        return new_value - old_value;
     }
 
     /// <summary>

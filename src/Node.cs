@@ -71,8 +71,7 @@ public class CNodeEcho : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = new CNodeEcho(m_global, param);
-        return node;
+        return new CNodeEcho(m_global, param);
     }
 
     override public void run()
@@ -108,8 +107,7 @@ public class CNodeEmpty : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = null;
-        return node;
+        return null;
     }
 
     override public void run()
@@ -124,9 +122,8 @@ public class CNodeExit : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = this;
+        return this;
 
-        return node;
     }
 
     override public void run()
@@ -1269,8 +1266,7 @@ public class CNodeDump : CNode
     public CNodeDump(Global global) : base(global, null) { }
     override public CNode parse(string[] param)
     {
-        CNode node = this;
-        return node;
+        return this;
     }
 
     override public void run()
