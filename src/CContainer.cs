@@ -28,12 +28,9 @@ using System.Collections.Generic;
 
         public static byte[] Sub(byte[] data, int index)
         {
-            byte[] bytes;
-            
             // Tail from index to the end; index equal to data.Length yields an empty array, not
             // null.
-            bytes = Sub(data, index, data.Length - index);
-            return bytes;
+            return Sub(data, index, data.Length - index);
         }
 
         public int Length

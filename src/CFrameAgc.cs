@@ -84,11 +84,8 @@ public class CFrameAgcFreezeInternal : CFrameAgc
 	[Description("Value from -20dB to +40dB (with a 5dB step)")]
 	public int Gain {
 		get {
-			int g;
-
 			// Gain is stored as 5 dB steps from -20 dB: step 0 is -20 and step 12 is +40.
-			g = m_frame.send[4] * 5 + -20;
-			return g;
+			return m_frame.send[4] * 5 + -20;
 		}
 		set {
 			if (value < -20) {

@@ -47,12 +47,9 @@ public class CFrameTuneAllUB : CCrcFrame
 	[Category("Properties")]
 	public POLARIZATION Polarization {
 		get {
-			POLARIZATION p;
-
 			// Only bit 0 is read; the vertical code 0x02 has bit 0 clear, so it reads back as
 			// VERTICAL.
-			p = ((m_frame.send[4] & 1) != 0) ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
-			return p;
+			return ((m_frame.send[4] & 1) != 0) ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
 		}
 		set {
 			byte[] data = null;

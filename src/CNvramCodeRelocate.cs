@@ -37,11 +37,8 @@ internal class CNvramCodeRelocate : CCrcFrame
 	[Category("Properties")]
 	public UInt32 CRC {
 		get {
-			UInt32 t;
-
 			// Reads the CRC big-endian from send[2..5], the same order the setter writes it.
-			t = (UInt32)(m_frame.send[2] << 24 | m_frame.send[3] << 16 | m_frame.send[4] << 8 | m_frame.send[5]);
-			return t;
+			return (UInt32)(m_frame.send[2] << 24 | m_frame.send[3] << 16 | m_frame.send[4] << 8 | m_frame.send[5]);
 		}
 		set {
 			byte[] data = new byte[4];

@@ -23,10 +23,7 @@ internal class CNvramCrc : CCrcFrame
 	[Category("Properties")]
 	public int Sector {
 		get {
-			int s;
-
-			s = m_frame.send[2];
-			return s;
+			return m_frame.send[2];
 		}
 		set {
 			// WHOLE_FLASH (0xff) bypasses clamping; any other value is clamped to 0..127.
@@ -50,10 +47,7 @@ internal class CNvramCrc : CCrcFrame
 	[Browsable(false)]
 	public ushort CRC {
 		get {
-			ushort t;
-
-			t = m_crc;
-			return t;
+			return m_crc;
 		}
 	}
 
@@ -61,11 +55,7 @@ internal class CNvramCrc : CCrcFrame
 	[DisplayName("CRC")]
 	public string Hex {
 		get {
-			string s;
-
-			ushort t = m_crc;
-			s = t.ToString("X");
-			return s;
+			return m_crc.ToString("X");
 		}
 	}
 

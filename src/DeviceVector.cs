@@ -17,17 +17,13 @@ public Int32 Length
 {
 get
 {
-Int32 temp;
-temp = m_data.Length;
-return temp;
+return m_data.Length;
 }
 }
 
 public static implicit operator CDevice[](DeviceVector data)
 {
-CDevice[] temp;
-temp = data.m_data;
-return temp;
+return data.m_data;
 }
 
 public Int32 PushBack(CDevice[] obj)

@@ -1001,11 +1001,7 @@ public class CNodeDB : CNode
             if (param[1] != "load")
                 return null;
 
-            CNodeDB nodeLoad = null;
-
-            nodeLoad = new CNodeDB(m_global, param);
-
-            return nodeLoad;
+            return new CNodeDB(m_global, param);
         }
         if (param.Length >= 3)
         {

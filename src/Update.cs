@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 
 class Update
 {
@@ -13,15 +12,12 @@ class Update
 /// </summary>
 public Byte[] serialize()
 {
-CSerializer data = null;
-data = new CSerializer();
+CSerializer data = new CSerializer();
 data.put(CRC32);
 data.put(Version);
 data.put(Name);
 data.put(File);
-Byte[] temp;
-temp = (Byte[])data;
-return temp;
+return (Byte[])data;
 
 }
 }
