@@ -53,25 +53,25 @@ public class CWorker
         get { return m_version; }
     }
 
-    protected void raise_Detection([MarshalAs(UnmanagedType.U1)] bool value0)
+    protected void raise_Detection([MarshalAs(UnmanagedType.U1)] bool detected)
     {
         DetectionEventHandler handler = null;
 
         handler = Detection;
         if (handler != null)
         {
-            handler(value0);
+            handler(detected);
         }
     }
 
-    protected void raise_Progress(CProgress value0)
+    protected void raise_Progress(CProgress progress)
     {
         ProgressEventHandler handler = null;
 
         handler = Progress;
         if (handler != null)
         {
-            handler(value0);
+            handler(progress);
         }
     }
 
