@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -141,7 +140,6 @@ public class CFilter
 		}
 	}
 
-	[return: MarshalAsAttribute(UnmanagedType.U1)]
 	public bool probe(byte[] data, int match, uint flag) {
 		int size = data.Length;
 		int limit = m_frame.send.Length;
@@ -166,7 +164,6 @@ public class CFilter
 		return true;
 	}
 
-	[return: MarshalAsAttribute(UnmanagedType.U1)]
 	protected bool compare(byte[] data, int size) {
 		if (data == null || m_frame.send.Length < size)
 			return false;
@@ -178,7 +175,6 @@ public class CFilter
 		return true;
 	}
 
-	[return: MarshalAsAttribute(UnmanagedType.U1)]
 	protected bool compare(byte[] data) {
 		return compare(data, m_frame.send.Length);
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Small int array helpers; m_data is never assigned in this class, so Length throws unless it is
@@ -10,7 +9,6 @@ public class CIntArray
 {
     private int[] m_data;
     //  for size only
-    [return: MarshalAs(UnmanagedType.U1)]
     public static bool Compare(int[] @ref, int[] arr)
     {
         int n, l;

@@ -156,7 +156,6 @@ using System;
             }
         }
 
-        [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] 
         bool accept(CMemory update)
         {
             int i, j;
@@ -195,7 +194,6 @@ using System;
             return z;
         }
 
-        [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] 
         public bool accept(CRequest req)
         {
             CRequest tmp;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -12,7 +11,7 @@ using System.Windows.Forms;
 /// </summary>
 public class CWorker
 {
-    public delegate void DetectionEventHandler([MarshalAs(UnmanagedType.U1)] bool detected);
+    public delegate void DetectionEventHandler(bool detected);
     public delegate void ProgressEventHandler(CProgress progress);
 
     // Events
@@ -53,7 +52,7 @@ public class CWorker
         get { return m_version; }
     }
 
-    protected void raise_Detection([MarshalAs(UnmanagedType.U1)] bool detected)
+    protected void raise_Detection(bool detected)
     {
         DetectionEventHandler handler = null;
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Media;
 using System.Text.RegularExpressions;
-using System.Runtime.InteropServices;
 using System.Windows.Forms.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Resources;
@@ -34,10 +33,8 @@ this.m_db_max = max;
 this.set( min );
 }
 public virtual bool Enabled {
-[return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 get {
 return this.m_enabled; }
-[param: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 set {
 this.m_enabled = value; } }
 public decimal Increment {
@@ -87,7 +84,6 @@ void ToDsqFile( CDevice device, string filename );
 void ToLnbFile( CDevice device, string filename );
 CRequest ToDsq( CDevice device, string name );
 int[] ToArray();
-[return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 bool compare( CDevice device, int[] refDB );
 }
 
@@ -262,7 +258,6 @@ return result; } }
 /// Unavailable channels are ignored.
 /// </summary>
 public bool Errors {
-[return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 get {
 int index;
 DB_DEV_Config[] configs;
@@ -286,7 +281,6 @@ return result; } }
 /// Same rule as Errors, applied to warnings.
 /// </summary>
 public bool Warnings {
-[return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 get {
 int index;
 DB_DEV_Config[] configs;
@@ -484,7 +478,6 @@ configs[ index ].Warnings = null;
 configs[ index ].Errors = null;
 this.checkConfig( configs, index ); }
 index = (int) (index) + ( 0x01 ); } }
-[return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )]
 public bool dfltConfig() {
 return this.m_database.compare( this, this.RefDB ); }
 public void ToLocalFile() {
