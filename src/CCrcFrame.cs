@@ -72,7 +72,7 @@ public class CCrcFrame : CFilter
 			return false;
 		if (data.Length < 2)
 			return false;
-		return (data[data.Length - 1] == checksum(data, data.Length)) ? true : false;
+		return data[data.Length - 1] == checksum(data, data.Length);
 	}
 
 	/// <summary>

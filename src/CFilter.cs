@@ -52,7 +52,7 @@ public class CFilter
 		}
 
 		/* return true or false value */
-		return (tmp >= version) ? true : false;
+		return tmp >= version;
 	}
 
 	public static bool Feature(OS os, byte[] firmware, CFilter filter) {

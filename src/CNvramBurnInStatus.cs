@@ -80,9 +80,9 @@ public class CNvramBurnInStatus : CCrcFrame
 	protected void setStatus(byte status)
 	{
 		// The status byte uses bit 0 for set, bit 1 for completed and bit 2 for failed.
-		m_set = ((status & 0x01) != 0) ? true : false;
-		m_completed = ((status & 0x02) != 0) ? true : false;
-		m_failed = ((status & 0x04) != 0) ? true : false;
+		m_set = (status & 0x01) != 0;
+		m_completed = (status & 0x02) != 0;
+		m_failed = (status & 0x04) != 0;
 	}
 
 	// protected

@@ -232,7 +232,7 @@ public class CProbeFilter
             {
                 if (reqs[count] != null)
                     count++;
-                burst = (filter.Flag & 16u) != 0 ? true : false;
+                burst = (filter.Flag & 16u) != 0;
             }
 
             // The array grows while one slot is still free, so reqs[count] stays valid after

@@ -411,7 +411,7 @@ public class CScript
 							if (param[0] == args[i].name)
 							{
 								node.Next = args[i].node.parse(param);
-								found = node.Next == null ? false : true;
+								found = node.Next != null;
 								break;
 							}
 						}

@@ -94,7 +94,7 @@ public class CSpectrumAcquisitionRun : CNvramFilter
 		}
 		get
 		{
-			return (m_frame.send[2] & (0x01 << 6)) == 0 ? false : true;
+			return (m_frame.send[2] & (0x01 << 6)) != 0;
 		}
 	}
 	

@@ -33,8 +33,7 @@ public class CTabProgrammer {
         // A new array is built on every get, so a caller that changes the result never alters the
         // defaults.
         get {
-            int[] Default_Timings_ = { 4, 4, 4, 50, 4 };
-            return Default_Timings_;
+            return new int[] { 4, 4, 4, 50, 4 };
         }
     }
 
@@ -143,14 +142,14 @@ public class CTabProgrammer {
             m_data.status.lnb_in.Text = Math.Round(req.Status.voltages[1], 2) + " V";
             m_data.status.lnb_loop.Text = Math.Round(req.Status.voltages[2], 2) + " V";
 
-            m_data.status.V0.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_0V ? true : false);
-            m_data.status.V13.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_13V ? true : false);
-            m_data.status.V18.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_18V ? true : false);
-            m_data.status.tone_on.Checked = (req.Status.sta_22kHz == true ? true : false);
+            m_data.status.V0.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_0V);
+            m_data.status.V13.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_13V);
+            m_data.status.V18.Checked = (req.Status.sta_voltage == CPic.CFG.CFG_SET_18V);
+            m_data.status.tone_on.Checked = req.Status.sta_22kHz;
             // Derived from tone_on so exactly one of the pair is checked even if the pair has no
             // shared group.
             m_data.status.tone_off.Checked = !m_data.status.tone_on.Checked;
-            m_data.status.loop_on.Checked = (req.Status.sta_loop == true ? true : false);
+            m_data.status.loop_on.Checked = req.Status.sta_loop;
             m_data.status.loop_off.Checked = !m_data.status.loop_on.Checked;
         }
 

@@ -199,7 +199,7 @@ public abstract class CNodeSequence : CNode
 
     protected bool evaluate()
     {
-        return (evaluate(1) != 0) ? true : false;
+        return evaluate(1) != 0;
     }
 }
 
@@ -216,7 +216,7 @@ public class CNodeRepeat : CNodeSequence
     /// Each read counts one pass and increments the counter, so the body runs exactly m_stop times
     /// after run() resets it; reading it anywhere else uses up a pass.
     /// </summary>
-    public override bool Condition { get { return (m_start++ < m_stop) ? true : false; } }
+    public override bool Condition { get { return m_start++ < m_stop; } }
 
     override public CNode parse(string[] param)
     {
@@ -274,7 +274,7 @@ public class CNodeIf : CNodeSequence
             else
                 i = 0;
 
-            condition = i!=0 ? true : false;
+            condition = i!=0;
             
             m_condition = false;
 
@@ -757,7 +757,7 @@ public class CNodeFrame : CNode
         f = new CPic.Frame(m_params.Length - 3, this[2].value(Dict));
         f.init = false;
         f.term = false;
-        f.toggle = (this[1].value(Dict) != 0) ? true : false;
+        f.toggle = this[1].value(Dict) != 0;
 
         for (int i = 3; i < m_params.Length; i++)
         {

@@ -39,7 +39,7 @@ public class Param
 		{
 			return false;
 		}
-		return param[index][0] == '$' ? true : false;
+		return param[index][0] == '$';
 	}
 	
 	/// <summary>
