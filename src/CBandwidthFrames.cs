@@ -24,7 +24,7 @@ class CFrameSwitchOnCwCenterBandwidth : CFrameSwitchOnCwCenterII
 		{
 			// Bandwidth is stored as one byte at index 4, so values above 255 keep only their low
 			// 8 bits: 300 reads back as 44.
-			return (int)m_frame.send[4];
+			return m_frame.send[4];
 		}
 		set
 		{
@@ -56,7 +56,7 @@ class CFrameSwitchOnCwCenter20MHZBandwidth : CFrameSwitchOnCwCenter20MHZII
 	{
 		get
 		{
-			return (int)m_frame.send[4];
+			return m_frame.send[4];
 		}
 		set
 		{
@@ -89,7 +89,7 @@ class CFrameSwitchAllOnBandwidth : CFrameSwitchAllOnII
 	{
 		get
 		{
-			return (int)m_frame.send[4];
+			return m_frame.send[4];
 		}
 		set
 		{
@@ -121,7 +121,7 @@ class CFrameChannelChangeBandwidth : CFrameChannelChangeII
 	{
 		get
 		{
-			return (int)m_frame.send[4];
+			return m_frame.send[4];
 		}
 		set
 		{
@@ -153,7 +153,7 @@ class CFramePowerOffBandwidth : CFramePowerOffII
 	{
 		get
 		{
-			return (int)m_frame.send[4];
+			return m_frame.send[4];
 		}
 		set
 		{

@@ -66,8 +66,8 @@ public class CNvramLtlStatus : CCrcFrame
 			m_hours = answer[5] << 16 | answer[6] << 8 | answer[7];
 			// Temperature comes in 2-degree steps from -54, so raw byte 40 gives 26 and raw 127
 			// gives 200.
-			m_Tmin = (int)(answer[8] * 2) + -54;
-			m_Tmax = (int)(answer[9] * 2) + -54;
+			m_Tmin = (answer[8] * 2) + -54;
+			m_Tmax = (answer[9] * 2) + -54;
 		}
 
 		return ret;

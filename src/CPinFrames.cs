@@ -43,7 +43,7 @@ using System;
         public int Pin
         {
             // The PIN is stored as one byte, so values above 255 are truncated on set.
-            get { return (int)m_frame.send[4]; }
+            get { return m_frame.send[4]; }
             set { m_frame.send[4] = (byte)value; }
         }
     }
@@ -83,7 +83,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[4]; }
+            get { return m_frame.send[4]; }
             set { m_frame.send[4] = (byte)value; }
         }
     }
@@ -124,7 +124,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[4]; }
+            get { return m_frame.send[4]; }
             set { m_frame.send[4] = (byte)value; }
         }
     }
@@ -165,7 +165,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[4]; }
+            get { return m_frame.send[4]; }
             set { m_frame.send[4] = (byte)value; }
         }
     }
@@ -207,7 +207,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[4]; }
+            get { return m_frame.send[4]; }
             set { m_frame.send[4] = (byte)value; }
         }
     }
@@ -251,7 +251,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[5]; }
+            get { return m_frame.send[5]; }
             set { m_frame.send[5] = (byte)value; }
         }
     }
@@ -294,7 +294,7 @@ using System;
         [System.ComponentModel.CategoryAttribute("Properties")]
         public int Pin
         {
-            get { return (int)m_frame.send[5]; }
+            get { return m_frame.send[5]; }
             set { m_frame.send[5] = (byte)value; }
         }
     }
