@@ -85,19 +85,19 @@ public class CFrameAgcFreezeInternal : CFrameAgc
 	public int Gain {
 		get {
 			// Gain is stored as 5 dB steps from -20 dB: step 0 is -20 and step 12 is +40.
-			return m_frame.send[4] * 5 + -20;
+			return m_frame.send[4] * 5 + GAIN_MIN;
 		}
 		set {
-			if (value < -20) {
-				value = -20;
+			if (value < GAIN_MIN) {
+				value = GAIN_MIN;
 			}
 
-			if (value > 40) {
-				value = 40;
+			if (value > GAIN_MAX) {
+				value = GAIN_MAX;
 			}
 
 			// Division truncates, so -17 becomes step 0 (-20 dB) and 37 becomes step 11 (35 dB).
-			m_frame.send[4] = (byte)((value - -20) / 5);
+			m_frame.send[4] = (byte)((value - GAIN_MIN) / 5);
 			setDataBuffer(null);
 		}
 	}

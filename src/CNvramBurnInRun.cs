@@ -129,12 +129,12 @@ public class CNvramBurnInRun : CCrcFrame
 
 		}
 		set {
-			if (value < 0) {
-				value = 0;
+			if (value < ERROR_MIN) {
+				value = ERROR_MIN;
 			}
 
-			if (value > 7) {
-				value = 7;
+			if (value > ERROR_MAX) {
+				value = ERROR_MAX;
 			}
 
 			// Three bits allow 0 to 7 reboots; 5 is stored as 0xA0 in the top bits.
@@ -152,13 +152,13 @@ public class CNvramBurnInRun : CCrcFrame
 
 		}
 		set {
-			if (value < 1) {
-				value = 1;
+			if (value < DURATION_MIN) {
+				value = DURATION_MIN;
 			}
 
 			// The upper clamp is 2044, higher than DURATION_MAX (2000).
-			if (value > 2000 + 44) {
-				value = 2000 + 44;
+			if (value > DURATION_MAX + 44) {
+				value = DURATION_MAX + 44;
 			}
 
 			// Duration is stored big-endian in bytes 4 and 5.

@@ -44,9 +44,9 @@ class CNvramConfirm : CNvramFilter
 	{
 		set
 		{
-			if (value < 0)
+			if (value < LENGTH_MIN)
 			{ 
-				value = 0;
+				value = LENGTH_MIN;
 			}
 			if (value > LENGTH_MAX)
 			{

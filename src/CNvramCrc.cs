@@ -28,12 +28,12 @@ internal class CNvramCrc : CCrcFrame
 		set {
 			// WHOLE_FLASH (0xff) bypasses clamping; any other value is clamped to 0..127.
 			if (value != CNvramCrc.WHOLE_FLASH) {
-				if (value < 0) {
-					value = 0;
+				if (value < SECTOR_MIN) {
+					value = SECTOR_MIN;
 				}
 
-				if (value > 127) {
-					value = 127;
+				if (value > SECTOR_MAX) {
+					value = SECTOR_MAX;
 				}
 			}
 

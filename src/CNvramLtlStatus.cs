@@ -56,8 +56,8 @@ public class CNvramLtlStatus : CCrcFrame
 		m_hours = 0;
 		// Before a valid answer Tmin sits at the maximum and Tmax at the minimum, an inverted
 		// pair.
-		m_Tmin = 200;
-		m_Tmax = -54;
+		m_Tmin = TEMPERATURE_MAX;
+		m_Tmax = TEMPERATURE_MIN;
 
 		ret = base.check_answer(answer);
 		if (ret == 0) {
@@ -66,8 +66,8 @@ public class CNvramLtlStatus : CCrcFrame
 			m_hours = answer[5] << 16 | answer[6] << 8 | answer[7];
 			// Temperature comes in 2-degree steps from -54, so raw byte 40 gives 26 and raw 127
 			// gives 200.
-			m_Tmin = (answer[8] * 2) + -54;
-			m_Tmax = (answer[9] * 2) + -54;
+			m_Tmin = (answer[8] * 2) + TEMPERATURE_MIN;
+			m_Tmax = (answer[9] * 2) + TEMPERATURE_MIN;
 		}
 
 		return ret;

@@ -117,13 +117,13 @@ public class CSpectrumAcquisitionRun : CNvramFilter
 	{
 		set
 		{
-			if (value < 0)
+			if (value < FREQ_MIN)
 			{ 
-				value = 0;
+				value = FREQ_MIN;
 			}
-			if (value > 0x0FFF)
+			if (value > FREQ_MAX)
 			{
-				value = 0x0FFF;
+				value = FREQ_MAX;
 			}
 			
 			// Start and Stop are 12-bit values that share byte 4. Start takes bits 11 to 4 in byte
@@ -151,13 +151,13 @@ public class CSpectrumAcquisitionRun : CNvramFilter
 	{
 		set
 		{
-			if (value < 0)
+			if (value < FREQ_MIN)
 			{ 
-				value = 0;
+				value = FREQ_MIN;
 			}
-			if (value > 0x0FFF)
+			if (value > FREQ_MAX)
 			{
-				value = 0x0FFF;
+				value = FREQ_MAX;
 			}
 			
 			// Stop keeps its top nibble in the low half of byte 4 and its low byte in byte 5.
@@ -182,13 +182,13 @@ public class CSpectrumAcquisitionRun : CNvramFilter
 	{
 		set
 		{
-			if (value < 16)
+			if (value < SAMPLES_MIN)
 			{
-				value = 16;
+				value = SAMPLES_MIN;
 			}
-			if (value > 4096)
+			if (value > SAMPLES_MAX)
 			{
-				value = 4096;
+				value = SAMPLES_MAX;
 			}
 		
 			// The sample count is sent in steps of 16, minus one. For example 1200 gives 74, which
