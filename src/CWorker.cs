@@ -352,7 +352,7 @@ public class CWorker
         filter = null;
         eeprom = m_pic.Eeprom;
         eeprom.Progress = m_progress.Atom;
-        frame = new CPic.Frame[256];
+        frame = new CPic.Frame[CPic.CEeprom.NB_FRAMES_MAX];
 
         // Fill command list from filter
         filter = req.Filter;
@@ -362,7 +362,7 @@ public class CWorker
         {
             // Counting continues past 256 frames so that an oversized list can be detected below,
             // but only the first 256 are stored.
-            if (i < 256)
+            if (i < CPic.CEeprom.NB_FRAMES_MAX)
             {
                 frame[i] = (CPic.Frame)filter;
                 j += frame[i].send.Length;
@@ -372,7 +372,7 @@ public class CWorker
         }
         // If either limit is exceeded, the array is resized to zero and an empty list is written
         // instead of a truncated one.
-        if ((i > 256) || (j > 32768))
+        if ((i > CPic.CEeprom.NB_FRAMES_MAX) || (j > CPic.CEeprom.SIZE))
         {
             i = 0;
         }
