@@ -79,8 +79,8 @@ public partial class CVersion
 		marker = init_marker();
 
 		/* step */
-		int fm_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
-		CFrameGetSwVersion fm = new CFrameGetSwVersion() as CFrameGetSwVersion;
+		CProgress.CAtom.setStep(progress, null, step++);
+		CFrameGetSwVersion fm = new CFrameGetSwVersion();
 		if (0 ==
 			 fm.onAnswer(pic.send_frame(fm))) {
 			res.Answer = true;
@@ -89,8 +89,8 @@ public partial class CVersion
 		setMarkers_firmware(marker, res.Firmware);
 
 		/* step */
-		int cf_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
-		CFrameGetCfgVersion cf = new CFrameGetCfgVersion() as CFrameGetCfgVersion;
+		CProgress.CAtom.setStep(progress, null, step++);
+		CFrameGetCfgVersion cf = new CFrameGetCfgVersion();
 		if (0 ==
 			 cf.onAnswer(pic.send_frame(cf))) {
 			res.Answer = true;
@@ -98,10 +98,10 @@ public partial class CVersion
 			setMarkers_version(marker, res.Configuration);
 		} else {
 			// Four bytes from offset 0x00 hold the configuration version.
-			byte[] cfg_v2 = CDeviceReader.Config(pic, 0x00, 4, p); 
-			if (cfg_v2 != null) {
+			byte[] version = CDeviceReader.Config(pic, 0x00, 4, p); 
+			if (version != null) {
 				res.Answer = true;
-				CContainer.Copy(cfg_v2, cfg, 0); /* from buffer */
+				CContainer.Copy(version, cfg, 0); /* from buffer */
 				CDBLornerex db = new CDBLornerex(cfg);
 				if (db != null) {
 					res.Configuration = db.Version;
@@ -111,8 +111,8 @@ public partial class CVersion
 		}
 
 		/* step */
-		int fr_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
-		CFrameFriendlyName fr = new CFrameFriendlyName() as CFrameFriendlyName;
+		CProgress.CAtom.setStep(progress, null, step++);
+		CFrameFriendlyName fr = new CFrameFriendlyName();
 		if (0 ==
 			 fr.onAnswer(pic.send_frame(fr))) {
 			res.Answer = true;
@@ -120,10 +120,10 @@ public partial class CVersion
 			setMarkers_name(marker, res.FriendlyName);
 		} else {
 			// Twelve bytes from offset 0x04 hold the friendly name.
-			byte[] name_v2 = CDeviceReader.Config(pic, 0x04, 12, p);
-			if (name_v2 != null) {
+			byte[] name = CDeviceReader.Config(pic, 0x04, 12, p);
+			if (name != null) {
 				res.Answer = true;
-				CContainer.Copy(name_v2, cfg, 0x04); /* from buffer */
+				CContainer.Copy(name, cfg, 0x04); /* from buffer */
 				CDBLornerex db = new CDBLornerex(cfg);
 				if (db != null) {
 					res.FriendlyName = db.Name;
@@ -132,8 +132,8 @@ public partial class CVersion
 			}
 		}
 
-		int op_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
-		CFrameGetOutputPort op = new CFrameGetOutputPort() as CFrameGetOutputPort;
+		CProgress.CAtom.setStep(progress, null, step++);
+		CFrameGetOutputPort op = new CFrameGetOutputPort();
 		if (0 ==
 			 op.onAnswer(pic.send_frame(op))) {
 			res.Answer = true;
@@ -142,7 +142,7 @@ public partial class CVersion
 		}
 
 		/* step */
-		int id_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
+		CProgress.CAtom.setStep(progress, null, step++);
 
 		bool single = false;
 		if (res.Answer) {
@@ -154,16 +154,16 @@ public partial class CVersion
 		// candidates.
 		if (false == single) {
 			// Four bytes at offset 0x20 are used to check each device's input.
-			byte[] port_v2 = CDeviceReader.Config(pic, 0x20, 4, p);
-			if (port_v2 != null) {
+			byte[] ports = CDeviceReader.Config(pic, 0x20, 4, p);
+			if (ports != null) {
 				res.Answer = true;
-				CContainer.Copy(port_v2, cfg, 0x20);
+				CContainer.Copy(ports, cfg, 0x20);
 				setMarkers_ports(marker, new CDBLornerex(cfg));
 			}
 		}
 
 		/* step */
-		int rf_v2 = step; CProgress.CAtom.setStep(progress, null, step++);
+		CProgress.CAtom.setStep(progress, null, step++);
 		if (false == res.Answer) {
 			res.Devices = new CDevice[0];
 			return res;
@@ -221,7 +221,7 @@ public partial class CVersion
 			return null;
 
 		marker = init_marker();
-		fm = new CFrameGetSwVersion() as CFrameGetSwVersion;
+		fm = new CFrameGetSwVersion();
 		if (0 == fm.onAnswer(pic.send_frame(fm))) {
 			firmware = fm.Version;
 		}
@@ -230,7 +230,7 @@ public partial class CVersion
 		if (p != null) {
 			p.Answer = true;
 			p.Firmware = firmware;
-			op = new CFrameGetOutputPort() as CFrameGetOutputPort;
+			op = new CFrameGetOutputPort();
 			if (0 == op.onAnswer(pic.send_frame(op))) {
 				p.Group = (1 << op.Port);
 			}
