@@ -1,8 +1,4 @@
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
 using System.ComponentModel;
-using System.IO.Ports;
-using System.Windows.Forms;
 
 //
 //	Base class

@@ -1,9 +1,5 @@
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
 using System;
 using System.ComponentModel;
-using System.IO.Ports;
-using System.Windows.Forms;
 
 //
 //	Base class

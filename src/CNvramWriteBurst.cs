@@ -1,8 +1,3 @@
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
-using System.IO.Ports;
-using System.Windows.Forms;
-
 //
 //	Base class
 //

@@ -1,15 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.IO;
-using System.IO.Compression;
-using System.Media;
-using System.Text.RegularExpressions;
-using System.Windows.Forms.ComponentModel;
-using System.Windows.Forms.Design;
-using System.Resources;
-using System.Windows.Forms;
-using System.Xml.Schema;
 
 
 /// <summary>
