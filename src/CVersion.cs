@@ -259,7 +259,7 @@ public partial class CVersion
 	/// referenced full-size .bin and appends an entry, then writes cfg.bin as CRC32, length, then
 	/// the entries. Any failure shows a single warning.
 	/// </summary>
-	public void generatUpdate(string path) {
+	public void generateUpdate(string path) {
 		Update u = null;
 		CSerializer tmp = null;
 		CDBLornerex db = null;

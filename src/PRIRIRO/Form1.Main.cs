@@ -204,7 +204,7 @@ namespace PRIRIRO
 				filename = m_dialog.save("Select the folder holding the configuration files (.txt)");
 				if(filename != null)
 				{
-					m_version.generatUpdate(filename);
+					m_version.generateUpdate(filename);
 				}
 				break;
 			}

@@ -188,7 +188,7 @@ public class DebugJobsTests
         {
             Environment.CurrentDirectory = Path.GetDirectoryName(parser);
             // A failure shows a pop-up: the run is given its own thread.
-            Thread run = new Thread(() => new CVersion().generatUpdate(folder)) { IsBackground = true };
+            Thread run = new Thread(() => new CVersion().generateUpdate(folder)) { IsBackground = true };
             run.Start();
             Assert.True(run.Join(120000));
             // The parser gives back the configuration it was given by its full path.
