@@ -36,8 +36,7 @@ public class CCrcFrame : CFilter
 	/// Drops the command and length bytes at the front and the checksum at the end.
 	/// </summary>
 	protected byte[] getDataBuffer(byte[] answer) {
-		byte[] data = null;
-		data = new byte[answer.Length - 3];
+		byte[] data = new byte[answer.Length - 3];
 		for (int idx = 0; idx < data.Length; idx++) {
 			data[idx] = answer[idx + 2];
 		}

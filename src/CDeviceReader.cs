@@ -23,9 +23,8 @@ public class CDeviceReader
     {
         int count = 0; 
         CNvramRead rd = null;
-        byte[] data = null;
+        byte[] data = new byte[size];
 
-        data = new byte[size];
         count = 0;
         @params.OnProgress(0, size);
 
@@ -93,9 +92,7 @@ public class CDeviceReader
     {
         CNvramRead rd = null;
         int count = 0;
-        CLongTermLog ltl = null;
-
-        ltl = @params.LTL[@params.Index];
+        CLongTermLog ltl = @params.LTL[@params.Index];
 
         @params.OnProgress(0, size);
         if (pic.send_frame(new CNvramEnterProgRo(offset)) == null)

@@ -5,8 +5,7 @@ public class CFrameDlnbCfgRequest : CDlnbFrame
 {
     public static CFrameDlnbCfgRequest fromArray(byte[] data)
     {
-        CFrameDlnbCfgRequest frame = null;
-        frame = new CFrameDlnbCfgRequest();
+        CFrameDlnbCfgRequest frame = new CFrameDlnbCfgRequest();
         return frame.probe(data, 1, 5) ? frame : null;
     }
 

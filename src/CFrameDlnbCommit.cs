@@ -5,9 +5,8 @@ public class CFrameDlnbCommit : CDlnbFrame
 {
     public static CFrameDlnbCommit fromArray(byte[] data)
     {
-        CFrameDlnbCommit frame = null;
+        CFrameDlnbCommit frame = new CFrameDlnbCommit();
 
-        frame = new CFrameDlnbCommit();
         return frame.probe(data, 1, 5) ? frame : null;
     }
 

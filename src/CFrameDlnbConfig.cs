@@ -4,9 +4,8 @@ public class CFrameDlnbConfig : CDlnbFrame
 {
     public static CFrameDlnbConfig fromArray(byte[] data)
     {
-        CFrameDlnbConfig frame = null;
+        CFrameDlnbConfig frame = new CFrameDlnbConfig();
 
-        frame = new CFrameDlnbConfig();
         return frame.probe(data, 1, 5) ? frame : null;
     }
     private static int FREQ_OFFSET = 300;

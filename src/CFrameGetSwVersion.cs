@@ -9,9 +9,7 @@ public class CFrameGetSwVersion : CCrcFrame
 	//
 	public static CFrameGetSwVersion fromArray(byte[] data)
 	{
-		CFrameGetSwVersion f = null;
-
-		f = new CFrameGetSwVersion();
+		CFrameGetSwVersion f = new CFrameGetSwVersion();
 
 		// Matches only when the data is as long as the send buffer.
 		return f.probe(data, f.m_frame.send.Length, 1) ? f : null;

@@ -5,9 +5,7 @@ public class CFrameReset : CCrcFrame
     //
     public static CFrameReset fromArray(byte[] data)
     {
-        CFrameReset f = null;
-
-        f = new CFrameReset();
+        CFrameReset f = new CFrameReset();
 
         // The probe length is the whole send buffer, so only a full reset frame matches.
         return f.probe(data, f.m_frame.send.Length, 1) ? f : null;

@@ -52,9 +52,7 @@ public class CFrameTuneAllUB : CCrcFrame
 			return ((m_frame.send[4] & 1) != 0) ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
 		}
 		set {
-			byte[] data = null;
-
-			data = new byte[3];
+			byte[] data = new byte[3];
 
 			// Keeps the current frequency bytes so changing polarization leaves the frequency as
 			// it was.

@@ -142,9 +142,7 @@ using System;
             get
             {
                 int i, j;
-				Block[] arr = null;
-				
-				arr = new Block[ m_map.Length ];
+				Block[] arr = new Block[ m_map.Length ];
 				
 				for(i = j = 0; i < m_map.Length; i++)
                 {
@@ -159,9 +157,7 @@ using System;
         bool accept(CMemory update)
         {
             int i, j;
-            int[] cnt = null;
-			
-			cnt = new int[ m_cnt.Length ];
+            int[] cnt = new int[ m_cnt.Length ];
 			
             bool z, fw, ul = false;
 

@@ -14,9 +14,8 @@ class CNvramConfirm : CNvramFilter
 
 	public static CNvramConfirm fromArray(byte[] data)
 	{
-		CNvramConfirm obj = null;
+		CNvramConfirm obj = new CNvramConfirm(0);
 		
-		obj = new CNvramConfirm(0);
 		return obj.probe(data, 2, 0) ? obj : null;
 	}
 	

@@ -55,9 +55,8 @@ class CNvramEnterPersoWo : CNvramEnter
 	/// </summary>
 	public static CNvramEnterPersoWo fromArray(byte[] data)
 	{
-		CNvramEnterPersoWo obj = null;
+		CNvramEnterPersoWo obj = new CNvramEnterPersoWo(0);
 
-		obj = new CNvramEnterPersoWo(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 	
@@ -77,9 +76,8 @@ class CNvramEnterPersoRo : CNvramEnter
 {
 	public static CNvramEnterPersoRo fromArray(byte[] data)
 	{
-		CNvramEnterPersoRo obj = null;
+		CNvramEnterPersoRo obj = new CNvramEnterPersoRo(0);
 
-		obj = new CNvramEnterPersoRo(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 	
@@ -97,9 +95,8 @@ class CNvramEnterProgWo : CNvramEnter
 {
 	public static CNvramEnterProgWo fromArray(byte[] data)
 	{
-		CNvramEnterProgWo obj = null;
+		CNvramEnterProgWo obj = new CNvramEnterProgWo(0);
 
-		obj = new CNvramEnterProgWo(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 	
@@ -117,9 +114,8 @@ class CNvramEnterProgRo : CNvramEnter
 {
 	public static CNvramEnterProgRo fromArray(byte[] data)
 	{
-		CNvramEnterProgRo obj = null;
+		CNvramEnterProgRo obj = new CNvramEnterProgRo(0);
 
-		obj = new CNvramEnterProgRo(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 	
@@ -140,9 +136,8 @@ class CNvramEnterPersoWoRle : CNvramEnter
 {
 	public static CNvramEnterPersoWoRle fromArray(byte[] data)
 	{
-		CNvramEnterPersoWoRle obj = null;
+		CNvramEnterPersoWoRle obj = new CNvramEnterPersoWoRle(0);
 
-		obj = new CNvramEnterPersoWoRle(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 	
@@ -159,9 +154,8 @@ class CNvramEnterProgWoLz : CNvramEnter
 {
 	public static CNvramEnterProgWoLz fromArray(byte[] data)
 	{
-		CNvramEnterProgWoLz obj = null;
+		CNvramEnterProgWoLz obj = new CNvramEnterProgWoLz(0);
 
-		obj = new CNvramEnterProgWoLz(0);
 		return obj.probe(data, 2, 1) ? obj : null;
 	}
 
@@ -181,9 +175,8 @@ class CNvramEnterProgWoLzBurst : CNvramEnterProgWoLz
 {
 	public static CNvramEnterProgWoLzBurst fromArray(byte[] data)
 	{
-		CNvramEnterProgWoLzBurst obj = null;
+		CNvramEnterProgWoLzBurst obj = new CNvramEnterProgWoLzBurst(0);
 
-		obj = new CNvramEnterProgWoLzBurst(0);
 		// Matching the LZ header alone is not enough, because a plain LZ frame has the same start.
 		// The trailing 0xAA byte is what tells the burst form apart.
 		return obj.probe(data, 2, 1) ? ((obj.m_frame.send[obj.m_frame.send.Length - 1] == 0xAA) ? obj : null) : null;

@@ -220,8 +220,7 @@ public partial class CPic: IDisposable
   public bool DevicePowered
   {
     get{
-    double[] _voltages=null;
-      _voltages=read_voltages();
+    double[] _voltages=read_voltages();
       // Only a first reading below 6.0 V counts as unpowered, so null readings count as powered.
       if((_voltages!=null)&&(_voltages[0]<6.0)) return (false);
       return (true);}

@@ -11,7 +11,6 @@ public class CProbeFilter
     {
         CFilter filter = null;
 
-        filter = null;
         if (data == null || data.Length == 0)
             filter = null;
         else

@@ -5,8 +5,7 @@ public class CScriptSummary
 {
 	public static void ToFile(string filename)
 	{
-		System.IO.StreamWriter sw = null;
-		sw = new System.IO.StreamWriter(filename);
+		System.IO.StreamWriter sw = new System.IO.StreamWriter(filename);
 		
 		sw.WriteLine("; INTERACTION RELATED COMMANDS");
 		sw.WriteLine();

@@ -47,8 +47,7 @@ public class CSelnoviaSetNoiseFigure : CCrcFrame
 	{
 		set
 		{
-			byte[] tmp = null;
-			tmp = new byte[3];
+			byte[] tmp = new byte[3];
 			tmp[0] = m_frame.send[2];
 			tmp[1] = m_frame.send[3];
 			// Horizontal is sent as 0x01 and vertical as 0x02. The getter only tests bit 0, so

@@ -72,9 +72,8 @@ internal class CFramePowerOffI : CUbFilterI
 {
     public static CFramePowerOffI fromArray(byte[] data)
     {
-        CFramePowerOffI frame = null;
+        CFramePowerOffI frame = new CFramePowerOffI(0);
 
-        frame = new CFramePowerOffI(0);
         // Power off shares command 0x5A with channel change; it is told apart by a zero tuning
         // word in the low two bits of byte 3 and in byte 4.
         if (!frame.probe(data)
@@ -99,9 +98,8 @@ internal class CFrameChannelChangeI : CUbFilterI
 
     public static CFrameChannelChangeI fromArray(byte[] data)
     {
-        CFrameChannelChangeI frame = null;
+        CFrameChannelChangeI frame = new CFrameChannelChangeI(0);
 
-        frame = new CFrameChannelChangeI(0);
         if (!frame.probe(data))
             return null;
         return frame.probe(data, 1, 1) ? frame : null;

@@ -72,9 +72,8 @@ internal class CFrameUbAvail : CUnicableQuery
 {
     public static CFrameUbAvail fromArray(byte[] data)
     {
-        CFrameUbAvail frame = null;
+        CFrameUbAvail frame = new CFrameUbAvail();
 
-        frame = new CFrameUbAvail();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -87,9 +86,8 @@ internal class CFrameUbPin : CUnicableQuery
 {
     public static CFrameUbPin fromArray(byte[] data)
     {
-        CFrameUbPin frame = null;
+        CFrameUbPin frame = new CFrameUbPin();
 
-        frame = new CFrameUbPin();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -103,9 +101,8 @@ internal class CFrameUbInUse : CUnicableQuery
 
     public static CFrameUbInUse fromArray(byte[] data)
     {
-        CFrameUbInUse frame = null;
+        CFrameUbInUse frame = new CFrameUbInUse();
 
-        frame = new CFrameUbInUse();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -177,9 +174,8 @@ internal class CFrameUbFreq : CUbFilterII
 {
     public static CFrameUbFreq fromArray(byte[] data)
     {
-        CFrameUbFreq frame = null;
+        CFrameUbFreq frame = new CFrameUbFreq(0);
 
-        frame = new CFrameUbFreq(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -223,9 +219,8 @@ internal class CFrameUbSwitches : CUbFilterII
 {
     public static CFrameUbSwitches fromArray(byte[] data)
     {
-        CFrameUbSwitches frame = null;
+        CFrameUbSwitches frame = new CFrameUbSwitches(0);
 
-        frame = new CFrameUbSwitches(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -390,9 +385,8 @@ internal class CFrameChannelChangeII : CUbFilterII
 
     public static CFrameChannelChangeII fromArray(byte[] data)
     {
-        CFrameChannelChangeII frame = null;
+        CFrameChannelChangeII frame = new CFrameChannelChangeII(0);
 
-        frame = new CFrameChannelChangeII(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 

@@ -54,9 +54,8 @@ public class CWorker
 
     protected void raise_Detection(bool detected)
     {
-        DetectionEventHandler handler = null;
+        DetectionEventHandler handler = Detection;
 
-        handler = Detection;
         if (handler != null)
         {
             handler(detected);
@@ -65,9 +64,8 @@ public class CWorker
 
     protected void raise_Progress(CProgress progress)
     {
-        ProgressEventHandler handler = null;
+        ProgressEventHandler handler = Progress;
 
-        handler = Progress;
         if (handler != null)
         {
             handler(progress);
@@ -204,9 +202,8 @@ public class CWorker
     /// </summary>
     private CProgress init_progress(CRequest req)
     {
-        CProgress res = null;
+        CProgress res = new CProgress();
 
-        res = new CProgress();
         res.Notify = onProgress;
         while (req != null)
         {
@@ -385,18 +382,16 @@ public class CWorker
 
     private void PROGRAMMER_LOAD(CRequest req)
     {
-        CPic.CEeprom eeprom = null;
+        CPic.CEeprom eeprom = m_pic.Eeprom;
 
-        eeprom = m_pic.Eeprom;
         eeprom.Progress = m_progress.Atom;
         req.Probe = m_version.load(CRequestParser.Config(CProbeFilter.load(eeprom)));
     }
 
     private void DEVICE_RESET(CRequest req)
     {
-        CFrameReset filter = null;
+        CFrameReset filter = new CFrameReset();
 
-        filter = new CFrameReset();
         // The reset frame is sent first, and the device reset only follows when onAnswer returns
         // non-zero for its answer.
         if (0 != filter.onAnswer(m_pic.send_frame(filter, m_progress.Atom)))

@@ -222,10 +222,7 @@ public class CNodeRepeat : CNodeSequence
     {
         Param p = null;
 
-        p = null;
-
-        CNodeRepeat node = null;
-        node = new CNodeRepeat(m_global, param);
+        CNodeRepeat node = new CNodeRepeat(m_global, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -284,9 +281,7 @@ public class CNodeIf : CNodeSequence
 
     override public CNode parse(string[] param)
     {
-        CNodeIf node = null;
-
-        node = new CNodeIf(m_global, param);
+        CNodeIf node = new CNodeIf(m_global, param);
 
         CNode result;
 
@@ -333,9 +328,7 @@ public class CNodeWhile : CNodeSequence
 
     override public CNode parse(string[] param)
     {
-        CNodeWhile node = null;
-
-        node = new CNodeWhile(m_global, param);
+        CNodeWhile node = new CNodeWhile(m_global, param);
 
         CNode result;
 
@@ -375,9 +368,8 @@ public class CNodeLog : CNode
 
     override public void run()
     {
-        string cmd = null;
+        string cmd = this[1].value();
 
-        cmd = this[1].value();
         if (cmd == "start")
         {
             m_global.Print = true;
@@ -448,9 +440,8 @@ public class CNodeRandom : CNode
     override public void run()
     {
         int result;
-        string str = null;
+        string str = "";
 
-        str = "";
         result = 0;
 
         // m_count is zero only for the range form, since "in" always has at least one value.
@@ -557,10 +548,7 @@ public class CNodeSleep : CNode
     {
         Param p = null;
 
-        p = null;
-
-        CNodeSleep node = null;
-        node = new CNodeSleep(m_global, m_scale, param);
+        CNodeSleep node = new CNodeSleep(m_global, m_scale, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -628,8 +616,7 @@ public class CNodeDiseqc : CNode
         if (param.Length<=1)
             return null;
 
-        CNodeDiseqc node = null;
-        node = new CNodeDiseqc(m_global, param);
+        CNodeDiseqc node = new CNodeDiseqc(m_global, param);
 
         int i;
         for (i=1; i<param.Length; i++)
@@ -646,9 +633,8 @@ public class CNodeDiseqc : CNode
 
     public override void run()
     {
-        byte[] DiseqcString = null;
+        byte[] DiseqcString = new byte[m_params.Length-1];
 
-        DiseqcString = new byte[m_params.Length-1];
         for (int i=1; i<m_params.Length; i++)
         {
             // Each item is cut to its low byte, so 0x1E0 is sent as 0xE0.
@@ -723,13 +709,10 @@ public class CNodeFrame : CNode
         int i;
         Param p = null;
 
-        p = null;
-
         if (param.Length <= 3)
             return null;
 
-        CNodeFrame node = null;
-        node = new CNodeFrame(m_global, param);
+        CNodeFrame node = new CNodeFrame(m_global, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -855,9 +838,7 @@ public class CNodePic : CNode
 
     override public CNode parse(string[] param)
     {
-        CNodePic node = null;
-
-        node = new CNodePic(m_global);
+        CNodePic node = new CNodePic(m_global);
 
         // Test GET conf
         if (param.Length == 2)
@@ -994,8 +975,6 @@ public class CNodeDB : CNode
     {
         Param p = null;
 
-        p = null;
-
         if (param.Length == 2)
         {
             if (param[1] != "load")
@@ -1008,8 +987,7 @@ public class CNodeDB : CNode
             if ((param[1] != "available") && (param[1] != "frequency") && (param[1] != "pin"))
                 return null;
 
-            CNodeDB node = null;
-            node = new CNodeDB(m_global, param);
+            CNodeDB node = new CNodeDB(m_global, param);
 
             p = node[2];
             if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
