@@ -36,8 +36,7 @@ public class CCrcFrame : CFilter
 	/// Drops the command and length bytes at the front and the checksum at the end.
 	/// </summary>
 	protected byte[] getDataBuffer(byte[] answer) {
-		byte[] data = null;
-		data = new byte[answer.Length - 3];
+		byte[] data = new byte[answer.Length - 3];
 		for (int idx = 0; idx < data.Length; idx++) {
 			data[idx] = answer[idx + 2];
 		}
@@ -72,7 +71,7 @@ public class CCrcFrame : CFilter
 			return false;
 		if (data.Length < 2)
 			return false;
-		return (data[data.Length - 1] == checksum(data, data.Length)) ? true : false;
+		return data[data.Length - 1] == checksum(data, data.Length);
 	}
 
 	/// <summary>

@@ -20,7 +20,7 @@ public class CDbLornerexInternal
     public static implicit operator int[](CDbLornerexInternal dbi)
     {
         int[] ret = new int[dbi.m_db.Length];
-        q.Copy(dbi.m_db, ret, 0);
+        CIntArray.Copy(dbi.m_db, ret, 0);
         return ret;
     }
     /// <summary>

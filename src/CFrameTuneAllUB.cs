@@ -23,8 +23,7 @@ public class CFrameTuneAllUB : CCrcFrame
 	[Description("Value stored on 16 bits")]
 	public int Frequency {
 		get {
-			int f = (m_frame.send[2] << 8 | m_frame.send[3]);
-			return f;
+			return (m_frame.send[2] << 8 | m_frame.send[3]);
 		}
 		set{
 			byte[] data = null;
@@ -48,17 +47,12 @@ public class CFrameTuneAllUB : CCrcFrame
 	[Category("Properties")]
 	public POLARIZATION Polarization {
 		get {
-			POLARIZATION p;
-
 			// Only bit 0 is read; the vertical code 0x02 has bit 0 clear, so it reads back as
 			// VERTICAL.
-			p = ((m_frame.send[4] & 1) != 0) ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
-			return p;
+			return ((m_frame.send[4] & 1) != 0) ? POLARIZATION.HORIZONTAL : POLARIZATION.VERTICAL;
 		}
 		set {
-			byte[] data = null;
-
-			data = new byte[3];
+			byte[] data = new byte[3];
 
 			// Keeps the current frequency bytes so changing polarization leaves the frequency as
 			// it was.

@@ -75,7 +75,7 @@ using System;
 		/// <summary>
 		/// An OS value with no case here leaves blocks null and yields an empty map.
 		/// </summary>
-		static public CMemory get_Layout(OS os)
+		static public CMemory getLayout(OS os)
         {
             CMemory memory;
 			Block[] flashII = null, flashE = null, flashP = null;
@@ -142,9 +142,7 @@ using System;
             get
             {
                 int i, j;
-				Block[] arr = null;
-				
-				arr = new Block[ m_map.Length ];
+				Block[] arr = new Block[ m_map.Length ];
 				
 				for(i = j = 0; i < m_map.Length; i++)
                 {
@@ -156,13 +154,10 @@ using System;
             }
         }
 
-        [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] 
         bool accept(CMemory update)
         {
             int i, j;
-            int[] cnt = null;
-			
-			cnt = new int[ m_cnt.Length ];
+            int[] cnt = new int[ m_cnt.Length ];
 			
             bool z, fw, ul = false;
 
@@ -195,7 +190,6 @@ using System;
             return z;
         }
 
-        [return: System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] 
         public bool accept(CRequest req)
         {
             CRequest tmp;

@@ -1,8 +1,4 @@
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
 using System.ComponentModel;
-using System.IO.Ports;
-using System.Windows.Forms;
 
 //
 //	Base class
@@ -18,9 +14,8 @@ class CNvramConfirm : CNvramFilter
 
 	public static CNvramConfirm fromArray(byte[] data)
 	{
-		CNvramConfirm obj = null;
+		CNvramConfirm obj = new CNvramConfirm(0);
 		
-		obj = new CNvramConfirm(0);
 		return obj.probe(data, 2, 0) ? obj : null;
 	}
 	
@@ -44,9 +39,9 @@ class CNvramConfirm : CNvramFilter
 	{
 		set
 		{
-			if (value < 0)
+			if (value < LENGTH_MIN)
 			{ 
-				value = 0;
+				value = LENGTH_MIN;
 			}
 			if (value > LENGTH_MAX)
 			{

@@ -5,8 +5,7 @@ public class CScriptSummary
 {
 	public static void ToFile(string filename)
 	{
-		System.IO.StreamWriter sw = null;
-		sw = new System.IO.StreamWriter(filename);
+		System.IO.StreamWriter sw = new System.IO.StreamWriter(filename);
 		
 		sw.WriteLine("; INTERACTION RELATED COMMANDS");
 		sw.WriteLine();
@@ -411,7 +410,7 @@ public class CScript
 							if (param[0] == args[i].name)
 							{
 								node.Next = args[i].node.parse(param);
-								found = node.Next == null ? false : true;
+								found = node.Next != null;
 								break;
 							}
 						}

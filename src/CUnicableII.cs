@@ -64,8 +64,7 @@ internal class CUnicableQuery : CUnicableII
 
     public override String ToString()
     {
-        String ret = "[EN50607] " + m_name;
-        return ret;
+        return "[EN50607] " + m_name;
     }
 }
 
@@ -73,9 +72,8 @@ internal class CFrameUbAvail : CUnicableQuery
 {
     public static CFrameUbAvail fromArray(byte[] data)
     {
-        CFrameUbAvail frame = null;
+        CFrameUbAvail frame = new CFrameUbAvail();
 
-        frame = new CFrameUbAvail();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -88,9 +86,8 @@ internal class CFrameUbPin : CUnicableQuery
 {
     public static CFrameUbPin fromArray(byte[] data)
     {
-        CFrameUbPin frame = null;
+        CFrameUbPin frame = new CFrameUbPin();
 
-        frame = new CFrameUbPin();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -104,9 +101,8 @@ internal class CFrameUbInUse : CUnicableQuery
 
     public static CFrameUbInUse fromArray(byte[] data)
     {
-        CFrameUbInUse frame = null;
+        CFrameUbInUse frame = new CFrameUbInUse();
 
-        frame = new CFrameUbInUse();
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -118,7 +114,7 @@ internal class CFrameUbInUse : CUnicableQuery
 
 internal class CUbFilterII : CUnicableII
 {
-    protected static int get_Tword(byte[] data)
+    protected static int getTword(byte[] data)
     {
         if (data == null || data.Length < 4)
             return -1;
@@ -170,8 +166,7 @@ internal class CUbFilterII : CUnicableII
     public override String ToString()
     {
         // The user band is shown counting from 1 while it is stored counting from 0.
-        String ret = "[EN50607] " + m_name + " (UB" + (UB + 1) + ")";
-        return ret;
+        return "[EN50607] " + m_name + " (UB" + (UB + 1) + ")";
     }
 }
 
@@ -179,9 +174,8 @@ internal class CFrameUbFreq : CUbFilterII
 {
     public static CFrameUbFreq fromArray(byte[] data)
     {
-        CFrameUbFreq frame = null;
+        CFrameUbFreq frame = new CFrameUbFreq(0);
 
-        frame = new CFrameUbFreq(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -225,9 +219,8 @@ internal class CFrameUbSwitches : CUbFilterII
 {
     public static CFrameUbSwitches fromArray(byte[] data)
     {
-        CFrameUbSwitches frame = null;
+        CFrameUbSwitches frame = new CFrameUbSwitches(0);
 
-        frame = new CFrameUbSwitches(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -283,8 +276,7 @@ internal class CFrameUbBandwidth : CUbFilterII
 
     public override String ToString()
     {
-        String ret = "[SKY] " + m_name + " (UB" + (UB + 1) + ")";
-        return ret;
+        return "[SKY] " + m_name + " (UB" + (UB + 1) + ")";
     }
 
     protected override Int32 check_answer(byte[] answer)
@@ -310,7 +302,7 @@ internal class CFramePowerOffII : CUbFilterII
 
         // Tuning words 0 to 3 on command 0x70 are special commands; only 0 is power off, so real
         // channel changes are not matched here.
-        if (get_Tword(data) != 0)
+        if (getTword(data) != 0)
             return null;
         frame = new CFramePowerOffII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -330,7 +322,7 @@ internal class CFrameSwitchOnCwCenterII : CUbFilterII
     {
         CFrameSwitchOnCwCenterII frame = null;
 
-        if (get_Tword(data) != 1)
+        if (getTword(data) != 1)
             return null;
         frame = new CFrameSwitchOnCwCenterII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -349,7 +341,7 @@ internal class CFrameSwitchOnCwCenter20MHZII : CUbFilterII
     {
         CFrameSwitchOnCwCenter20MHZII frame = null;
 
-        if (get_Tword(data) != 2)
+        if (getTword(data) != 2)
             return null;
         frame = new CFrameSwitchOnCwCenter20MHZII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -368,7 +360,7 @@ internal class CFrameSwitchAllOnII : CUbFilterII
     {
         CFrameSwitchAllOnII frame = null;
 
-        if (get_Tword(data) != 3)
+        if (getTword(data) != 3)
             return null;
         frame = new CFrameSwitchAllOnII(0);
         return frame.probe(data, 1, 1) ? frame : null;
@@ -382,8 +374,7 @@ internal class CFrameSwitchAllOnII : CUbFilterII
 
     public override String ToString()
     {
-        String ret = "[EN50607] " + m_name;
-        return ret;
+        return "[EN50607] " + m_name;
     }
 }
 
@@ -394,9 +385,8 @@ internal class CFrameChannelChangeII : CUbFilterII
 
     public static CFrameChannelChangeII fromArray(byte[] data)
     {
-        CFrameChannelChangeII frame = null;
+        CFrameChannelChangeII frame = new CFrameChannelChangeII(0);
 
-        frame = new CFrameChannelChangeII(0);
         return frame.probe(data, 1, 1) ? frame : null;
     }
 
@@ -493,8 +483,7 @@ internal class CFrameChannelChangeII : CUbFilterII
             // the subtraction in the setter.
             if ( bIF < 0xd5)
                 bIF += 0x07F6;
-            int transp = bIF + T_OFFSET +  m_lo[band];
-            return transp;
+            return bIF + T_OFFSET +  m_lo[band];
         }
         set
         {

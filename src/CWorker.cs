@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -12,7 +11,7 @@ using System.Windows.Forms;
 /// </summary>
 public class CWorker
 {
-    public delegate void DetectionEventHandler([MarshalAs(UnmanagedType.U1)] bool detected);
+    public delegate void DetectionEventHandler(bool detected);
     public delegate void ProgressEventHandler(CProgress progress);
 
     // Events
@@ -53,25 +52,23 @@ public class CWorker
         get { return m_version; }
     }
 
-    protected void raise_Detection([MarshalAs(UnmanagedType.U1)] bool value0)
+    protected void raise_Detection(bool detected)
     {
-        DetectionEventHandler handler = null;
+        DetectionEventHandler handler = Detection;
 
-        handler = Detection;
         if (handler != null)
         {
-            handler(value0);
+            handler(detected);
         }
     }
 
-    protected void raise_Progress(CProgress value0)
+    protected void raise_Progress(CProgress progress)
     {
-        ProgressEventHandler handler = null;
+        ProgressEventHandler handler = Progress;
 
-        handler = Progress;
         if (handler != null)
         {
-            handler(value0);
+            handler(progress);
         }
     }
 
@@ -205,9 +202,8 @@ public class CWorker
     /// </summary>
     private CProgress init_progress(CRequest req)
     {
-        CProgress res = null;
+        CProgress res = new CProgress();
 
-        res = new CProgress();
         res.Notify = onProgress;
         while (req != null)
         {
@@ -353,7 +349,7 @@ public class CWorker
         filter = null;
         eeprom = m_pic.Eeprom;
         eeprom.Progress = m_progress.Atom;
-        frame = new CPic.Frame[256];
+        frame = new CPic.Frame[CPic.CEeprom.NB_FRAMES_MAX];
 
         // Fill command list from filter
         filter = req.Filter;
@@ -363,7 +359,7 @@ public class CWorker
         {
             // Counting continues past 256 frames so that an oversized list can be detected below,
             // but only the first 256 are stored.
-            if (i < 256)
+            if (i < CPic.CEeprom.NB_FRAMES_MAX)
             {
                 frame[i] = (CPic.Frame)filter;
                 j += frame[i].send.Length;
@@ -373,7 +369,7 @@ public class CWorker
         }
         // If either limit is exceeded, the array is resized to zero and an empty list is written
         // instead of a truncated one.
-        if ((i > 256) || (j > 32768))
+        if ((i > CPic.CEeprom.NB_FRAMES_MAX) || (j > CPic.CEeprom.SIZE))
         {
             i = 0;
         }
@@ -386,18 +382,16 @@ public class CWorker
 
     private void PROGRAMMER_LOAD(CRequest req)
     {
-        CPic.CEeprom eeprom = null;
+        CPic.CEeprom eeprom = m_pic.Eeprom;
 
-        eeprom = m_pic.Eeprom;
         eeprom.Progress = m_progress.Atom;
         req.Probe = m_version.load(CRequestParser.Config(CProbeFilter.load(eeprom)));
     }
 
     private void DEVICE_RESET(CRequest req)
     {
-        CFrameReset filter = null;
+        CFrameReset filter = new CFrameReset();
 
-        filter = new CFrameReset();
         // The reset frame is sent first, and the device reset only follows when onAnswer returns
         // non-zero for its answer.
         if (0 != filter.onAnswer(m_pic.send_frame(filter, m_progress.Atom)))
@@ -484,7 +478,7 @@ public class CWorker
         {
             return;
         }
-        layout = CMemory.get_Layout(probe.Os)[Block.TYPE.BURNIN];
+        layout = CMemory.getLayout(probe.Os)[Block.TYPE.BURNIN];
         param = new CDeviceReader.Params();
         param.BurnIn = req.BurnIn;
 
@@ -521,7 +515,7 @@ public class CWorker
         {
             return;
         }
-        layout = CMemory.get_Layout(probe.Os)[Block.TYPE.LTL];
+        layout = CMemory.getLayout(probe.Os)[Block.TYPE.LTL];
         param = new CDeviceReader.Params();
         param.LongTermLog = req.LongTermLog;
         param.LTL = new CLongTermLog[layout.Length];

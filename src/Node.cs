@@ -71,8 +71,7 @@ public class CNodeEcho : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = new CNodeEcho(m_global, param);
-        return node;
+        return new CNodeEcho(m_global, param);
     }
 
     override public void run()
@@ -108,8 +107,7 @@ public class CNodeEmpty : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = null;
-        return node;
+        return null;
     }
 
     override public void run()
@@ -124,9 +122,8 @@ public class CNodeExit : CNode
 
     override public CNode parse(string[] param)
     {
-        CNode node = this;
+        return this;
 
-        return node;
     }
 
     override public void run()
@@ -202,7 +199,7 @@ public abstract class CNodeSequence : CNode
 
     protected bool evaluate()
     {
-        return (evaluate(1) != 0) ? true : false;
+        return evaluate(1) != 0;
     }
 }
 
@@ -219,16 +216,13 @@ public class CNodeRepeat : CNodeSequence
     /// Each read counts one pass and increments the counter, so the body runs exactly m_stop times
     /// after run() resets it; reading it anywhere else uses up a pass.
     /// </summary>
-    public override bool Condition { get { return (m_start++ < m_stop) ? true : false; } }
+    public override bool Condition { get { return m_start++ < m_stop; } }
 
     override public CNode parse(string[] param)
     {
         Param p = null;
 
-        p = null;
-
-        CNodeRepeat node = null;
-        node = new CNodeRepeat(m_global, param);
+        CNodeRepeat node = new CNodeRepeat(m_global, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -277,7 +271,7 @@ public class CNodeIf : CNodeSequence
             else
                 i = 0;
 
-            condition = i!=0 ? true : false;
+            condition = i!=0;
             
             m_condition = false;
 
@@ -287,9 +281,7 @@ public class CNodeIf : CNodeSequence
 
     override public CNode parse(string[] param)
     {
-        CNodeIf node = null;
-
-        node = new CNodeIf(m_global, param);
+        CNodeIf node = new CNodeIf(m_global, param);
 
         CNode result;
 
@@ -336,9 +328,7 @@ public class CNodeWhile : CNodeSequence
 
     override public CNode parse(string[] param)
     {
-        CNodeWhile node = null;
-
-        node = new CNodeWhile(m_global, param);
+        CNodeWhile node = new CNodeWhile(m_global, param);
 
         CNode result;
 
@@ -378,9 +368,8 @@ public class CNodeLog : CNode
 
     override public void run()
     {
-        string cmd = null;
+        string cmd = this[1].value();
 
-        cmd = this[1].value();
         if (cmd == "start")
         {
             m_global.Print = true;
@@ -451,9 +440,8 @@ public class CNodeRandom : CNode
     override public void run()
     {
         int result;
-        string str = null;
+        string str = "";
 
-        str = "";
         result = 0;
 
         // m_count is zero only for the range form, since "in" always has at least one value.
@@ -560,10 +548,7 @@ public class CNodeSleep : CNode
     {
         Param p = null;
 
-        p = null;
-
-        CNodeSleep node = null;
-        node = new CNodeSleep(m_global, m_scale, param);
+        CNodeSleep node = new CNodeSleep(m_global, m_scale, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -631,8 +616,7 @@ public class CNodeDiseqc : CNode
         if (param.Length<=1)
             return null;
 
-        CNodeDiseqc node = null;
-        node = new CNodeDiseqc(m_global, param);
+        CNodeDiseqc node = new CNodeDiseqc(m_global, param);
 
         int i;
         for (i=1; i<param.Length; i++)
@@ -649,9 +633,8 @@ public class CNodeDiseqc : CNode
 
     public override void run()
     {
-        byte[] DiseqcString = null;
+        byte[] DiseqcString = new byte[m_params.Length-1];
 
-        DiseqcString = new byte[m_params.Length-1];
         for (int i=1; i<m_params.Length; i++)
         {
             // Each item is cut to its low byte, so 0x1E0 is sent as 0xE0.
@@ -726,13 +709,10 @@ public class CNodeFrame : CNode
         int i;
         Param p = null;
 
-        p = null;
-
         if (param.Length <= 3)
             return null;
 
-        CNodeFrame node = null;
-        node = new CNodeFrame(m_global, param);
+        CNodeFrame node = new CNodeFrame(m_global, param);
 
         p = node[1];
         if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -760,7 +740,7 @@ public class CNodeFrame : CNode
         f = new CPic.Frame(m_params.Length - 3, this[2].value(Dict));
         f.init = false;
         f.term = false;
-        f.toggle = (this[1].value(Dict) != 0) ? true : false;
+        f.toggle = this[1].value(Dict) != 0;
 
         for (int i = 3; i < m_params.Length; i++)
         {
@@ -858,9 +838,7 @@ public class CNodePic : CNode
 
     override public CNode parse(string[] param)
     {
-        CNodePic node = null;
-
-        node = new CNodePic(m_global);
+        CNodePic node = new CNodePic(m_global);
 
         // Test GET conf
         if (param.Length == 2)
@@ -997,26 +975,19 @@ public class CNodeDB : CNode
     {
         Param p = null;
 
-        p = null;
-
         if (param.Length == 2)
         {
             if (param[1] != "load")
                 return null;
 
-            CNodeDB nodeLoad = null;
-
-            nodeLoad = new CNodeDB(m_global, param);
-
-            return nodeLoad;
+            return new CNodeDB(m_global, param);
         }
         if (param.Length >= 3)
         {
             if ((param[1] != "available") && (param[1] != "frequency") && (param[1] != "pin"))
                 return null;
 
-            CNodeDB node = null;
-            node = new CNodeDB(m_global, param);
+            CNodeDB node = new CNodeDB(m_global, param);
 
             p = node[2];
             if ((p.type != Param.TYPE.CSTE) && (p.type != Param.TYPE.VAR))
@@ -1269,8 +1240,7 @@ public class CNodeDump : CNode
     public CNodeDump(Global global) : base(global, null) { }
     override public CNode parse(string[] param)
     {
-        CNode node = this;
-        return node;
+        return this;
     }
 
     override public void run()

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Small int array helpers; m_data is never assigned in this class, so Length throws unless it is
 /// set.
 /// </summary>
-public class q
+public class CIntArray
 {
     private int[] m_data;
     //  for size only
-    [return: MarshalAs(UnmanagedType.U1)]
     public static bool Compare(int[] @ref, int[] arr)
     {
         int n, l;
@@ -21,7 +19,7 @@ public class q
             return false;
         l = @ref.Length;
         for (n = 0; n < l; n++)
-            if (@ref[n] != arr[(int)n])
+            if (@ref[n] != arr[n])
                 res = false;
         return res;
     }
@@ -36,8 +34,7 @@ public class q
     public int Length
     {
         get {
-            int ret = m_data.Length;
-            return ret;
+            return m_data.Length;
         }
     }
 }
